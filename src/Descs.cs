@@ -1,0 +1,7 @@
+/// <summary>
+/// Text of a match description.
+/// </summary>
+public class Descs
+{
+	public string str;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A form with no behaviour of its own beyond UIFrmBase.
+/// </summary>
+public class uiGameMain : UIFrmBase {
+
+}
