@@ -1,7 +1,6 @@
 using System.Collections.Generic;
-using ConstString;
+using static ConstString;
 using System.Collections;
-using ClientSocket;
 using UnityEngine;
 /// <summary>
 /// 全局直接调用的窗口.

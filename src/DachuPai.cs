@@ -1,4 +1,3 @@
-using com.game.soundMg;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

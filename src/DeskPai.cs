@@ -1,6 +1,3 @@
-using com.game.Manager;
-using com.game.soundMg;
-using game.main;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

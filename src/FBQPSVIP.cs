@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using ConstString;
+using static ConstString;
 
 public class FBQPSVIP : MonoBehaviour
 {

@@ -9,6 +9,7 @@ using System.Text;
 //配置管理类
 public class GameConfig
 {
+    public enum CoinIco { Sliver, Gold }  //任务奖励图标 = GameWWW.GetCoinTexture 的货币类型
     //游戏配置列表文件
     public const string GameconfigverFile = "game/gameconfigver_w";
     //登陆服务器地址列表文件

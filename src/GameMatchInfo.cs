@@ -1177,7 +1177,7 @@ public class GameMatchInfo
     /// Same as ApplyMatch but passes jinle on. From a different room it sends nothing and still
     /// returns 0.
     /// </summary>
-    public static int ApplyMatchNoEnterRoom(GameMatchInfo matchinfo, Player p, int jinle)
+    public static int ApplyMatchNoEnterRoom(GameMatchInfo matchinfo, Player p, int jinle = -1)
     {
         int ret = CheckApplyMatch(matchinfo, p);
         if (ret != 0)

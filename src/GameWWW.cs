@@ -1,5 +1,4 @@
 using LitJson;
-using SevenZip;
 using System;
 using System.Collections;
 using System.Collections.Generic;

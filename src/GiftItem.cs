@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using ConstString;
+using static ConstString;
 public class GiftItem : MonoBehaviour {
     [SerializeField]
     UILabel lbname;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using ConstString;
+using static ConstString;
 
 public class LekaItem : MonoBehaviour {
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using ConstString;
+using static ConstString;
 using System;
 using System.IO;
 

@@ -53,7 +53,7 @@ public delegate void Event_MatchState(int match_type, int bsIndex, int state);
 public delegate void Event_Arg(int arg1, object arg2);
 public enum ScreenType
 {
-    None, Maybe_16x9, Maybe_16x10, Maybe_5x3, Maybe_3x2, Maybe_4x3
+    None, Normal = None, Maybe_16x9, Maybe_16x10, Maybe_5x3, Maybe_3x2, Maybe_4x3
 }
 public delegate void Event_KeyCode(KeyCode key);
 public class MessageLogic : MonoBehaviour

@@ -4,10 +4,6 @@ using System.Net.Sockets;
 using UnityEngine;
 
 
-public delegate void Event_Socket_Close(int r);
-
-public delegate void Event_MessageArrivaled(MessageDate msg); //消息到达带入的参数：msg内容
-
 public static class MessageManage
 {
 	//全局使用通讯消息控制数据=============

@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.ralvimex.proxy;
 
 using System.Collections.Generic;
 using System.Collections;

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using com.ralvimex.proxy;
 /// <summary>
 /// Nearby player entry; shows distance, sex and head, and places a point on the map.
 /// </summary>

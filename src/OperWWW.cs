@@ -4,7 +4,6 @@ using System.IO;
 using LitJson;
 using System;
 using System.Collections.Generic;
-using SevenZip;
 using System.Text;
 
 public class OperWWW : MonoBehaviour
@@ -37,7 +36,7 @@ public class OperWWW : MonoBehaviour
 
     //我的网络uid请求
 
-    public void friendOper(int oper, string fuid, string sms,bool islogin)
+    public void friendOper(int oper, string fuid, string sms = "", bool islogin = false)
     {
         StartCoroutine(Requstjson(oper, fuid, sms,islogin));
 

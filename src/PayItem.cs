@@ -1,4 +1,3 @@
-using DGUi;
 using UnityEngine;
 
 public class PayItem : MonoBehaviour {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using com.ralvimex.proxy;
 /// <summary>
 /// Venue entry for the VIP list; VIP venues show a VIP tag and their ActName instead of the nick.
 /// </summary>

@@ -1,4 +1,3 @@
-using com.ralvimex.proxy;
 using UnityEngine;
 
 /// <summary>

@@ -1,9 +1,6 @@
 using System.Xml.Serialization;
 using UnityEngine;
-using com.velnetra.game.util;
-using com.velnetra.game.constant;
 using LitJson;
-using VelnetraSDK;
 
 public class ShopItem
 {

@@ -2,10 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System;
-using com.velnetra.game.util;
-using com.velnetra.game.constant;
 using LitJson;
-using VelnetraSDK;
 
 public class ItemSrc
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ClientSocket;
 
 //背景
 public class UIFrmBG : UIFrmBase

@@ -1,8 +1,7 @@
 using UnityEngine;
 using System;
-using ConstString;
+using static ConstString;
 using System.Collections.Generic;
-using AssemblyCSharp;
 
 
 

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System;
-using UnityEngine.UI;
-using GameLogic;
-using NetMessage;
-using ConstString;
+using static ConstString;
 using System.Collections.Generic;
 
 /**

@@ -1,8 +1,5 @@
 using UnityEngine;
-using UnityEngine.UI;
-using GameLogic;
-using NetMessage;
-using ConstString;
+using static ConstString;
 /**
  * 游戏开始界面
  */

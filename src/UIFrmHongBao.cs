@@ -10,6 +10,7 @@ using UnityEngine;
 /// </summary>
 public class UIFrmHongBao : UIFrmBase
 {
+    public bool active { get { return Visible; } }  //界面是否显示
     private const int BeginItemPosY = 75;    //item的起始Pos.y
 
     [SerializeField]

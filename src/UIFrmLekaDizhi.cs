@@ -1,6 +1,5 @@
 using System.Collections;
 using LitJson;
-using Msg.LobbyMessage;
 using UnityEngine;
 
 public class UIFrmLekaDizhi : UIFrmBase

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Msg.LobbyMessage;
 using UnityEngine;
 
 public class UIFrmLoginPrize : UIFrmBase {

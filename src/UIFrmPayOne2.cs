@@ -1,4 +1,3 @@
-using DataStore;
 using UnityEngine;
 
 public class UIFrmPayOne2 : UIFrmBase {

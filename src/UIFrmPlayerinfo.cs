@@ -1,9 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using ConstString;
+using static ConstString;
 using LitJson;
-using SevenZip;
 
 public class UIFrmPlayerinfo : UIFrmBase
 {

@@ -2,9 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using SevenZip.Compression.LZMA;
-using SevenZip;
-using ClientSocket;
 using LitJson;
 
 /// <summary>

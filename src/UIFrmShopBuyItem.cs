@@ -1,8 +1,5 @@
 using System;
 using UnityEngine;
-using SevenZip.Compression.LZMA;
-using SevenZip;
-using ClientSocket;
 using LitJson;
 
 /// <summary>

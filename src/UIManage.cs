@@ -5,13 +5,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System;
-using ConstString;
-using GM;
-using turnTale;
+using static ConstString;
 using System.Security.Cryptography;
 using LitJson;
-using DralaTo;
-using SevenZip.Compression.LZMA;
 
 public class UIManage : MonoBehaviour
 {
@@ -140,7 +136,7 @@ public class UIManage : MonoBehaviour
 		}
 		
 
-		ConstString.GameString.Init();
+		GameString.Init();
 		GetFrm<UIFrmBG>().Show(true);
 		
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using ConstString;
+using static ConstString;
 using System.Collections.Generic;
 using LitJson;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Xml;
-using PriceItem;
 using UnityEngine;
 using Object = System.Object;
 

@@ -4,5 +4,6 @@ using UnityEngine;
 /// A form with no behaviour of its own beyond UIFrmBase.
 /// </summary>
 public class uiGameMain : UIFrmBase {
+    public static uiGameMain Self { get { return UIManage.Self.GetFrm<uiGameMain>(); } }
 
 }

@@ -1,0 +1,61 @@
+// Stand-in for the game's servers: one player account, kept in memory from the register web call on.
+using System;
+using System.Collections.Generic;
+
+class Account
+{
+    public string Uname;            // login name (lower case)
+    public string PwdMd5;           // MessageDate.JalrevexPwdMd5 of the password
+    public int Uid;
+    public int Sp;
+    public string Nick;
+    public byte Sex;
+    public byte Head;
+    public string Signature = string.Empty;
+    public ulong Phone;
+
+    public long[] Coins = new long[7];      // coin0..coin6 as 1_1/2_1/3_5 carry them (coin6 = bank)
+    public long Win, Lose;
+    public int GameWin, GameLose;
+    public int Score;                       // 2_81
+    public long Accumulated;                // 2_81
+
+    public Dictionary<int, int> Items = new Dictionary<int, int>();      // bag: item id -> count
+    public Dictionary<int, int> RecItems = new Dictionary<int, int>();   // received items
+    public short CarId;
+    public int CarTime;
+
+    public int Token;                       // issued by the last 1_1
+    public int LastLoginIP, LastLoginTime, LoginDays;
+    public int ReliefLeft;                  // relief money left today
+    public DateTime ReliefDay;
+
+    public Session GameSession;             // connection to the game server while online
+
+    // The token as the client puts it into the head: bytes 0, 1 and 3 inverted (MessageLogic.DecodeMsg_1_1).
+    public int HeadToken
+    {
+        get { return Token ^ unchecked((int)0xFF00FFFF); }
+    }
+
+    public void OnLogin(int ip, int now)
+    {
+        DateTime last = DateTimeOffset.FromUnixTimeSeconds(LastLoginTime).LocalDateTime.Date;
+        DateTime today = DateTimeOffset.FromUnixTimeSeconds(now).LocalDateTime.Date;
+        if (LastLoginTime == 0 || today - last > TimeSpan.FromDays(1))
+            LoginDays = 1;
+        else if (today != last)
+            LoginDays++;
+        LastLoginIP = ip;
+        LastLoginTime = now;
+    }
+
+    public void CheckReliefDay(int timesPerDay)
+    {
+        if (ReliefDay != DateTime.Today)
+        {
+            ReliefDay = DateTime.Today;
+            ReliefLeft = timesPerDay;
+        }
+    }
+}

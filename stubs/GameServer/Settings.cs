@@ -1,0 +1,35 @@
+// Stand-in for the game's servers: where they listen. Each value comes from an argument
+// (--login-port N, --game-port N, --http-port N, --config DIR), else an environment variable
+// (GAMESERVER_LOGIN_PORT, GAMESERVER_GAME_PORT, GAMESERVER_HTTP_PORT, GAMESERVER_CONFIG), else the default.
+using System;
+
+class Settings
+{
+    public const string Host = "127.0.0.1";
+
+    public int LoginPort = Get("login-port", "GAMESERVER_LOGIN_PORT", 4002);
+    public int GamePort = Get("game-port", "GAMESERVER_GAME_PORT", 4003);
+    public int HttpPort = Get("http-port", "GAMESERVER_HTTP_PORT", 4080);
+    public string ConfigDir = Get("config", "GAMESERVER_CONFIG", (string)null);
+
+    static string[] args = Environment.GetCommandLineArgs();
+
+    static string Get(string arg, string env, string def)
+    {
+        int i = Array.IndexOf(args, "--" + arg);
+        if (i > 0 && i + 1 < args.Length)
+            return args[i + 1];
+        return Environment.GetEnvironmentVariable(env) ?? def;
+    }
+
+    static int Get(string arg, string env, int def)
+    {
+        string value = Get(arg, env, (string)null);
+        return value != null ? int.Parse(value) : def;
+    }
+
+    public string HttpRoot
+    {
+        get { return "http://" + Host + ":" + HttpPort + "/"; }
+    }
+}
