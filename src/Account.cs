@@ -99,7 +99,7 @@ public class Account
         return true;
     }
 
-    public static bool SaveAccountList(string filepath, AccountListInfo list, MyInifo myinfo)
+    public static bool SaveAccountList(string filepath, AccountListInfo list, MyInifo myinfo = null)
     {
         if (myinfo != null)
         {

@@ -17,7 +17,7 @@ public class AllSuccesTips : UIFrmBase
 	/// 显示通用提示.
 	/// </summary>
 	/// <param name="val">ValTitle.</param>
-    public void Show(string val,int stoptime)
+    public void Show(string val,int stoptime = 0)
     {
         if (val == string.Empty)
             return;

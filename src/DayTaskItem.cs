@@ -18,7 +18,7 @@ public class DayTaskItem : MonoBehaviour {
     int[] ico = new int[] { (int)GameConfig.CoinIco.Sliver, 3, -1, (int)GameConfig.CoinIco.Gold, -1, 1, 2, 3, 4, 
                              -1, 5, 6 };
     
-    public void Show(TaskItemNew val)
+    public void Show(TaskItemNew val = null)
     {
         // A null task hides the row, so callers can pass null for unused slots.
         if (val == null)

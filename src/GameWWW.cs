@@ -1902,7 +1902,7 @@ public static class GameWWW
 	/// tries in 5 seconds start a new one about every 1.67 seconds. A request that finishes with an
 	/// error also triggers a new one.
 	/// </summary>
-	public static IEnumerator VelnetraWWW(string Url, WWWForm Form, int TryCount, float TimeOut, float delayTime, GameWWW.VelnetraWWWCallBack Callback, object arg)
+	public static IEnumerator VelnetraWWW(string Url, WWWForm Form = null, int TryCount = 5, float TimeOut = 5f, float delayTime = 0f, GameWWW.VelnetraWWWCallBack Callback = null, object arg = null)
 	{
 		if (delayTime > 0f)
 		{

@@ -48,7 +48,7 @@ public class MyFriendItem : MonoBehaviour
     float bgein;
     float AllTime = 3f;//效果时间
 
-    public void Show(MyFriendStoreNew val)
+    public void Show(MyFriendStoreNew val = null)
     {
         if (val == null)
         {

@@ -1610,8 +1610,8 @@ public class OperWWW : MonoBehaviour
     private static map m = null;
 }
 
-public delegate string MyChatOper(string json, int oper, string fuid, string sms);
+public delegate void MyChatOper(string json, int oper, string fuid, string sms);
 public delegate string MyFriendOper(int oper, int ret, string str, int num);
-public delegate string MyGiftOper(int oper, int ret, string str, int num);
-public delegate string MyGetGiftOper(int oper, int ret, string str, object target);
+public delegate void MyGiftOper(int oper, int ret, string str, int num);
+public delegate void MyGetGiftOper(int oper, int ret, string str, List<giftrec> target);
 public delegate string MyGameOper(int oper, int ret, string msg);

@@ -40,7 +40,7 @@ public class UIFrmBegin : UIFrmBase
         }
     }
 
-    public void Show(string txt, float time, bool isdown)
+    public void Show(string txt, float time = 3f, bool isdown = true)
     {
         txtVal = txt;
         txtMsg.text = txtVal;

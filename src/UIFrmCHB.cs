@@ -43,7 +43,7 @@ public class UIFrmCHB : UIFrmBase
     /// Room.DQHong, matching both index and UID. If nothing matches, the previous Hongbao or Fa
     /// stays in use.
     /// </summary>
-    public void Show(int UID, int Hong_Index, int state)
+    public void Show(int UID, int Hong_Index, int state = 0)
     {
 
         //隐藏其他界面的

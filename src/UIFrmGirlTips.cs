@@ -47,7 +47,7 @@ public class UIFrmGirlTips : UIFrmBase
     }
 
     /// <param name="btn">0不显示按鈕 1显示好的按鈕 2显示是否按鈕</param>
-    public void Show(int happy, string msg,int btn)
+    public void Show(int happy, string msg,int btn = 1)
     {
         if (msg == null || msg.Trim().Equals(string.Empty)) {
            return;

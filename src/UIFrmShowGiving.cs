@@ -39,7 +39,7 @@ public class UIFrmShowGiving : UIFrmBase
     //显示	itemid	道具ID			num		道具数量 
     //BuyCoinType	货币类型			state	状态
     //ues_id        UID				money	货币数量
-    public void Show(int itemid, int num, byte BuyCoinType, int state, string ues_id, long money)
+    public void Show(int itemid, int num, byte BuyCoinType, int state, string ues_id, long money = 0)
     {
         base.Show();
 

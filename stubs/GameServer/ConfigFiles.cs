@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: the config files the client's config check (ConfigManage)
-// compares and downloads. They come from a folder laid out like src/Resources (key = path
-// without extension, e.g. game/shop); its game/gameconfigver_w gives the master version.
+// compares and downloads. They come from a folder laid out like src/Resources (its .xml/.txt/.json
+// files; key = path without extension, e.g. game/shop); its game/gameconfigver_w gives the master version.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,8 +20,11 @@ class ConfigFiles
     {
         if (dir == null)
             return;
+        string[] textExt = { ".xml", ".txt", ".json" };
         foreach (string file in Directory.GetFiles(dir, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal))
         {
+            if (!textExt.Contains(Path.GetExtension(file).ToLower()))
+                continue;
             string rel = Path.GetRelativePath(dir, file).Replace('\\', '/');
             string key = Path.Combine(Path.GetDirectoryName(rel), Path.GetFileNameWithoutExtension(rel)).Replace('\\', '/');
             string text = File.ReadAllText(file);
@@ -67,8 +70,8 @@ class ConfigFiles
     public string MasterXml(string httpRoot)
     {
         StringBuilder sb = new StringBuilder();
-        sb.Append("<root ver=\"" + MasterVer + "\" check=\"" + httpRoot + "config/check\">");
-        sb.Append("<url><u url=\"" + httpRoot + "config/file\"/></url><list>");
+        sb.Append("<root ver=\"" + MasterVer + "\" check=\"" + httpRoot + "check\">");
+        sb.Append("<url><u url=\"" + httpRoot + "configfile\"/></url><list>");
         for (int i = 0; i < Keys.Count; i++)
             sb.Append("<f fn=\"" + Keys[i] + "\" ver=\"" + GetVer(Keys[i]) + "\" fid=\"" + (i + 1) + "\"/>");
         sb.Append("</list></root>");

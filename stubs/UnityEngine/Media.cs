@@ -256,6 +256,7 @@ namespace UnityEngine
         public void Pause() { isPlaying = false; }
         public void Stop() { isPlaying = false; }
         public Color[] GetPixels() { return new Color[width * height]; }
+        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight) { return new Color[blockWidth * blockHeight]; }
     }
 
     public static class GUI

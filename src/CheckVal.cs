@@ -1,0 +1,1 @@
+public delegate string CheckVal(string val); //输入框输入时过滤，返回新的值

@@ -1,0 +1,1 @@
+public delegate void DownGameIcoCallBack(gameid item); //游戏图标下载完成

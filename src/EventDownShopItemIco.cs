@@ -1,0 +1,1 @@
+public delegate void EventDownShopItemIco(ShopItem item); //商品图标下载完成

@@ -1,0 +1,1 @@
+public delegate void EventDownSrcItemIco(ItemSrc item); //道具图标下载完成

@@ -1,0 +1,9 @@
+/// TCP_SaveGameObject 保存的按钮，按钮的值加1即为它的红点
+public enum SAVEGAMEOBJECT_KEYS
+{
+    SAVEGAMEOBJECT_KEYS_NULL,
+    SAVEGAMEOBJECT_KEYS_BUTTON_EAIL,                    //邮件按钮
+    SAVEGAMEOBJECT_KEYS_BUTTON_EAIL_REDPOINT,           //邮件红点
+    SAVEGAMEOBJECT_KEYS_BUTTON_FRIENDSCHAT,             //好友聊天按钮
+    SAVEGAMEOBJECT_KEYS_BUTTON_FRIENDSCHAT_REDPOINT     //好友聊天红点
+}

@@ -1,0 +1,1 @@
+public delegate void UploadHeadCallback(int result, string resultdesc, string filename); //上传头像结果
