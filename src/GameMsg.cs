@@ -158,7 +158,7 @@ public class GameMsg : MonoBehaviour
     /// <summary>
     /// 玩家 操作进行吃碰补等发送
     /// </summary>
-    public void SendMsg_4_21( PaiOper oper,byte pai,byte type)
+    public void SendMsg_4_21( PaiOper oper,byte pai,byte type = 0)
     {
         MessageDate date = new MessageDate();
         MessageManage.InitMessageHead(date, 4, 21);
