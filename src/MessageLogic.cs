@@ -1154,7 +1154,7 @@ public class MessageLogic : MonoBehaviour
     void autoRegestCallback(Reg_Type regtype, int result, string userid, string pwd, int sp, string desc)
     {
         if (event_EndAutoReg != null)
-            event_BeginAutoReg(result, 0);
+            event_EndAutoReg(result, 0);
         if (result == 0)
         {
             UIManage.Self.GetFrm<UIFrmLogin>().Show(userid, pwd);

@@ -1,0 +1,45 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// The program's start as the host loads it, against the game server stand-in.
+public class StartTests
+{
+    static Process StartServer()
+    {
+        string dir = AppContext.BaseDirectory;
+        Process server = Process.Start(new ProcessStartInfo("dotnet")
+        {
+            ArgumentList = { Path.Combine(dir, "GameServer.dll"), "--config", Path.Combine(dir, "Resources") },
+            RedirectStandardOutput = true,
+        });
+        while (server.StandardOutput.ReadLine() != "ready") { }
+        return server;
+    }
+
+    [Fact]
+    public void StartChecksTheConfigThenRegistersATrialAccount()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
+        Process server = StartServer();
+        try
+        {
+            int checkedConfig = -1, registered = -1;
+            MessageLogic.event_FinishCheckconfig += (a, b) => checkedConfig = a;
+            MessageLogic.event_EndAutoReg += (a, b) => registered = a;
+            FirstScene.Load();
+            Assert.True(Frames.RunUntil(() => registered != -1, 20f));
+            Assert.Equal(2, checkedConfig);
+            Assert.Equal(0, registered);
+        }
+        finally
+        {
+            Frames.Clear();
+            server.Kill();
+        }
+    }
+}
