@@ -42,4 +42,32 @@ public class StartTests
             server.Kill();
         }
     }
+
+    [Fact]
+    public void LoginIsRefusedOnAWrongPasswordWithTheServersText()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
+        Process server = StartServer();
+        try
+        {
+            FirstScene.Load();
+            Frames.RunUntil(() => MessageLogic.IsStart);
+            string user = null, pwd = null;
+            Regest.Auto_Regest(MessageLogic.getInstance(), (type, result, u, p, sp, desc) => { user = u; pwd = p; });
+            Assert.True(Frames.RunUntil(() => user != null, 20f));
+
+            int login = -1;
+            string text = null;
+            MessageLogic.event_Login += (ret, p, desc) => { login = ret; text = desc; };
+            MessageLogic.Login_server(user, pwd + "x");
+            Assert.True(Frames.RunUntil(() => login != -1, 20f));
+            Assert.Equal(5, login);
+            Assert.False(string.IsNullOrEmpty(text));
+        }
+        finally
+        {
+            Frames.Clear();
+            server.Kill();
+        }
+    }
 }
