@@ -1,73 +1,85 @@
 using System;
-using System.Diagnostics;
-using System.IO;
+using System.Text;
 using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
-// The program's start as the host loads it, against the game server stand-in.
+// The program's start and login, as the host loads it, against the game server stand-in.
 public class StartTests
 {
-    static Process StartServer()
-    {
-        string dir = AppContext.BaseDirectory;
-        Process server = Process.Start(new ProcessStartInfo("dotnet")
-        {
-            ArgumentList = { Path.Combine(dir, "GameServer.dll"), "--config", Path.Combine(dir, "Resources") },
-            RedirectStandardOutput = true,
-        });
-        while (server.StandardOutput.ReadLine() != "ready") { }
-        return server;
-    }
-
     [Fact]
     public void StartChecksTheConfigThenRegistersATrialAccount()
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
-        Process server = StartServer();
-        try
-        {
-            int checkedConfig = -1, registered = -1;
-            MessageLogic.event_FinishCheckconfig += (a, b) => checkedConfig = a;
-            MessageLogic.event_EndAutoReg += (a, b) => registered = a;
-            FirstScene.Load();
-            Assert.True(Frames.RunUntil(() => registered != -1, 20f));
-            Assert.Equal(2, checkedConfig);
-            Assert.Equal(0, registered);
-        }
-        finally
-        {
-            Frames.Clear();
-            server.Kill();
-        }
+        using StandIn standIn = new StandIn();
+        int checkedConfig = -1, registered = -1;
+        MessageLogic.event_FinishCheckconfig += (a, b) => checkedConfig = a;
+        MessageLogic.event_EndAutoReg += (a, b) => registered = a;
+        Assert.True(Frames.RunUntil(() => registered != -1, 20f));
+        Assert.Equal(2, checkedConfig);
+        Assert.Equal(0, registered);
+        Assert.Equal(1, standIn.Logged("POST /REG_URL"));
     }
 
     [Fact]
     public void LoginIsRefusedOnAWrongPasswordWithTheServersText()
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
-        Process server = StartServer();
-        try
-        {
-            FirstScene.Load();
-            Frames.RunUntil(() => MessageLogic.IsStart);
-            string user = null, pwd = null;
-            Regest.Auto_Regest(MessageLogic.getInstance(), (type, result, u, p, sp, desc) => { user = u; pwd = p; });
-            Assert.True(Frames.RunUntil(() => user != null, 20f));
+        using StandIn standIn = new StandIn();
+        var (user, pwd) = standIn.Register();
+        string text = null;
+        MessageLogic.event_Login += (ret, p, desc) => text = desc;
+        Assert.Equal(5, standIn.Login(user, pwd + "x"));
+        Assert.False(string.IsNullOrEmpty(text));
+    }
 
-            int login = -1;
-            string text = null;
-            MessageLogic.event_Login += (ret, p, desc) => { login = ret; text = desc; };
-            MessageLogic.Login_server(user, pwd + "x");
-            Assert.True(Frames.RunUntil(() => login != -1, 20f));
-            Assert.Equal(5, login);
-            Assert.False(string.IsNullOrEmpty(text));
-        }
-        finally
-        {
-            Frames.Clear();
-            server.Kill();
-        }
+    [Fact]
+    public void LoginReachesTheHallAndASecondStartLogsInWithTheSavedAccount()
+    {
+        using StandIn standIn = new StandIn();
+        var (user, pwd) = standIn.LoggedIn();
+        Assert.Equal(user, Desk.Players[0].Userid);
+        Assert.NotEmpty(Room.RoomList);
+
+        int registrations = standIn.Logged("POST /REG_URL");
+        standIn.Stop();
+        standIn.Start();
+        Assert.True(Frames.RunUntil(() => MessageLogic.m_LoginState == 3, 20f));
+        Assert.Equal(2, standIn.Logged("<- 2_1"));
+        Assert.Equal(registrations, standIn.Logged("POST /REG_URL"));
+    }
+
+    [Fact]
+    public void KeepAliveRunsAndAKickFromAnotherDeviceClosesTheHall()
+    {
+        using StandIn standIn = new StandIn();
+        var (user, pwd) = standIn.LoggedIn();
+        Time.timeScale = 20f;
+        Assert.True(Frames.RunUntil(() => standIn.Logged("<- 100_1") >= 3, 10f));
+        Time.timeScale = 1f;
+
+        bool closed = false;
+        MessageLogic.event_DecodeMsg_2_2 += () => closed = true;
+        clientSocket other = new clientSocket(standIn.Host, 4002, 9);
+        other.SockConnect();
+        other.SendMessage(Login_1_1(user, pwd));
+        Assert.True(Frames.RunUntil(() => other.pre_Decode() is MessageDate m && m.ReadByte() == 3, 10f));
+        MessageDate kick = new MessageDate();
+        kick.InitMessageHead(1, 2, 1024, 0, 0);
+        kick.MessageSize = 3;
+        other.SendMessage(kick);
+        Assert.True(Frames.RunUntil(() => closed, 10f));
+        other.DisConnect();
+        Assert.False(MessageManage.IsConnected);
+
+        Assert.Equal(1, standIn.Login(user, pwd));
+    }
+
+    // The login message another device sends: account name and password hash.
+    static MessageDate Login_1_1(string user, string pwd)
+    {
+        MessageDate msg = new MessageDate();
+        msg.InitMessageHead(1, 1, 1024, 0, 0);
+        Encoding.UTF8.GetBytes(user).CopyTo(msg.MessageValue, 0);
+        Encoding.UTF8.GetBytes(MessageDate.JalrevexPwdMd5(pwd)).CopyTo(msg.MessageValue, 32);
+        msg.MessageSize = 200;
+        return msg;
     }
 }

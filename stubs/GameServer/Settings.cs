@@ -5,7 +5,7 @@ using System;
 
 class Settings
 {
-    public const string Host = "127.0.0.1";
+    public static string Host { get { return Get("host", "GAMESERVER_HOST", "127.0.0.1"); } }
 
     public int LoginPort = Get("login-port", "GAMESERVER_LOGIN_PORT", 4002);
     public int GamePort = Get("game-port", "GAMESERVER_GAME_PORT", 4003);

@@ -95,6 +95,7 @@ class WebServer
             uname = "guest" + guestCount;
         } while (hall.FindAccount(uname) != null);
         string pwd = hall.Rand.Next(100000, 1000000).ToString();
+        Console.WriteLine("trial account " + uname + " password " + pwd);
         return Json("uid", uname, "pwd", pwd, "nick", "游客" + guestCount, "sp", f["sp"] ?? "0",
             "sex", (guestCount % 2).ToString(), "head", (guestCount % 8).ToString());
     }
