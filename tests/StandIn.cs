@@ -50,6 +50,7 @@ public sealed class StandIn : IDisposable
     {
         ForgetEarlierScenes();
         ConfigManage.ClearConfigInfo();
+        Prefabs.AddAllScreens();
         MessageLogic.IsStart = false;
         FirstScene.Load();
         Frames.RunUntil(() => MessageLogic.IsStart);

@@ -211,10 +211,21 @@ namespace UnityEngine
         public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Prefs)); }
     }
 
-    // Loads the files under Resources/ beside the program (the game's src/Resources, copied to the output).
+    // Loads the files under Resources/ beside the program (the game's src/Resources, copied to the output),
+    // and the prefabs that Unity's editor would have built, as a host hands them over with AddPrefab.
     public static class Resources
     {
         public static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
+        private static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+
+        // The template is built inactive, so none of its components wakes; it leaves the scene, and
+        // each instance of it starts active, as an instance of a saved prefab does.
+        public static void AddPrefab(string path, GameObject template)
+        {
+            foreach (Transform t in template.GetComponentsInChildren<Transform>(true)) GameObject.all.Remove(t.gameObject);
+            template.isPrefab = true;
+            prefabs[path] = template;
+        }
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
 
@@ -222,6 +233,7 @@ namespace UnityEngine
 
         public static Object Load(string path, Type systemTypeInstance)
         {
+            if (prefabs.TryGetValue(path, out GameObject prefab)) return systemTypeInstance.IsInstanceOfType(prefab) ? prefab : null;
             string dir = Path.Combine(Root, Path.GetDirectoryName(path) ?? "");
             if (!Directory.Exists(dir)) return null;
             string file = Directory.GetFiles(dir, Path.GetFileName(path) + ".*").OrderBy(f => f).FirstOrDefault();

@@ -99,6 +99,7 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> all = new List<GameObject>();
         internal readonly List<Component> components = new List<Component>();
+        internal bool isPrefab;
         private bool selfActive = true;
         private readonly Transform tran;
 
@@ -261,6 +262,7 @@ namespace UnityEngine
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject copy = CopyObjects(parent, map);
             copy.name = name + "(Clone)";
+            if (isPrefab) copy.selfActive = true;
             foreach (KeyValuePair<Object, Object> pair in map.ToArray())
                 if (pair.Value is Component comp && !(comp is Transform)) Lifecycle.Remap(comp, map);
             if (copy.activeInHierarchy) copy.Activated();

@@ -1,0 +1,109 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+// The screens are prefabs made in Unity's editor and are not here. A test builds what a screen's prefab
+// holds: the screen's component on a panel, with a blank widget (or item) in each widget field that the
+// prefab fills in, and hands them to the engine stand-in under the path ResHelper.LoadUIFrm loads.
+public static class Prefabs
+{
+    const int ArrayLength = 8;
+
+    // Objects that screens find by path under themselves, with the widget each holds ("" is the
+    // screen's own object, for the components that sit beside the screen).
+    static readonly Dictionary<Type, (string path, Type widget)[]> Found = new Dictionary<Type, (string, Type)[]>
+    {
+        [typeof(UIFrmBG)] = new[] { ("root/lbNotice", typeof(UILabel)) },
+        [typeof(UIFrmSystem)] = new[] { ("Bottom/btnEmail/RedPoint", typeof(UISprite)), ("Bottom/btnFriends/RedPoint", typeof(UISprite)),
+            ("Progress/Ico", typeof(UISprite)), ("Progress/Label", typeof(UILabel)), ("", typeof(TCP_SaveGameObject)) },
+    };
+    const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+    public static void AddAllScreens()
+    {
+        foreach (Type t in typeof(UIFrmBase).Assembly.GetTypes().Where(t => typeof(UIFrmBase).IsAssignableFrom(t) && !t.IsAbstract))
+            Resources.AddPrefab("UIPrefabs/" + t, Build(t));
+        GameObject back = Template("backCollider", typeof(UIPanel));
+        GameObject sprite = new GameObject("sprite", typeof(UISprite), typeof(BoxCollider));
+        sprite.transform.parent = back.transform;
+        Resources.AddPrefab("UIPrefabs/backCollider", back);
+    }
+
+    static GameObject Template(string name, params Type[] types)
+    {
+        GameObject go = new GameObject(name);
+        go.SetActive(false);
+        foreach (Type t in types) go.AddComponent(t);
+        return go;
+    }
+
+    public static GameObject Build(Type screen)
+    {
+        GameObject go = Template(screen.Name, typeof(UIPanel), screen);
+        if (Found.TryGetValue(screen, out var found))
+            foreach (var (path, widget) in found)
+            {
+                Transform at = go.transform;
+                foreach (string part in path.Split('/', StringSplitOptions.RemoveEmptyEntries))
+                {
+                    Transform next = at.Find(part) ?? new GameObject(part).transform;
+                    next.parent = at;
+                    at = next;
+                }
+                at.gameObject.AddComponent(widget);
+            }
+        foreach (Component c in go.GetComponents<MonoBehaviour>()) Fill(c, 0);
+        return go;
+    }
+
+    // Puts a blank widget in each widget field that Unity would fill from the prefab and that is empty.
+    static void Fill(Component owner, int depth)
+    {
+        for (Type t = owner.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(UIFrmBase); t = t.BaseType)
+            foreach (FieldInfo f in t.GetFields(Fields))
+            {
+                if (f.IsInitOnly || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.GetValue(owner) != null && !(f.GetValue(owner) is IList l && l.Count == 0))
+                    continue;
+                // NGUI's own parts are named as NGUI names them (the input's "Label").
+                string name = t.Assembly == typeof(UIWidget).Assembly ? char.ToUpper(f.Name[0]) + f.Name.Substring(1) : f.Name;
+                object value = Blank(f.FieldType, name, owner.transform, depth);
+                if (value != null) f.SetValue(owner, value);
+            }
+    }
+
+    static object Blank(Type type, string name, Transform parent, int depth)
+    {
+        if (type.IsArray && IsWidget(type.GetElementType()))
+        {
+            Array arr = Array.CreateInstance(type.GetElementType(), ArrayLength);
+            for (int i = 0; i < ArrayLength; i++) arr.SetValue(Blank(type.GetElementType(), name + i, parent, depth), i);
+            return arr;
+        }
+        if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && IsWidget(type.GetGenericArguments()[0]))
+        {
+            IList list = (IList)Activator.CreateInstance(type);
+            for (int i = 0; i < ArrayLength; i++) list.Add(Blank(type.GetGenericArguments()[0], name + i, parent, depth));
+            return list;
+        }
+        // The program's own parts nest (screens in screens): two levels are built, NGUI's parts always.
+        bool own = type.Assembly == typeof(UIFrmBase).Assembly;
+        if (!IsWidget(type) || (own && depth >= 2)) return null;
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent;
+        if (type == typeof(GameObject)) return go;
+        if (type == typeof(Transform)) return go.transform;
+        if (typeof(UIFrmBase).IsAssignableFrom(type)) go.AddComponent<UIPanel>();
+        Component c = go.AddComponent(type);
+        if (!(c is Collider)) go.AddComponent<BoxCollider>();
+        Fill(c, own ? depth + 1 : depth);
+        return c;
+    }
+
+    static bool IsWidget(Type t)
+    {
+        return t == typeof(GameObject) || (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract);
+    }
+}
