@@ -19,6 +19,7 @@ public static class Prefabs
         [typeof(UIFrmBG)] = new[] { ("root/lbNotice", typeof(UILabel)) },
         [typeof(UIFrmSystem)] = new[] { ("Bottom/btnEmail/RedPoint", typeof(UISprite)), ("Bottom/btnFriends/RedPoint", typeof(UISprite)),
             ("Progress/Ico", typeof(UISprite)), ("Progress/Label", typeof(UILabel)), ("", typeof(TCP_SaveGameObject)) },
+        [typeof(UIFrmBank)] = new[] { ("btnExchange/animation/back/root/Background", typeof(UISprite)), ("btnExchange/animation/back/Label", typeof(UILabel)) },
     };
     const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
@@ -91,7 +92,8 @@ public static class Prefabs
         // The program's own parts nest (screens in screens): two levels are built, NGUI's parts always.
         bool own = type.Assembly == typeof(UIFrmBase).Assembly;
         if (!IsWidget(type) || (own && depth >= 2)) return null;
-        GameObject go = new GameObject(name);
+        // A field's object may already hold children that the screen finds by path (Found).
+        GameObject go = parent.Find(name) != null ? parent.Find(name).gameObject : new GameObject(name);
         go.transform.parent = parent;
         if (type == typeof(GameObject)) return go;
         if (type == typeof(Transform)) return go.transform;

@@ -14,7 +14,8 @@ class Account
     public string Signature = string.Empty;
     public ulong Phone;
 
-    public long[] Coins = new long[7];      // coin0..coin6 as 1_1/2_1/3_5 carry them (coin6 = bank)
+    public string BankPwdMd5;               // null until 2_31 sets one
+    public long[] Coins = new long[7];      // coin0..coin6 as 1_1/2_1/3_5 carry them (coin2 = bank)
     public long Win, Lose;
     public int GameWin, GameLose;
     public int Score;                       // 2_81

@@ -72,7 +72,7 @@ class LoginHandlers
         reply.WriteDate(account.LoginDays);
         reply.WriteDate((byte)account.Sp);
         reply.WriteDate(0);                     // bank minimum
-        reply.WriteDate((byte)0);               // no bank password
+        reply.WriteDate((byte)(account.BankPwdMd5 != null ? 1 : 0));
         reply.WriteDate(0);                     // vip level
         reply.WriteDate((byte)0);
         reply.WriteDate((byte)0);
