@@ -19,6 +19,7 @@ public static class Prefabs
         [typeof(UIFrmBG)] = new[] { ("root/lbNotice", typeof(UILabel)) },
         [typeof(UIFrmSystem)] = new[] { ("Bottom/btnEmail/RedPoint", typeof(UISprite)), ("Bottom/btnFriends/RedPoint", typeof(UISprite)),
             ("Progress/Ico", typeof(UISprite)), ("Progress/Label", typeof(UILabel)), ("", typeof(TCP_SaveGameObject)) },
+        [typeof(UIFrmDailyCheck)] = new[] { ("jiandao", typeof(BoxCollider)), ("jiandao/animation/back/Background", typeof(UISprite)) },
     };
     const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
@@ -91,7 +92,8 @@ public static class Prefabs
         // The program's own parts nest (screens in screens): two levels are built, NGUI's parts always.
         bool own = type.Assembly == typeof(UIFrmBase).Assembly;
         if (!IsWidget(type) || (own && depth >= 2)) return null;
-        GameObject go = new GameObject(name);
+        // A widget field may name an object that the table of found paths has built already.
+        GameObject go = parent.Find(name)?.gameObject ?? new GameObject(name);
         go.transform.parent = parent;
         if (type == typeof(GameObject)) return go;
         if (type == typeof(Transform)) return go.transform;

@@ -15,6 +15,7 @@ class Program
         MessageServer game = new MessageServer(hall, "game");
         new GameHandlers(hall, game);
         WebServer web = new WebServer(hall, new ConfigFiles(settings.ConfigDir));
+        new RewardRoutes(hall, web);
 
         login.Start(settings.LoginPort);
         game.Start(settings.GamePort);
