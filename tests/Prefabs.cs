@@ -75,6 +75,15 @@ public static class Prefabs
             }
     }
 
+    // A screen whose prefab holds more items in an array field than a blank array has (e.g. 15 rows).
+    public static void Fill(Component screen, string field, int length)
+    {
+        FieldInfo f = screen.GetType().GetField(field, Fields);
+        Array arr = Array.CreateInstance(f.FieldType.GetElementType(), length);
+        for (int i = 0; i < length; i++) arr.SetValue(Blank(f.FieldType.GetElementType(), field + i, screen.transform, 1), i);
+        f.SetValue(screen, arr);
+    }
+
     static object Blank(Type type, string name, Transform parent, int depth)
     {
         if (type.IsArray && IsWidget(type.GetElementType()))

@@ -36,9 +36,7 @@ public class RewardTests
         long coins = CoinsOnServer(standIn);
 
         UIFrmDailyCheck daily = UIManage.Self.GetFrm<UIFrmDailyCheck>();
-        // The screen holds a label for each of the 13 rules.
-        typeof(UIFrmDailyCheck).GetField("Rewardrules", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-            .SetValue(daily, Enumerable.Range(0, 13).Select(i => new GameObject("rule" + i).AddComponent<UILabel>()).ToArray());
+        Prefabs.Fill(daily, "Rewardrules", 13);
         loginPrize.btnClose();
         Assert.True(daily.Visible);
         daily.Clike_qianDao();
@@ -54,5 +52,23 @@ public class RewardTests
         Frames.Run(10);
         Assert.Equal(coins + Room.signin_reward[0].reward, CoinsOnServer(standIn));
         Assert.Equal(1, Room.signin_reward[0].continue_day);
+    }
+
+    [Fact]
+    public void RanksListTheAccountsByCoinsDiamondsAndCharm()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        Assert.True(Frames.RunUntil(() => Room.rangk.Count == 3, 10f));
+        UIFrmPaiHang ranks = UIManage.Self.GetFrm<UIFrmPaiHang>();
+        Prefabs.Fill(ranks, "myPaiHangItem", 15);
+        UIManage.Self.GetFrm<UIFrmSystem>().sm_PaiHang_click();
+
+        // The trial account of the first start and this one, each with the new account's coins.
+        Rank_New coins = Room.rangk.Single(r => r.data.type == "1");
+        Assert.Equal(2, coins.data.list.Length);
+        Assert.Equal(Desk.Players[0].m_Coin0.ToString(), coins.data.list[0].str);
+        Assert.Equal(coins.data.user_rowno, ranks.transform.Find("myrank").GetComponent<UILabel>().text);
+        Assert.Equal(RankStore.FindList(Room.rangk.IndexOf(coins)).Count, 2);
     }
 }
