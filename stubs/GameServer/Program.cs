@@ -16,6 +16,7 @@ class Program
         new GameHandlers(hall, game);
         WebServer web = new WebServer(hall, new ConfigFiles(settings.ConfigDir));
         new RewardRoutes(hall, web);
+        new RedPacketHandlers(hall, game, web);
 
         login.Start(settings.LoginPort);
         game.Start(settings.GamePort);

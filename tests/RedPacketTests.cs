@@ -1,0 +1,37 @@
+using UnityEngine;
+using Xunit;
+
+// Red packets: sent from the hall's red packet screen, pushed to the players in the room, grabbed.
+public class RedPacketTests
+{
+    [Fact]
+    public void ARedPacketSentIsPushedAndGrabbedAndAnEmptyOneGivesNothing()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        Assert.True(Frames.RunUntil(() => Desk.Players[0].Hongbzx.Hong_coin_min > 0, 10f));
+        UIManage.Self.GetFrm<UIFrmSystem>();
+        long coins = RewardTests.CoinsOnServer(standIn);
+
+        UIfrmFHongB send = UIManage.Self.GetFrm<UIfrmFHongB>();
+        send.Show(0, "4");
+        send.transform.Find("Jinbi").GetComponent<UILabel>().text = "2000";
+        send.transform.Find("RenNum").GetComponent<UILabel>().text = "1";
+        send.sm_ok_click();
+        Assert.True(Frames.RunUntil(() => Room.DQHong.Count == 1, 10f));
+        Assert.Equal(coins - 2000, Desk.Players[0].m_Coin0);
+        Assert.Equal(coins - 2000, RewardTests.CoinsOnServer(standIn));
+
+        UIFrmCHB open = UIManage.Self.GetFrm<UIFrmCHB>();
+        open.sm_chaiJ();
+        UILabel share = open.transform.Find("Jinbi").GetComponent<UILabel>();
+        Assert.True(Frames.RunUntil(() => share.text == "2000", 10f));
+        Assert.Empty(Room.DQHong);
+        Assert.Equal(coins, RewardTests.CoinsOnServer(standIn));
+
+        // Its one share is gone: a second grab gets nothing.
+        open.sm_chaiJ();
+        Assert.True(Frames.RunUntil(() => standIn.Logged("-> 6_30") == 2, 10f));
+        Assert.Equal(coins, RewardTests.CoinsOnServer(standIn));
+    }
+}
