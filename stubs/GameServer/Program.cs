@@ -17,6 +17,7 @@ class Program
         WebServer web = new WebServer(hall, new ConfigFiles(settings.ConfigDir));
         new RewardRoutes(hall, web);
         new RedPacketHandlers(hall, game, web);
+        new PrizeRoutes(hall, web);
 
         login.Start(settings.LoginPort);
         game.Start(settings.GamePort);
