@@ -20,6 +20,7 @@ public static class Prefabs
         [typeof(UIFrmSystem)] = new[] { ("Bottom/btnEmail/RedPoint", typeof(UISprite)), ("Bottom/btnFriends/RedPoint", typeof(UISprite)),
             ("Progress/Ico", typeof(UISprite)), ("Progress/Label", typeof(UILabel)), ("", typeof(TCP_SaveGameObject)) },
         [typeof(UIFrmBank)] = new[] { ("btnExchange/animation/back/root/Background", typeof(UISprite)), ("btnExchange/animation/back/Label", typeof(UILabel)) },
+        [typeof(UIFrmDailyCheck)] = new[] { ("jiandao", typeof(BoxCollider)), ("jiandao/animation/back/Background", typeof(UISprite)) },
     };
     const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
@@ -75,6 +76,15 @@ public static class Prefabs
             }
     }
 
+    // A screen whose prefab holds more items in an array field than a blank array has (e.g. 15 rows).
+    public static void Fill(Component screen, string field, int length)
+    {
+        FieldInfo f = screen.GetType().GetField(field, Fields);
+        Array arr = Array.CreateInstance(f.FieldType.GetElementType(), length);
+        for (int i = 0; i < length; i++) arr.SetValue(Blank(f.FieldType.GetElementType(), field + i, screen.transform, 1), i);
+        f.SetValue(screen, arr);
+    }
+
     static object Blank(Type type, string name, Transform parent, int depth)
     {
         if (type.IsArray && IsWidget(type.GetElementType()))
@@ -92,8 +102,8 @@ public static class Prefabs
         // The program's own parts nest (screens in screens): two levels are built, NGUI's parts always.
         bool own = type.Assembly == typeof(UIFrmBase).Assembly;
         if (!IsWidget(type) || (own && depth >= 2)) return null;
-        // A field's object may already hold children that the screen finds by path (Found).
-        GameObject go = parent.Find(name) != null ? parent.Find(name).gameObject : new GameObject(name);
+        // A widget field may name an object that the table of found paths has built already.
+        GameObject go = parent.Find(name)?.gameObject ?? new GameObject(name);
         go.transform.parent = parent;
         if (type == typeof(GameObject)) return go;
         if (type == typeof(Transform)) return go.transform;

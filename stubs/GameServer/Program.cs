@@ -16,6 +16,9 @@ class Program
         new GameHandlers(hall, game);
         new MoneyHandlers(hall, game);
         WebServer web = new WebServer(hall, new ConfigFiles(settings.ConfigDir));
+        new RewardRoutes(hall, web);
+        new RedPacketHandlers(hall, game, web);
+        new PrizeRoutes(hall, web);
 
         login.Start(settings.LoginPort);
         game.Start(settings.GamePort);
