@@ -70,4 +70,83 @@ public class MoneyTests
         Assert.Equal(1000, Me.m_Coin2);
         Assert.Equal(coins - 1000, Me.m_Coin0);
     }
+
+    // The shop's item of the given shop item id, as the shop screen lists it on the tab of the shop.
+    static UIShopItem ShopItem(int shopid, int itemid)
+    {
+        if (UI.GetFrmState<UIFrmShop>() != 1) UI.GetFrm<UIFrmSystem>().sm_shop_click();
+        Assert.True(Frames.RunUntil(() => !Widget<bool>(UI.GetFrm<UIFrmShop>(), "IsShowing"), 10f));
+        UIToggle[] tabs = Widget<UIToggle[]>(UI.GetFrm<UIFrmShop>(), "UIShopType");
+        for (int i = 0; i < tabs.Length; i++) tabs[i].value = i == shopid - 1;
+        UI.GetFrm<UIFrmShop>().OnCheck();
+        var items = Widget<System.Collections.Generic.List<UIShopItem>>(UI.GetFrm<UIFrmShop>(), "itemList");
+        Assert.True(Frames.RunUntil(() => items.Exists(i => Widget<ShopItem>(i, "shopItem").Itemid == itemid), 10f));
+        return items.Find(i => Widget<ShopItem>(i, "shopItem").Itemid == itemid);
+    }
+
+    [Fact]
+    public void ShopBuysAnItemThatTheBagThenHolds()
+    {
+        using StandIn standIn = new StandIn();
+        var (user, pwd) = standIn.LoggedIn();
+        long diamonds = Me.m_Coin1;
+        BuyInShop(20, 2);
+        UILabel result = Widget<UILabel>(UI.GetFrm<UIFrmBuyResult>(), "lbName");
+        Assert.True(Frames.RunUntil(() => result.text == "自行车  x2", 10f));
+
+        Assert.Equal(1, standIn.Login(user, pwd));
+        Assert.True(Frames.RunUntil(() => Me.Bag.FindItem(20) != null, 10f));
+        Assert.Equal(2, Me.Bag.FindItem(20).Count);
+        Assert.Equal(diamonds - 40, Me.m_Coin1);
+    }
+
+    static void BuyInShop(int itemid, int count)
+    {
+        ShopItem(1, itemid).BtnBuy_OnClick();
+        UIFrmShopBuyItem buy = UI.GetFrm<UIFrmShopBuyItem>();
+        Widget<UIInput>(buy, "InputCount").value = count.ToString();
+        buy.sm_On_Change();
+        buy.btnBuyItem();
+    }
+
+    static void Exchange(int diamonds)
+    {
+        UI.GetFrm<UIFrmSystem>().Sm_click_ledou();
+        UIFrmExchange exchange = UI.GetFrm<UIFrmExchange>();
+        Widget<UIInput>(exchange, "InputCount").value = diamonds.ToString();
+        exchange.sm_On_Change();
+        exchange.btnBuyItem();
+    }
+
+    [Fact]
+    public void ExchangeTurnsDiamondsIntoCoins()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        long coins = Me.m_Coin0, diamonds = Me.m_Coin1;
+        Exchange(30);
+        Assert.True(Frames.RunUntil(() => Me.m_Coin1 == diamonds - 30, 10f));
+        Assert.Equal(coins + 30, Me.m_Coin0);
+        Assert.Equal("金豆  x30", Widget<UILabel>(UI.GetFrm<UIFrmBuyResult>(), "lbName").text);
+    }
+
+    // The web buy leaves the program's own diamond count as it was: buys beyond what the stand-in holds are refused.
+    [Fact]
+    public void BuysBeyondTheBalanceAreRefusedWithTheStandInsText()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        long diamonds = Me.m_Coin1;
+        BuyInShop(20, 2);
+        UILabel result = Widget<UILabel>(UI.GetFrm<UIFrmBuyResult>(), "lbName");
+        Assert.True(Frames.RunUntil(() => result.text == "自行车  x2", 10f));
+        BuyInShop(20, 4);
+        UILabel tip = Widget<UILabel>(UI.GetFrm<AllSuccesTips>(), "lbtip");
+        Assert.True(Frames.RunUntil(() => tip.text == "余额不足", 10f));
+        Assert.False(UI.GetFrm<UIFrmShopBuyItem>().gameObject.activeSelf);
+        Exchange((int)diamonds);
+        UILabel exchangeResult = Widget<UILabel>(UI.GetFrm<UIFrmExchange>(), "lbResult");
+        Assert.True(Frames.RunUntil(() => exchangeResult.text == "余额不足", 10f));
+        Assert.Equal(diamonds, Me.m_Coin1);
+    }
 }

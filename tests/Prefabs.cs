@@ -19,7 +19,14 @@ public static class Prefabs
         [typeof(UIFrmBG)] = new[] { ("root/lbNotice", typeof(UILabel)) },
         [typeof(UIFrmSystem)] = new[] { ("Bottom/btnEmail/RedPoint", typeof(UISprite)), ("Bottom/btnFriends/RedPoint", typeof(UISprite)),
             ("Progress/Ico", typeof(UISprite)), ("Progress/Label", typeof(UILabel)), ("", typeof(TCP_SaveGameObject)) },
+        [typeof(UIFrmShop)] = new[] { ("itemRoot", typeof(UIScrollView)) },
         [typeof(UIFrmBank)] = new[] { ("btnExchange/animation/back/root/Background", typeof(UISprite)), ("btnExchange/animation/back/Label", typeof(UILabel)) },
+    };
+    // The layer a screen's prefab puts it on (UIFrmBase.uilayer) where it is not the default Game layer:
+    // a screen hides the others of its layer when shown.
+    static readonly Dictionary<Type, UILayer> Layers = new Dictionary<Type, UILayer>
+    {
+        [typeof(UIFrmShopBuyItem)] = UILayer.Oper, [typeof(UIFrmBuyResult)] = UILayer.MsgBox, [typeof(AllSuccesTips)] = UILayer.OptTop,
     };
     const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
@@ -57,6 +64,8 @@ public static class Prefabs
                 at.gameObject.AddComponent(widget);
             }
         foreach (Component c in go.GetComponents<MonoBehaviour>()) Fill(c, 0);
+        if (Layers.TryGetValue(screen, out UILayer layer))
+            typeof(UIFrmBase).GetField("uilayer", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(go.GetComponent(screen), layer);
         return go;
     }
 

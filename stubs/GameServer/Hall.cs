@@ -7,6 +7,7 @@ using System.Linq;
 class Hall
 {
     public const int NewAccountCoins = 5000;
+    public const int NewAccountDiamonds = 100;  // coin1, what the shop sells for
     public const int ReliefLimit = 100;         // coin0 + coin2 below this may ask for relief
     public const int ReliefAmount = 2000;
     public const int ReliefTimes = 3;           // per day
@@ -59,6 +60,7 @@ class Hall
         account.Head = head;
         account.Uid = nextUid++;
         account.Coins[0] = NewAccountCoins;
+        account.Coins[1] = NewAccountDiamonds;
         Accounts.Add(account.Uname, account);
         return account;
     }

@@ -8,7 +8,7 @@ using System.Xml;
 class MoneyHandlers
 {
     readonly MessageServer server;
-    public readonly Dictionary<int, ShopPrice> Shop = new Dictionary<int, ShopPrice>();    // shop item id -> price
+    public readonly Dictionary<int, ShopPrice> Shop = new Dictionary<int, ShopPrice>();    // shop item id -> price (game/shop)
 
     public class ShopPrice
     {

@@ -14,8 +14,9 @@ class Program
         new LoginHandlers(hall, login);
         MessageServer game = new MessageServer(hall, "game");
         new GameHandlers(hall, game);
-        new MoneyHandlers(hall, game);
+        MoneyHandlers money = new MoneyHandlers(hall, game);
         WebServer web = new WebServer(hall, new ConfigFiles(settings.ConfigDir));
+        new MoneyRoutes(hall, web, money);
 
         login.Start(settings.LoginPort);
         game.Start(settings.GamePort);

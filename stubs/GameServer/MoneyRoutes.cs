@@ -1,0 +1,62 @@
+// Stand-in for the game's servers: the web calls of the account and money jobs (shop, bag, bank
+// transfer, profile, head images, phone registration, recharge), answered from the accounts' state.
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Linq;
+using System.Text.Json;
+
+class MoneyRoutes
+{
+    readonly Hall hall;
+    readonly MoneyHandlers money;
+
+    public MoneyRoutes(Hall hall, WebServer web, MoneyHandlers money)
+    {
+        this.hall = hall;
+        this.money = money;
+        web.Routes["/URL_BuyItemNew"] = BuyItem;
+    }
+
+    // The account of the uid and password hash a request carries (arr1/arr3 or uid/pwdmd5).
+    Account Find(string uid, string pwdMd5)
+    {
+        return hall.Accounts.Values.FirstOrDefault(a => a.Uid.ToString() == uid && (pwdMd5 == null || a.PwdMd5 == pwdMd5.ToLower()));
+    }
+
+    static string Json(object value)
+    {
+        return JsonSerializer.Serialize(value);
+    }
+
+    // sig-A arr0 2: the bag -> {result, msg, arr8 [{tid, tcount}]}
+    // sig-A arr0 1: buy arr8 x shop item arr7 paid in coin type arr9 -> {result, msg, arr8 {tid, tcount, coin_type}}
+    // sig-B (platform 11): buy arr8 x shop item arr7 paid in diamonds (coin1) -> {status, info, data {tid, tcount}}
+    string BuyItem(NameValueCollection f)
+    {
+        Account account = Find(f["arr1"], f["arr3"]);
+        bool sigA = f["arr0"] != null;
+        if (account == null)
+            return sigA ? Json(new { result = "1", msg = "用户不存在" }) : Json(new { status = "1", info = "用户不存在" });
+        if (f["arr0"] == "2")
+            return Json(new { result = "0", msg = "", arr8 = account.Items.Select(i => new { tid = i.Key.ToString(), tcount = i.Value.ToString() }).ToArray() });
+        int itemid = int.Parse(f["arr7"] ?? "0"), num = int.Parse(f["arr8"] ?? "0");
+        int coinType = sigA ? int.Parse(f["arr9"] ?? "0") : 1;
+        MoneyHandlers.ShopPrice price;
+        string refused = null;
+        if (!money.Shop.TryGetValue(itemid, out price) || num <= 0 || coinType < 0 || coinType > 6)
+            refused = "没有这个商品";
+        else if (account.Coins[coinType] < price.CoinVal * num)
+            refused = "余额不足";
+        else
+        {
+            account.Coins[coinType] -= price.CoinVal * num;
+            MoneyHandlers.Give(account, price.Srcid, (long)price.SrcNum * num);
+        }
+        if (sigA)
+            return Json(new { result = refused == null ? "0" : "1", msg = refused ?? "购买成功",
+                arr8 = new { tid = itemid.ToString(), tcount = num.ToString(), coin_type = coinType.ToString() } });
+        return Json(new { status = refused == null ? "0" : "1", info = refused ?? "购买成功",
+            data = new { tid = itemid.ToString(), tcount = num.ToString() } });
+    }
+}
