@@ -90,7 +90,7 @@ public class MoneyTests
         using StandIn standIn = new StandIn();
         var (user, pwd) = standIn.LoggedIn();
         long diamonds = Me.m_Coin1;
-        BuyInShop(20, 2);
+        BuyInShop(1, 20, 2);
         UILabel result = Widget<UILabel>(UI.GetFrm<UIFrmBuyResult>(), "lbName");
         Assert.True(Frames.RunUntil(() => result.text == "自行车  x2", 10f));
 
@@ -100,9 +100,9 @@ public class MoneyTests
         Assert.Equal(diamonds - 40, Me.m_Coin1);
     }
 
-    static void BuyInShop(int itemid, int count)
+    static void BuyInShop(int shopid, int itemid, int count)
     {
-        ShopItem(1, itemid).BtnBuy_OnClick();
+        ShopItem(shopid, itemid).BtnBuy_OnClick();
         UIFrmShopBuyItem buy = UI.GetFrm<UIFrmShopBuyItem>();
         Widget<UIInput>(buy, "InputCount").value = count.ToString();
         buy.sm_On_Change();
@@ -137,10 +137,10 @@ public class MoneyTests
         using StandIn standIn = new StandIn();
         standIn.LoggedIn();
         long diamonds = Me.m_Coin1;
-        BuyInShop(20, 2);
+        BuyInShop(1, 20, 2);
         UILabel result = Widget<UILabel>(UI.GetFrm<UIFrmBuyResult>(), "lbName");
         Assert.True(Frames.RunUntil(() => result.text == "自行车  x2", 10f));
-        BuyInShop(20, 4);
+        BuyInShop(1, 20, 4);
         UILabel tip = Widget<UILabel>(UI.GetFrm<AllSuccesTips>(), "lbtip");
         Assert.True(Frames.RunUntil(() => tip.text == "余额不足", 10f));
         Assert.False(UI.GetFrm<UIFrmShopBuyItem>().gameObject.activeSelf);
@@ -148,5 +148,23 @@ public class MoneyTests
         UILabel exchangeResult = Widget<UILabel>(UI.GetFrm<UIFrmExchange>(), "lbResult");
         Assert.True(Frames.RunUntil(() => exchangeResult.text == "余额不足", 10f));
         Assert.Equal(diamonds, Me.m_Coin1);
+    }
+
+    [Fact]
+    public void BagUsesAnItemBought()
+    {
+        using StandIn standIn = new StandIn();
+        var (user, pwd) = standIn.LoggedIn();
+        BuyInShop(2, 1, 2);
+        Assert.True(Frames.RunUntil(() => standIn.Logged("POST /URL_BuyItemNew") == 1, 10f));
+        Assert.Equal(1, standIn.Login(user, pwd));
+        Assert.True(Frames.RunUntil(() => Me.Bag.FindItem(1) != null, 10f));
+
+        UI.GetFrm<UIFrmSystem>().sm_bag_click();
+        UIFrmPlayerinfo bag = UI.GetFrm<UIFrmPlayerinfo>();
+        Widget<System.Collections.Generic.List<UIBagItem>>(bag, "ListBagItem").Find(i => i.mItemSrc.Srcid == 1).SelectItem();
+        bag.btnUseOnClick();
+        Assert.True(Frames.RunUntil(() => Me.Bag.FindItem(1).Count == 1, 10f));
+        Assert.True(Frames.RunUntil(() => standIn.Logged("<- 3_5") == 3, 10f));
     }
 }

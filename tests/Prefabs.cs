@@ -20,6 +20,7 @@ public static class Prefabs
         [typeof(UIFrmSystem)] = new[] { ("Bottom/btnEmail/RedPoint", typeof(UISprite)), ("Bottom/btnFriends/RedPoint", typeof(UISprite)),
             ("Progress/Ico", typeof(UISprite)), ("Progress/Label", typeof(UILabel)), ("", typeof(TCP_SaveGameObject)) },
         [typeof(UIFrmShop)] = new[] { ("itemRoot", typeof(UIScrollView)) },
+        [typeof(UIBagItem)] = new[] { ("", typeof(UIPlayAnimation)) },
         [typeof(UIFrmBank)] = new[] { ("btnExchange/animation/back/root/Background", typeof(UISprite)), ("btnExchange/animation/back/Label", typeof(UILabel)) },
     };
     // The layer a screen's prefab puts it on (UIFrmBase.uilayer) where it is not the default Game layer:
@@ -51,7 +52,16 @@ public static class Prefabs
     public static GameObject Build(Type screen)
     {
         GameObject go = Template(screen.Name, typeof(UIPanel), screen);
-        if (Found.TryGetValue(screen, out var found))
+        AddFound(go, screen);
+        foreach (Component c in go.GetComponents<MonoBehaviour>()) Fill(c, 0);
+        if (Layers.TryGetValue(screen, out UILayer layer))
+            typeof(UIFrmBase).GetField("uilayer", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(go.GetComponent(screen), layer);
+        return go;
+    }
+
+    static void AddFound(GameObject go, Type owner)
+    {
+        if (Found.TryGetValue(owner, out var found))
             foreach (var (path, widget) in found)
             {
                 Transform at = go.transform;
@@ -63,10 +73,6 @@ public static class Prefabs
                 }
                 at.gameObject.AddComponent(widget);
             }
-        foreach (Component c in go.GetComponents<MonoBehaviour>()) Fill(c, 0);
-        if (Layers.TryGetValue(screen, out UILayer layer))
-            typeof(UIFrmBase).GetField("uilayer", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(go.GetComponent(screen), layer);
-        return go;
     }
 
     // Puts a blank widget in each widget field that Unity would fill from the prefab and that is empty.
@@ -107,6 +113,7 @@ public static class Prefabs
         if (type == typeof(GameObject)) return go;
         if (type == typeof(Transform)) return go.transform;
         if (typeof(UIFrmBase).IsAssignableFrom(type)) go.AddComponent<UIPanel>();
+        AddFound(go, type);
         Component c = go.AddComponent(type);
         if (!(c is Collider)) go.AddComponent<BoxCollider>();
         Fill(c, own ? depth + 1 : depth);
