@@ -19,8 +19,16 @@ public static class Prefabs
         [typeof(UIFrmBG)] = new[] { ("root/lbNotice", typeof(UILabel)) },
         [typeof(UIFrmSystem)] = new[] { ("Bottom/btnEmail/RedPoint", typeof(UISprite)), ("Bottom/btnFriends/RedPoint", typeof(UISprite)),
             ("Progress/Ico", typeof(UISprite)), ("Progress/Label", typeof(UILabel)), ("", typeof(TCP_SaveGameObject)) },
+        [typeof(UIFrmShop)] = new[] { ("itemRoot", typeof(UIScrollView)) },
+        [typeof(UIBagItem)] = new[] { ("", typeof(UIPlayAnimation)) },
         [typeof(UIFrmBank)] = new[] { ("btnExchange/animation/back/root/Background", typeof(UISprite)), ("btnExchange/animation/back/Label", typeof(UILabel)) },
         [typeof(UIFrmDailyCheck)] = new[] { ("jiandao", typeof(BoxCollider)), ("jiandao/animation/back/Background", typeof(UISprite)) },
+    };
+    // The layer a screen's prefab puts it on (UIFrmBase.uilayer) where it is not the default Game layer:
+    // a screen hides the others of its layer when shown.
+    static readonly Dictionary<Type, UILayer> Layers = new Dictionary<Type, UILayer>
+    {
+        [typeof(UIFrmShopBuyItem)] = UILayer.Oper, [typeof(UIFrmBuyResult)] = UILayer.MsgBox, [typeof(AllSuccesTips)] = UILayer.OptTop,
     };
     const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
@@ -45,7 +53,16 @@ public static class Prefabs
     public static GameObject Build(Type screen)
     {
         GameObject go = Template(screen.Name, typeof(UIPanel), screen);
-        if (Found.TryGetValue(screen, out var found))
+        AddFound(go, screen);
+        foreach (Component c in go.GetComponents<MonoBehaviour>()) Fill(c, 0);
+        if (Layers.TryGetValue(screen, out UILayer layer))
+            typeof(UIFrmBase).GetField("uilayer", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(go.GetComponent(screen), layer);
+        return go;
+    }
+
+    static void AddFound(GameObject go, Type owner)
+    {
+        if (Found.TryGetValue(owner, out var found))
             foreach (var (path, widget) in found)
             {
                 Transform at = go.transform;
@@ -57,8 +74,6 @@ public static class Prefabs
                 }
                 at.gameObject.AddComponent(widget);
             }
-        foreach (Component c in go.GetComponents<MonoBehaviour>()) Fill(c, 0);
-        return go;
     }
 
     // Puts a blank widget in each widget field that Unity would fill from the prefab and that is empty.
@@ -108,6 +123,7 @@ public static class Prefabs
         if (type == typeof(GameObject)) return go;
         if (type == typeof(Transform)) return go.transform;
         if (typeof(UIFrmBase).IsAssignableFrom(type)) go.AddComponent<UIPanel>();
+        AddFound(go, type);
         Component c = go.AddComponent(type);
         if (!(c is Collider)) go.AddComponent<BoxCollider>();
         Fill(c, own ? depth + 1 : depth);

@@ -14,11 +14,12 @@ class Program
         new LoginHandlers(hall, login);
         MessageServer game = new MessageServer(hall, "game");
         new GameHandlers(hall, game);
-        new MoneyHandlers(hall, game);
+        MoneyHandlers money = new MoneyHandlers(hall, game);
         WebServer web = new WebServer(hall, new ConfigFiles(settings.ConfigDir));
         new RewardRoutes(hall, web);
         new RedPacketHandlers(hall, game, web);
         new PrizeRoutes(hall, web);
+        new MoneyRoutes(hall, web, money);
 
         login.Start(settings.LoginPort);
         game.Start(settings.GamePort);
