@@ -18,6 +18,7 @@ class Program
         new RewardRoutes(hall, web);
         new RedPacketHandlers(hall, game, web);
         new PrizeRoutes(hall, web);
+        new FriendRoutes(hall, web);
 
         login.Start(settings.LoginPort);
         game.Start(settings.GamePort);

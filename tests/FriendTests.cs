@@ -1,0 +1,72 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Friends, the mailbox and gifts between two accounts of the stand-in.
+public class FriendTests
+{
+    static T Part<T>(Component screen, string name) where T : Component
+    {
+        return screen.transform.Find(name).GetComponent<T>();
+    }
+
+    static void Mailbox(StandIn standIn)
+    {
+        int lists = standIn.Logged("POST /URL_Tool_gift_list");
+        GameWWW.GiftoperNew();
+        Assert.True(Frames.RunUntil(() => standIn.Logged("POST /URL_Tool_gift_list") > lists, 10f));
+        Frames.Run(10);
+    }
+
+    [Fact]
+    public void AFriendRequestAcceptedShowsInTheListAndARefusedOneDoesNot()
+    {
+        using StandIn standIn = new StandIn();
+        var b = standIn.LoggedIn();
+        int bUid = Desk.Players[0].Uid;
+        var c = standIn.LoggedIn();
+        int cUid = Desk.Players[0].Uid;
+        standIn.LoggedIn();
+        int aUid = Desk.Players[0].Uid;
+
+        // A finds B by id and asks; then asks C.
+        CtrlTips tips = UIManage.Self.GetFrm<CtrlTips>();
+        AddUid add = Part<AddUid>(tips, "myadduid");
+        foreach (int uid in new[] { bUid, cUid })
+        {
+            tips.ShowAddUid();
+            Part<UIInput>(add, "input").value = uid.ToString();
+            add.sm_click_find();
+            Assert.True(Frames.RunUntil(() => Part<Transform>(add, "btnadd").gameObject.activeSelf, 10f));
+            add.sm_click_add();
+            Part<Confirm>(tips, "myConfirm").sm_click_yes();
+        }
+        Assert.True(Frames.RunUntil(() => standIn.Logged("POST /URL_Friend") == 4, 10f));
+
+        // B accepts from the mailbox, C refuses.
+        foreach (var (who, yes) in new[] { (b, true), (c, false) })
+        {
+            Assert.Equal(1, standIn.Login(who.user, who.pwd));
+            Assert.True(Frames.RunUntil(() => MessageLogic.m_LoginState == 3, 10f));
+            Mailbox(standIn);
+            giftinfoNew request = GiftList_New.ListgiftinfoNew.Single();
+            Assert.Equal(aUid.ToString(), request.senduserid);
+            tips.ShowGiftTip(request);
+            GiftTip tip = Part<GiftTip>(tips, "myGiftTip");
+            int answers = standIn.Logged("POST /URL_lbs_game_1_new");
+            if (yes) tip.Sm_clicl_Tongyi(); else tip.Sm_clicl_NOTongyi();
+            Assert.True(Frames.RunUntil(() => standIn.Logged("POST /URL_lbs_game_1_new") > answers, 10f));
+            Mailbox(standIn);
+            Assert.Empty(GiftList_New.ListgiftinfoNew);
+        }
+
+        // The friend list of each: A has B only.
+        Assert.Equal(1, standIn.Login(c.user, c.pwd));
+        UIManage.Self.GetFrm<UIFrmMyFriend>().Show();
+        Assert.True(Frames.RunUntil(() => dataStore.json.Count == 1 && dataStore.json[0].data.count == "0", 10f));
+        Assert.Equal(1, standIn.Login(b.user, b.pwd));
+        UIManage.Self.GetFrm<UIFrmMyFriend>().Show();
+        Assert.True(Frames.RunUntil(() => dataStore.json.Count == 1 && dataStore.json[0].data.count == "1", 10f));
+        Assert.Equal(aUid.ToString(), dataStore.json[0].data.jsonarr[0].uid);
+    }
+}
