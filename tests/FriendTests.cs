@@ -69,4 +69,47 @@ public class FriendTests
         Assert.True(Frames.RunUntil(() => dataStore.json.Count == 1 && dataStore.json[0].data.count == "1", 10f));
         Assert.Equal(aUid.ToString(), dataStore.json[0].data.jsonarr[0].uid);
     }
+
+    // Whether the game server's bag (2_72, as the refresh 2_91 brings it) comes to hold this many of the item.
+    static bool InBag(int item, int count)
+    {
+        Desk.Players[0].Bag.MyItem.Clear();
+        MessageLogic.SendMsg_2_91(1);
+        return Frames.RunUntil(() => (Desk.Players[0].Bag.FindItem(item)?.Count ?? 0) == count && Desk.Players[0].Bag.MyItem.Count > 0, 10f);
+    }
+
+    [Fact]
+    public void AGiftGivenLeavesTheBagAndLandsInTheOthersWhenTaken()
+    {
+        using StandIn standIn = new StandIn();
+        var b = standIn.LoggedIn();
+        int bUid = Desk.Players[0].Uid;
+        standIn.LoggedIn();
+        Assert.True(Frames.RunUntil(() => standIn.Logged("POST /login_reward") == 2, 10f));
+        Assert.True(InBag(103, 2));
+
+        CtrlTips tips = UIManage.Self.GetFrm<CtrlTips>();
+        tips.ShowGift_List(bUid.ToString(), "B");
+        tips.SendGift_List(GameConfig.SrcItemList.GetSrcItemById(103));
+        Assert.True(Frames.RunUntil(() => Desk.Players[0].Bag.FindItem(103).Count == 1, 10f));
+        Assert.True(InBag(103, 1));
+
+        Assert.Equal(1, standIn.Login(b.user, b.pwd));
+        Assert.True(Frames.RunUntil(() => MessageLogic.m_LoginState == 3, 10f));
+        Assert.True(InBag(103, 2));
+        Mailbox(standIn);
+        giftinfoNew gift = GiftList_New.ListgiftinfoNew.Single();
+        Assert.Equal("103", gift.toolid);
+        tips.ShowGiftTip(gift);
+        Part<GiftTip>(tips, "myGiftTip").sm_click_Shouqu();
+        Assert.True(Frames.RunUntil(() => standIn.Logged("POST /Url_tool_revice") == 1, 10f));
+        Assert.True(InBag(103, 3));
+
+        // Taken once: the mail is gone, a second take gets nothing.
+        Mailbox(standIn);
+        Assert.Empty(GiftList_New.ListgiftinfoNew);
+        GameWWW.Tool_reviceNew(gift.autoid, 103);
+        Assert.True(Frames.RunUntil(() => standIn.Logged("POST /Url_tool_revice") == 2, 10f));
+        Assert.True(InBag(103, 3));
+    }
 }

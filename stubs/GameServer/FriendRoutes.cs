@@ -29,6 +29,7 @@ class FriendRoutes
         web.Routes["/Url_tool_revice"] = Receive;
         web.Routes["/Url_tool_msg"] = MailOper;
         web.Routes["/Url_tool_send"] = Send;
+        web.Routes["/URL_Lbs"] = Lbs5;
     }
 
     HashSet<int> FriendsOf(int uid)
@@ -195,5 +196,27 @@ class FriendRoutes
         account.Items[item] = held - num;
         mails.Add(new Mail { Autoid = nextAutoid++, To = other.Uid, From = account.Uid, Toolid = item, Num = num, Type = "1", Time = Hall.Now, Text = account.Nick + "赠送给您的礼物" });
         return RewardRoutes.Json(new { status = "0", info = string.Empty, data = new string[0] });
+    }
+
+    // sig-A op 5 + arr7 uid, arr8 the gift's text fields joined by "υσξ" (the fifth is the words), arr9 item
+    // -> {arr0, arr1, result, msg, arr7, arr8{tid, sms, stime}}: one of the item leaves the giver's bag as a mail
+    string Lbs5(NameValueCollection f)
+    {
+        if (f["arr0"] != "5")
+            return null;
+        Account account = RewardRoutes.ByUid(hall, f["arr1"]);
+        Account other = ByUid(Int(f["arr7"]));
+        int item = Int(f["arr9"]), held = 0;
+        if (account != null)
+            account.Items.TryGetValue(item, out held);
+        if (account == null || other == null || held < 1)
+            return RewardRoutes.Json(new { arr0 = "5", arr1 = f["arr1"], result = "1", msg = "赠送失败" });
+        account.Items[item] = held - 1;
+        string[] fields = (f["arr8"] ?? string.Empty).Split("υσξ".ToCharArray(), System.StringSplitOptions.RemoveEmptyEntries);
+        Mail mail = new Mail { Autoid = nextAutoid++, To = other.Uid, From = account.Uid, Toolid = item, Num = 1, Type = "1", Time = Hall.Now,
+            Text = fields.Length > 4 ? fields[4] : account.Nick + "赠送给您的礼物" };
+        mails.Add(mail);
+        return RewardRoutes.Json(new { arr0 = "5", arr1 = f["arr1"], result = "0", msg = string.Empty, arr7 = f["arr7"],
+            arr8 = new { tid = item.ToString(), sms = f["arr8"] ?? string.Empty, stime = mail.Time.ToString() } });
     }
 }

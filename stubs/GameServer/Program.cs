@@ -19,6 +19,7 @@ class Program
         new RedPacketHandlers(hall, game, web);
         new PrizeRoutes(hall, web);
         new FriendRoutes(hall, web);
+        new RefreshHandler(game);
 
         login.Start(settings.LoginPort);
         game.Start(settings.GamePort);

@@ -13,7 +13,7 @@ class RewardRoutes
     // Sign-in rewards: from the day of the streak on, each sign-in gives coin of the coin type (1 = coin0).
     static readonly (int day, int coin, int type)[] SignInRewards = { (1, 500, 1), (2, 800, 1), (3, 1000, 1), (5, 1500, 1), (7, 2000, 1), (15, 3000, 1) };
     static readonly string[] SignInRules = { "每天签到可领取金豆", "连续签到天数越多奖励越多", "断签后连续天数从1算起" };
-    // Login reward items: item id -> count, given once a day.
+    // Login reward items: item id -> count, given once a day (100 is charm, coin3).
     static readonly Dictionary<int, int> LoginRewardItems = new Dictionary<int, int> { [100] = 1, [101] = 1, [103] = 2, [104] = 2 };
 
     readonly Hall hall;
@@ -52,6 +52,11 @@ class RewardRoutes
         loginRewardDay[account.Uid] = DateTime.Today;
         foreach (var item in LoginRewardItems)
         {
+            if (item.Key == 100)
+            {
+                account.Coins[3] += item.Value;
+                continue;
+            }
             int n;
             account.Items.TryGetValue(item.Key, out n);
             account.Items[item.Key] = n + item.Value;
