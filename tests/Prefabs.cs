@@ -22,6 +22,7 @@ public static class Prefabs
         [typeof(UIFrmShop)] = new[] { ("itemRoot", typeof(UIScrollView)) },
         [typeof(UIBagItem)] = new[] { ("", typeof(UIPlayAnimation)) },
         [typeof(UIFrmBank)] = new[] { ("btnExchange/animation/back/root/Background", typeof(UISprite)), ("btnExchange/animation/back/Label", typeof(UILabel)) },
+        [typeof(CtrlTips)] = new[] { ("myGiftTip/lingqudel0", typeof(BoxCollider)), ("myGiftTip/lingqudel1", typeof(BoxCollider)) },
         [typeof(UIFrmDailyCheck)] = new[] { ("jiandao", typeof(BoxCollider)), ("jiandao/animation/back/Background", typeof(UISprite)) },
     };
     // The layer a screen's prefab puts it on (UIFrmBase.uilayer) where it is not the default Game layer:

@@ -20,6 +20,8 @@ class Program
         new RedPacketHandlers(hall, game, web);
         new PrizeRoutes(hall, web);
         new MoneyRoutes(hall, web, money);
+        new FriendRoutes(hall, web);
+        new RefreshHandler(game);
 
         login.Start(settings.LoginPort);
         game.Start(settings.GamePort);
