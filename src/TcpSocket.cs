@@ -76,15 +76,14 @@ public class TcpSocket : MonoBehaviour
 	}  
     
     /// <summary>
-    /// Runs on a thread-pool thread and reads forever, even after Recv starts returning null.
+    /// Runs on a thread-pool thread and reads until Recv returns null (socket closed or failed).
     /// </summary>
     void ConnectedCallBack(IAsyncResult rt)  
     {
         if (ts.Connected)
         {
-            while (true)
+            while (Recv() != null)
             {
-                Recv();
             }
            
         }
@@ -146,7 +145,7 @@ public class TcpSocket : MonoBehaviour
     public byte[] Recv()
     {
         int recv = 0;
-		if(!ts.Connected)
+		if(ts == null || !ts.Connected)
 		{
             return null;
 		}
@@ -174,7 +173,7 @@ public class TcpSocket : MonoBehaviour
                     }
                 }
             }
-            return jsondata;
+            return recv > 0 ? jsondata : null;
         }
         catch (Exception)
         {

@@ -36,7 +36,8 @@ public sealed class StandIn : IDisposable
         server = Process.Start(new ProcessStartInfo("dotnet")
         {
             ArgumentList = { GameServerDll(), "--host", Host, "--game-port", gamePort.ToString(),
-                "--http-port", httpPort.ToString(), "--config", root },
+                "--http-port", httpPort.ToString(), "--config", root,
+                "--push-port", "8292" },
             RedirectStandardOutput = true,
         });
         server.OutputDataReceived += (s, e) => { lock (output) output.Add(e.Data); };
@@ -60,6 +61,7 @@ public sealed class StandIn : IDisposable
     public void Stop()
     {
         MessageLogic.getInstance().OnClearGameInfo();
+        if (MessageLogic.ts != null) MessageLogic.ts.Closed();
         Frames.Clear();
     }
 

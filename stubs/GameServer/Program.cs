@@ -19,6 +19,9 @@ class Program
         login.Start(settings.LoginPort);
         game.Start(settings.GamePort);
         web.Start();
+        PushServer push = new PushServer(hall);
+        new ChatRoutes(hall, web, push);
+        push.Start(settings.PushPort);
         Console.WriteLine("ready");
         Thread.Sleep(Timeout.Infinite);
     }

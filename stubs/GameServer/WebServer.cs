@@ -20,6 +20,7 @@ class WebServer
     readonly ConfigFiles config;
     readonly HttpListener listener = new HttpListener();
     public readonly Dictionary<string, Func<NameValueCollection, string>> Routes = new Dictionary<string, Func<NameValueCollection, string>>();
+    public readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();     // path -> bytes served as they are
     int guestCount = 1000;
 
     public WebServer(Hall hall, ConfigFiles config)
@@ -56,6 +57,9 @@ class WebServer
     {
         HttpListenerRequest request = context.Request;
         NameValueCollection fields = new NameValueCollection(request.QueryString);
+        if ((request.ContentType ?? string.Empty).StartsWith("multipart/form-data"))
+            Multipart.Read(request.ContentType, request.InputStream, fields);
+        else
         if (request.HasEntityBody)
         {
             using (StreamReader reader = new StreamReader(request.InputStream, Encoding.UTF8))
@@ -69,8 +73,14 @@ class WebServer
             lock (hall.Lock)
                 text = route(fields);
         }
+        byte[] file = null;
+        lock (hall.Lock)
+            if (text == null && Files.TryGetValue(path, out file))
+                text = string.Empty;
         Console.WriteLine("[web] " + request.HttpMethod + " " + path + (text == null ? " -> 404" : ""));
         byte[] body = Encoding.UTF8.GetBytes(text ?? "not found");
+        if (file != null)
+            body = file;
         context.Response.StatusCode = text == null ? 404 : 200;
         context.Response.ContentType = "text/plain; charset=utf-8";
         context.Response.OutputStream.Write(body, 0, body.Length);

@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// Chat: private messages over the web and the push channel, chat at the desk, the horn and voice.
+public class ChatTests
+{
+    // A screen part that the prefab holds, built and shown.
+    static T Part<T>() where T : Component
+    {
+        GameObject go = Prefabs.Build(typeof(T));
+        go.SetActive(true);
+        return go.GetComponent<T>();
+    }
+
+    [Fact]
+    public void APrivateMessageIsPushedToItsReceiverAtLoginAndReadFromTheMailbox()
+    {
+        using StandIn standIn = new StandIn();
+        Time.timeScale = 20f;
+        var a = standIn.LoggedIn();
+        string aUid = Desk.Players[0].Uid.ToString();
+        var b = standIn.Register();
+        Assert.Equal(1, standIn.Login(b.user, b.pwd));
+        Assert.True(Frames.RunUntil(() => MessageLogic.m_LoginState == 3, 20f));
+        string bUid = Desk.Players[0].Uid.ToString();
+
+        CtrlTips tips = UIManage.Self.GetFrm<CtrlTips>();
+        tips.SHow_wenzi(new MyFriendStore(0) { uid = aUid }, aUid, "a");
+        ChatTip.Self.GetComponentInChildren<UIInput>().value = "hello a";
+        ChatTip.Self.sm_click_SendChat();
+        Assert.True(Frames.RunUntil(() => standIn.Logged("POST /URL_Friend") == 3, 10f));
+
+        Assert.Equal(1, standIn.Login(a.user, a.pwd));
+        Assert.True(Frames.RunUntil(() => standIn.Logged("[push] <- login " + aUid) == 1, 30f));
+        GameObject redPoint = TCP_SaveGameObject.Self.Dic_save_GameObject[SAVEGAMEOBJECT_KEYS.SAVEGAMEOBJECT_KEYS_BUTTON_FRIENDSCHAT_REDPOINT];
+        Assert.True(Frames.RunUntil(() => redPoint.activeSelf && UIManage.Self.Dic_TcpMessageBuffer.ContainsKey(PANEL_FLASHING.CHAT_PANEL_FLASHING), 10f));
+        Assert.Equal(1, TCP_SaveGameObject.Self.FriendsChat_Num);
+        List<TCP_MessageBuffer> chats = UIManage.Self.Dic_TcpMessageBuffer[PANEL_FLASHING.CHAT_PANEL_FLASHING];
+        Assert.Equal("hello a", chats[0].Chatdata.data.jesonChatSMS.msg);
+        Assert.Equal(bUid, chats[0].Chatdata.data.fuid);
+
+        tips.SHow_wenzi(new MyFriendStore(0) { uid = bUid }, bUid, b.user);
+        Assert.True(Frames.RunUntil(() => dataStore.NewMyFriendItme.Exists(m => m.uid == bUid && m.read == "0"), 10f));
+    }
+}
