@@ -43,4 +43,31 @@ public class ChatTests
         tips.SHow_wenzi(new MyFriendStore(0) { uid = bUid }, bUid, b.user);
         Assert.True(Frames.RunUntil(() => dataStore.NewMyFriendItme.Exists(m => m.uid == bUid && m.read == "0"), 10f));
     }
+
+    [Fact]
+    public void DeskChatAndAVoiceMessageReachThePlayersOfTheRoom()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        GameObject screen = Prefabs.Build(typeof(UIFrmGameChat));
+        screen.transform.Find("btnArr0").gameObject.AddComponent<UIButton>();
+        screen.SetActive(true);
+        UIFrmGameChat chat = screen.GetComponent<UIFrmGameChat>();
+        Part<uiUserinfo>();
+        screen.transform.Find("Input_Chat").GetComponent<UIInput>().value = "hi all";
+        chat.btnSend();
+        UILabel bubble = chat.GetComponentsInChildren<uichatboxItem>(true)[0].GetComponentsInChildren<UILabel>(true)[0];
+        Assert.True(Frames.RunUntil(() => bubble.text == "hi all", 10f));
+
+        Microphone.Samples = new float[] { 0f, 0.5f, -0.5f, 0.25f };
+        chat.Begin_RecordSound();
+        chat.End_RecordSound();
+        AudioSource voice = SoundHelper.Self.GetComponents<AudioSource>()[2];
+        Assert.True(Frames.RunUntil(() => voice.isPlaying, 10f));
+        float[] played = new float[4];
+        voice.clip.GetData(played, 0);
+        Assert.Equal(0.5f, played[1], 3);
+        Assert.Equal(-0.5f, played[2], 3);
+        Assert.Equal(1, standIn.Logged("POST /URL_UpLoadYuYin"));
+    }
 }
