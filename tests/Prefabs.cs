@@ -24,6 +24,7 @@ public static class Prefabs
         [typeof(UIFrmBank)] = new[] { ("btnExchange/animation/back/root/Background", typeof(UISprite)), ("btnExchange/animation/back/Label", typeof(UILabel)) },
         [typeof(CtrlTips)] = new[] { ("myGiftTip/lingqudel0", typeof(BoxCollider)), ("myGiftTip/lingqudel1", typeof(BoxCollider)) },
         [typeof(UIFrmDailyCheck)] = new[] { ("jiandao", typeof(BoxCollider)), ("jiandao/animation/back/Background", typeof(UISprite)) },
+        [typeof(UIFrmGameChat)] = new[] { ("", typeof(AudioSource)) },
     };
     // The layer a screen's prefab puts it on (UIFrmBase.uilayer) where it is not the default Game layer:
     // a screen hides the others of its layer when shown.

@@ -15,6 +15,7 @@ class Program
         MessageServer game = new MessageServer(hall, "game");
         new GameHandlers(hall, game);
         MoneyHandlers money = new MoneyHandlers(hall, game);
+        new ChatHandlers(hall, game);
         WebServer web = new WebServer(hall, new ConfigFiles(settings.ConfigDir));
         new RewardRoutes(hall, web);
         new RedPacketHandlers(hall, game, web);
@@ -26,6 +27,9 @@ class Program
         login.Start(settings.LoginPort);
         game.Start(settings.GamePort);
         web.Start();
+        PushServer push = new PushServer(hall);
+        new ChatRoutes(hall, web, push);
+        push.Start(settings.PushPort);
         Console.WriteLine("ready");
         Thread.Sleep(Timeout.Infinite);
     }
