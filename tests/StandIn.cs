@@ -36,7 +36,7 @@ public sealed class StandIn : IDisposable
         server = Process.Start(new ProcessStartInfo("dotnet")
         {
             ArgumentList = { GameServerDll(), "--host", Host, "--game-port", gamePort.ToString(),
-                "--http-port", httpPort.ToString(), "--config", root,
+                "--http-port", httpPort.ToString(), "--parent", Environment.ProcessId.ToString(), "--config", root,
                 "--push-port", "8292" },
             RedirectStandardOutput = true,
         });

@@ -31,6 +31,13 @@ class Program
         new ChatRoutes(hall, web, push);
         push.Start(settings.PushPort);
         Console.WriteLine("ready");
-        Thread.Sleep(Timeout.Infinite);
+        while (settings.ParentPid == 0 || !Exited(settings.ParentPid))
+            Thread.Sleep(1000);
+    }
+
+    static bool Exited(int pid)
+    {
+        try { return System.Diagnostics.Process.GetProcessById(pid).HasExited; }
+        catch (ArgumentException) { return true; }
     }
 }

@@ -11,6 +11,7 @@ class Settings
     public int GamePort = Get("game-port", "GAMESERVER_GAME_PORT", 4003);
     public int HttpPort = Get("http-port", "GAMESERVER_HTTP_PORT", 18080);
     public int PushPort = Get("push-port", "GAMESERVER_PUSH_PORT", 8292);
+    public int ParentPid = Get("parent", "GAMESERVER_PARENT", 0);   // stops when this process ends
     public string ConfigDir = Get("config", "GAMESERVER_CONFIG", (string)null);
 
     static string[] args = Environment.GetCommandLineArgs();
