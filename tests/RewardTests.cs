@@ -14,6 +14,12 @@ public class RewardTests
         Resources.AddPrefab("UIPrefabs/PayItems/lbname", cell);
     }
 
+    // The hall's asks after login have their answers: the login prize shows over the other screens.
+    public static void HallAnswered()
+    {
+        Assert.True(Frames.RunUntil(() => UIManage.Self.GetFrm<UIFrmLoginPrize>().Visible, 10f));
+    }
+
     // The player's coins as the game server counts them (3_5).
     public static long CoinsOnServer(StandIn standIn)
     {
