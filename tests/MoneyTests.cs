@@ -167,4 +167,38 @@ public class MoneyTests
         Assert.True(Frames.RunUntil(() => Me.Bag.FindItem(1).Count == 1, 10f));
         Assert.True(Frames.RunUntil(() => standIn.Logged("<- 3_5") == 3, 10f));
     }
+
+    [Fact]
+    public void ProfileTakesARandomNickAndShowsIt()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        UI.GetFrm<UIFrmSystem>().sm_PlayerClick();
+        UIFrmPlayerinfo info = UI.GetFrm<UIFrmPlayerinfo>();
+        info.sm_btn1_click();
+        UIFrmEditNick edit = UI.GetFrm<UIFrmEditNick>();
+        edit.sm_Rdm_click();
+        UIInput nick = Widget<UIInput>(edit, "txtNick");
+        Assert.True(Frames.RunUntil(() => nick.value != string.Empty, 10f));
+        string chosen = nick.value;
+        edit.sm_OK_click();
+        Assert.True(Frames.RunUntil(() => Me.Nick == chosen, 10f));
+        Assert.Equal(chosen, Widget<UILabel>(info, "lbNick").text);
+        Assert.Equal(chosen, MessageLogic.AccountList.GetAccountInfoByUid(Me.Uid).nick);
+    }
+
+    [Fact]
+    public void ProfileEditRefusedShowsTheStandInsText()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        string before = Me.Nick;
+        UI.GetFrm<UIFrmSystem>().sm_PlayerClick();
+        UI.GetFrm<UIFrmPlayerinfo>().sm_btn1_click();
+        Widget<UIInput>(UI.GetFrm<UIFrmEditNick>(), "txtNick").value = new string('长', 31);
+        UI.GetFrm<UIFrmEditNick>().sm_OK_click();
+        UILabel tip = Widget<UILabel>(UI.GetFrm<UIFrmGirlTips>(), "lbMsg");
+        Assert.True(Frames.RunUntil(() => tip.text == "修改的内容不合法", 10f));
+        Assert.Equal(before, Me.Nick);
+    }
 }

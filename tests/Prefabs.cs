@@ -20,14 +20,21 @@ public static class Prefabs
         [typeof(UIFrmSystem)] = new[] { ("Bottom/btnEmail/RedPoint", typeof(UISprite)), ("Bottom/btnFriends/RedPoint", typeof(UISprite)),
             ("Progress/Ico", typeof(UISprite)), ("Progress/Label", typeof(UILabel)), ("", typeof(TCP_SaveGameObject)) },
         [typeof(UIFrmShop)] = new[] { ("itemRoot", typeof(UIScrollView)) },
+        [typeof(UIFrmPlayerinfo)] = new[] { ("ledoujin", typeof(BoxCollider)), ("ledoujin/animation/back/root/Background", typeof(UISprite)), ("ledoujin/animation/back/Label", typeof(UILabel)) },
         [typeof(UIBagItem)] = new[] { ("", typeof(UIPlayAnimation)) },
-        [typeof(UIFrmBank)] = new[] { ("btnExchange/animation/back/root/Background", typeof(UISprite)), ("btnExchange/animation/back/Label", typeof(UILabel)) },
+        [typeof(UIFrmBank)] = new[] { ("btnExchange", typeof(BoxCollider)), ("btnExchange/animation/back/root/Background", typeof(UISprite)), ("btnExchange/animation/back/Label", typeof(UILabel)) },
     };
     // The layer a screen's prefab puts it on (UIFrmBase.uilayer) where it is not the default Game layer:
     // a screen hides the others of its layer when shown.
     static readonly Dictionary<Type, UILayer> Layers = new Dictionary<Type, UILayer>
     {
         [typeof(UIFrmShopBuyItem)] = UILayer.Oper, [typeof(UIFrmBuyResult)] = UILayer.MsgBox, [typeof(AllSuccesTips)] = UILayer.OptTop,
+        [typeof(UIFrmEditNick)] = UILayer.Oper, [typeof(UIFrmTips)] = UILayer.BoxTop,
+    };
+    // Widget arrays whose prefab holds fewer than ArrayLength entries (the code indexes them beside a fixed table).
+    static readonly Dictionary<(Type, string), int> Lengths = new Dictionary<(Type, string), int>
+    {
+        [(typeof(UIFrmPlayerinfo), "lbGiftNum")] = 6,
     };
     const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
@@ -86,6 +93,12 @@ public static class Prefabs
                 // NGUI's own parts are named as NGUI names them (the input's "Label").
                 string name = t.Assembly == typeof(UIWidget).Assembly ? char.ToUpper(f.Name[0]) + f.Name.Substring(1) : f.Name;
                 object value = Blank(f.FieldType, name, owner.transform, depth);
+                if (value is Array full && Lengths.TryGetValue((t, f.Name), out int length))
+                {
+                    Array part = Array.CreateInstance(full.GetType().GetElementType(), length);
+                    Array.Copy(full, part, length);
+                    value = part;
+                }
                 if (value != null) f.SetValue(owner, value);
             }
     }

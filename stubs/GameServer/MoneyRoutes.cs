@@ -16,6 +16,8 @@ class MoneyRoutes
         this.hall = hall;
         this.money = money;
         web.Routes["/URL_BuyItemNew"] = BuyItem;
+        web.Routes["/REG_UPDATE_URL"] = EditUser;
+        web.Routes["/URL_Randomnick"] = RandomNicks;
     }
 
     // The account of the uid and password hash a request carries (arr1/arr3 or uid/pwdmd5).
@@ -58,5 +60,55 @@ class MoneyRoutes
                 arr8 = new { tid = itemid.ToString(), tcount = num.ToString(), coin_type = coinType.ToString() } });
         return Json(new { status = refused == null ? "0" : "1", info = refused ?? "购买成功",
             data = new { tid = itemid.ToString(), tcount = num.ToString() } });
+    }
+
+    // sig-A arr0 1, arr7 edit type (1 login name, 2 nick, 3 head, 6 signature, 7 password hash, 8 sex), arr8 value
+    // -> {arr0, arr1, result ("0" ok), msg, arr7, arr8}
+    string EditUser(NameValueCollection f)
+    {
+        Account account = Find(f["arr1"], f["arr3"]);
+        string type = f["arr7"] ?? string.Empty, value = (f["arr8"] ?? string.Empty).Trim();
+        string msg = null;
+        if (account == null)
+            msg = "用户不存在";
+        else if (value.Length == 0 || value.Length > 30)
+            msg = "修改的内容不合法";
+        else if (type == "1" && hall.FindAccount(value) != null)
+            msg = "账号已存在";
+        else if (type == "1")
+        {
+            hall.Accounts.Remove(account.Uname);
+            account.Uname = value.ToLower();
+            hall.Accounts.Add(account.Uname, account);
+        }
+        else if (type == "2")
+            account.Nick = value;
+        else if (type == "3" && byte.TryParse(value, out byte head))
+            account.Head = head;
+        else if (type == "6")
+            account.Signature = value;
+        else if (type == "7" && value.Length == 32)
+            account.PwdMd5 = value.ToLower();
+        else if (type == "8" && (value == "0" || value == "1"))
+            account.Sex = byte.Parse(value);
+        else
+            msg = "修改的内容不合法";
+        return Json(new { arr0 = "1", arr1 = f["arr1"], result = msg == null ? "0" : "1", msg = msg ?? "修改成功", arr7 = type, arr8 = value });
+    }
+
+    static readonly string[] NickStart = { "快乐", "幸运", "逍遥", "无敌", "潇洒", "淡定" }, NickEnd = { "小子", "雀神", "侠客", "高手" }, NickEndGirl = { "姑娘", "美人", "仙子", "雀后" };
+
+    // sig-A arr0 1, arr7 sex (0 girl) -> {ret [nicks no account holds]}
+    string RandomNicks(NameValueCollection f)
+    {
+        string[] ends = f["arr7"] == "0" ? NickEndGirl : NickEnd;
+        List<string> nicks = new List<string>();
+        while (nicks.Count < 5)
+        {
+            string nick = NickStart[hall.Rand.Next(NickStart.Length)] + ends[hall.Rand.Next(ends.Length)] + hall.Rand.Next(10, 100);
+            if (!nicks.Contains(nick) && !hall.Accounts.Values.Any(a => a.Nick == nick))
+                nicks.Add(nick);
+        }
+        return Json(new { ret = nicks });
     }
 }
