@@ -62,6 +62,7 @@ public class ChatTests
         Microphone.Samples = new float[] { 0f, 0.5f, -0.5f, 0.25f };
         chat.Begin_RecordSound();
         chat.End_RecordSound();
+        Microphone.Samples = null;
         AudioSource voice = SoundHelper.Self.GetComponents<AudioSource>()[2];
         Assert.True(Frames.RunUntil(() => voice.isPlaying, 10f));
         float[] played = new float[4];

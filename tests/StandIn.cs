@@ -61,7 +61,6 @@ public sealed class StandIn : IDisposable
     public void Stop()
     {
         MessageLogic.getInstance().OnClearGameInfo();
-        if (MessageLogic.ts != null) MessageLogic.ts.Closed();
         Frames.Clear();
     }
 

@@ -25,10 +25,13 @@ class PushServer
 
     public void Start(int port)
     {
-        TcpListener listener = new TcpListener(IPAddress.Loopback, port);
-        listener.Start();
+        // The port is the one the client's code names: while another stand-in holds it, this one waits.
         Thread thread = new Thread(() =>
         {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, port);
+            while (!TryStart(listener))
+                Thread.Sleep(200);
+            Console.WriteLine("push server on 127.0.0.1:" + port);
             while (true)
             {
                 Socket socket = listener.AcceptSocket();
@@ -39,7 +42,19 @@ class PushServer
         });
         thread.IsBackground = true;
         thread.Start();
-        Console.WriteLine("push server on 127.0.0.1:" + port);
+    }
+
+    static bool TryStart(TcpListener listener)
+    {
+        try
+        {
+            listener.Start();
+            return true;
+        }
+        catch (SocketException)
+        {
+            return false;
+        }
     }
 
     void Run(Socket socket)
