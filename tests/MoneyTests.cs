@@ -182,8 +182,7 @@ public class MoneyTests
         Assert.True(Frames.RunUntil(() => nick.value != string.Empty, 10f));
         string chosen = nick.value;
         edit.sm_OK_click();
-        Assert.True(Frames.RunUntil(() => Me.Nick == chosen, 10f));
-        Assert.Equal(chosen, Widget<UILabel>(info, "lbNick").text);
+        Assert.True(Frames.RunUntil(() => Me.Nick == chosen && Widget<UILabel>(info, "lbNick").text == chosen, 10f));
         Assert.Equal(chosen, MessageLogic.AccountList.GetAccountInfoByUid(Me.Uid).nick);
     }
 

@@ -9,7 +9,6 @@ public class PrizeTests
     {
         using StandIn standIn = new StandIn();
         standIn.LoggedIn();
-        RewardTests.HallAnswered(standIn);
         dataStore.lakalist.Clear();
         UIManage.Self.GetFrm<UIFrmSystem>().sm_convert_click();
         Assert.True(Frames.RunUntil(() => dataStore.lakalist.Count == 1, 10f));

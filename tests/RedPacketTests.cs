@@ -9,7 +9,6 @@ public class RedPacketTests
     {
         using StandIn standIn = new StandIn();
         standIn.LoggedIn();
-        RewardTests.HallAnswered(standIn);
         Assert.True(Frames.RunUntil(() => Desk.Players[0].Hongbzx.Hong_coin_min > 0, 10f));
         UIManage.Self.GetFrm<UIFrmSystem>();
         long coins = RewardTests.CoinsOnServer(standIn);

@@ -14,13 +14,6 @@ public class RewardTests
         Resources.AddPrefab("UIPrefabs/PayItems/lbname", cell);
     }
 
-    // The hall's asks after login have their answers (the login prize comes up over the other screens).
-    public static void HallAnswered(StandIn standIn)
-    {
-        Assert.True(Frames.RunUntil(() => standIn.Logged("POST /login_reward") == 1, 10f));
-        Frames.Run(20);
-    }
-
     // The player's coins as the game server counts them (3_5).
     public static long CoinsOnServer(StandIn standIn)
     {
@@ -38,7 +31,6 @@ public class RewardTests
         AddDayCell();
         standIn.LoggedIn();
         UIFrmLoginPrize loginPrize = UIManage.Self.GetFrm<UIFrmLoginPrize>();
-        HallAnswered(standIn);
         Assert.True(Frames.RunUntil(() => Room.signin_reward.Count == 1 && Room.sign.reward[0] != null, 10f));
         Assert.Equal(0, Room.signin_reward[0].continue_day);
         long coins = CoinsOnServer(standIn);

@@ -124,8 +124,12 @@ public sealed class StandIn : IDisposable
     public (string user, string pwd) LoggedIn()
     {
         var account = Register();
+        int asks = Logged("POST /login_reward");
         Assert.Equal(1, Login(account.user, account.pwd));
         Assert.True(Frames.RunUntil(() => MessageLogic.m_LoginState == 3 && Room.RoomList.Count > 0, 20f));
+        // The hall's asks after login have their answers (the login prize comes up over the other screens).
+        Assert.True(Frames.RunUntil(() => Logged("POST /login_reward") > asks, 10f));
+        Frames.Run(20);
         return account;
     }
 
