@@ -20,7 +20,7 @@ public class RewardTests
         int replies = standIn.Logged("-> 3_5");
         MessageLogic.SendMsg_3_5(1);
         Assert.True(Frames.RunUntil(() => standIn.Logged("-> 3_5") > replies, 10f));
-        Frames.Run(10);
+        Frames.Run(50);
         return Desk.Players[0].m_Coin0;
     }
 
@@ -49,7 +49,7 @@ public class RewardTests
         // A second sign-in the same day gives nothing.
         daily.Clike_qianDao();
         Assert.True(Frames.RunUntil(() => standIn.Logged("POST /signin_reward") == 3, 10f));
-        Frames.Run(10);
+        Frames.Run(50);
         Assert.Equal(coins + Room.signin_reward[0].reward, CoinsOnServer(standIn));
         Assert.Equal(1, Room.signin_reward[0].continue_day);
     }

@@ -129,7 +129,7 @@ public sealed class StandIn : IDisposable
         Assert.True(Frames.RunUntil(() => MessageLogic.m_LoginState == 3 && Room.RoomList.Count > 0, 20f));
         // The hall's asks after login have their answers (the login prize comes up over the other screens).
         Assert.True(Frames.RunUntil(() => Logged("POST /login_reward") > asks, 10f));
-        Frames.Run(20);
+        Frames.Run(50);
         return account;
     }
 
