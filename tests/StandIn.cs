@@ -71,6 +71,8 @@ public sealed class StandIn : IDisposable
             foreach (System.Reflection.FieldInfo f in type.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
                 if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsLiteral && !f.IsInitOnly && !type.ContainsGenericParameters)
                     f.SetValue(null, null);
+                else if (typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) && !f.IsLiteral && !f.IsInitOnly && !type.ContainsGenericParameters)
+                    f.SetValue(null, null);
     }
 
     static string GameServerDll()

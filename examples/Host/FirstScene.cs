@@ -7,6 +7,7 @@ public static class FirstScene
 {
     public static GameObject Load()
     {
+        Application.AddScene("Game", () => GameScene.Load());
         GameObject hall = new GameObject("UIHall");
         GameObject camera = new GameObject("Camera");
         camera.transform.parent = hall.transform;
@@ -18,7 +19,14 @@ public static class FirstScene
         logic.SetActive(false);
         logic.AddComponent<ResHelper>();
         logic.AddComponent<SoundHelper>();
-        logic.AddComponent<EffectHelper>();
+        EffectHelper effects = logic.AddComponent<EffectHelper>();
+        Transform[] effectPoints = new Transform[4];
+        for (int i = 0; i < 4; i++)
+        {
+            effectPoints[i] = new GameObject("effect" + i).transform;
+            effectPoints[i].parent = root.transform;
+        }
+        typeof(EffectHelper).GetField("KeyPoint", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(effects, effectPoints);
         logic.AddComponent<velnetraTalkingData>();
         logic.AddComponent<OperWWW>();
         logic.AddComponent<DayTaskWWW>();

@@ -14,6 +14,7 @@ class Program
         new LoginHandlers(hall, login);
         MessageServer game = new MessageServer(hall, "game");
         new GameHandlers(hall, game);
+        new DeskHandlers(hall, game);
         WebServer web = new WebServer(hall, new ConfigFiles(settings.ConfigDir));
 
         login.Start(settings.LoginPort);

@@ -6,6 +6,7 @@ using System;
 class Settings
 {
     public static string Host { get { return Get("host", "GAMESERVER_HOST", "127.0.0.1"); } }
+    public static int RobotMs { get { return Get("robot-ms", "GAMESERVER_ROBOT_MS", 300); } }     // a robot's time to act
 
     public int LoginPort = Get("login-port", "GAMESERVER_LOGIN_PORT", 4002);
     public int GamePort = Get("game-port", "GAMESERVER_GAME_PORT", 4003);

@@ -107,12 +107,25 @@ namespace UnityEngine
 
         public static void CaptureScreenshot(string filename) { Debug.LogWarning("No screen to capture: " + filename); }
 
-        public static void LoadLevelAdditive(string name) { Debug.LogError("Scene '" + name + "' couldn't be loaded: there are no scenes."); }
+        public static void LoadLevelAdditive(string name) { LoadLevelAsync(name); }
+
+        // The scenes of the build, as the host hands them over; a scene loads in the frame after it is asked for, as in Unity.
+        private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+
+        public static void AddScene(string name, Action load) { scenes[name] = load; }
 
         public static AsyncOperation LoadLevelAsync(string name)
         {
-            LoadLevelAdditive(name);
-            return new AsyncOperation { isDone = true };
+            AsyncOperation op = new AsyncOperation();
+            Action load;
+            if (!scenes.TryGetValue(name, out load))
+            {
+                Debug.LogError("Scene '" + name + "' couldn't be loaded: it is not in the build.");
+                op.isDone = true;
+            }
+            else
+                Frames.After(0f, () => { load(); op.isDone = true; });
+            return op;
         }
 
         public static AsyncOperation RequestUserAuthorization(UserAuthorization mode) { return new AsyncOperation { isDone = true }; }
