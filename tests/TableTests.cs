@@ -46,12 +46,26 @@ public class TableTests
             }
             else return state == 2;
             opers++;
+            Answered(standIn);
             return false;
         }, 90f));
         Assert.True(discards > 0 && opers > 0);
         Assert.True(Frames.RunUntil(() => uiSuanfen.Self.suanFenFrm.gameObject.activeSelf, 20f));
         Assert.Equal(1, standIn.Logged("-> 4_50"));
         Assert.True(standIn.Logged("[game] <- 4_21") >= discards + opers);
+    }
+
+    // Runs frames until the stand-in has been quiet a while: the answer to an operation (its echo, a replacement
+    // draw) is in before a tile is clicked, as a player sees it before playing on.
+    static void Answered(StandIn standIn)
+    {
+        int lines = -1;
+        System.Diagnostics.Stopwatch quiet = System.Diagnostics.Stopwatch.StartNew();
+        Frames.RunUntil(() =>
+        {
+            if (standIn.Logged("[game]") != lines) { lines = standIn.Logged("[game]"); quiet.Restart(); }
+            return quiet.ElapsedMilliseconds > 300;
+        });
     }
 
     static bool Button(string name)
