@@ -42,6 +42,40 @@ class WebServer
         thread.IsBackground = true;
         thread.Start();
         Console.WriteLine("web server on " + hall.Settings.HttpRoot);
+        // The host names that screens write in their code reach port 80 here (stubs/GameServer/hosts): while
+        // another stand-in holds it, this one waits.
+        Thread named = new Thread(() =>
+        {
+            HttpListener port80 = new HttpListener();
+            port80.Prefixes.Add("http://*:80/");
+            while (!TryStart(port80))
+            {
+                port80 = new HttpListener();
+                port80.Prefixes.Add("http://*:80/");
+                Thread.Sleep(200);
+            }
+            Console.WriteLine("web server on port 80");
+            while (true)
+            {
+                HttpListenerContext context = port80.GetContext();
+                ThreadPool.QueueUserWorkItem(_ => Answer(context));
+            }
+        });
+        named.IsBackground = true;
+        named.Start();
+    }
+
+    static bool TryStart(HttpListener listener)
+    {
+        try
+        {
+            listener.Start();
+            return true;
+        }
+        catch (HttpListenerException)
+        {
+            return false;
+        }
     }
 
     void Run()
