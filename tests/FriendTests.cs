@@ -14,8 +14,7 @@ public class FriendTests
     {
         int lists = standIn.Logged("POST /URL_Tool_gift_list");
         GameWWW.GiftoperNew();
-        Assert.True(Frames.RunUntil(() => standIn.Logged("POST /URL_Tool_gift_list") > lists, 10f));
-        Frames.Run(50);
+        Assert.True(Frames.RunUntil(() => standIn.Logged("POST /URL_Tool_gift_list") > lists && !Frames.Downloading, 20f));
     }
 
     [Fact]

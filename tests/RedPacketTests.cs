@@ -20,18 +20,18 @@ public class RedPacketTests
         send.sm_ok_click();
         Assert.True(Frames.RunUntil(() => Room.DQHong.Count == 1, 10f));
         Assert.Equal(coins - 2000, Desk.Players[0].m_Coin0);
-        Assert.Equal(coins - 2000, RewardTests.CoinsOnServer(standIn));
+        Assert.True(RewardTests.CoinsOnServerAre(standIn, coins - 2000));
 
         UIFrmCHB open = UIManage.Self.GetFrm<UIFrmCHB>();
         open.sm_chaiJ();
         UILabel share = open.transform.Find("Jinbi").GetComponent<UILabel>();
         Assert.True(Frames.RunUntil(() => share.text == "2000", 10f));
         Assert.Empty(Room.DQHong);
-        Assert.Equal(coins, RewardTests.CoinsOnServer(standIn));
+        Assert.True(RewardTests.CoinsOnServerAre(standIn, coins));
 
         // Its one share is gone: a second grab gets nothing.
         open.sm_chaiJ();
         Assert.True(Frames.RunUntil(() => standIn.Logged("-> 6_30") == 2, 10f));
-        Assert.Equal(coins, RewardTests.CoinsOnServer(standIn));
+        Assert.True(RewardTests.CoinsOnServerAre(standIn, coins));
     }
 }

@@ -18,10 +18,18 @@ public class RewardTests
     public static long CoinsOnServer(StandIn standIn)
     {
         int replies = standIn.Logged("-> 3_5");
+        Desk.Players[0].m_Coin0 = -1;
         MessageLogic.SendMsg_3_5(1);
-        Assert.True(Frames.RunUntil(() => standIn.Logged("-> 3_5") > replies, 10f));
-        Frames.Run(50);
+        Assert.True(Frames.RunUntil(() => standIn.Logged("-> 3_5") > replies && Desk.Players[0].m_Coin0 != -1, 20f));
         return Desk.Players[0].m_Coin0;
+    }
+
+    // Whether the player's coins as the game server counts them (3_5) come to be this many.
+    public static bool CoinsOnServerAre(StandIn standIn, long coins)
+    {
+        int replies = standIn.Logged("-> 3_5");
+        MessageLogic.SendMsg_3_5(1);
+        return Frames.RunUntil(() => standIn.Logged("-> 3_5") > replies && Desk.Players[0].m_Coin0 == coins, 20f);
     }
 
     [Fact]
@@ -44,13 +52,12 @@ public class RewardTests
         Assert.Equal(int.Parse(Room.sign.reward[0]), Room.signin_reward[0].reward);
         Assert.Equal(1, Room.signin_reward[0].continue_day);
         Assert.True(UIManage.Self.GetFrm<UIFrmGetCoin>().Visible);
-        Assert.Equal(coins + Room.signin_reward[0].reward, CoinsOnServer(standIn));
+        Assert.True(CoinsOnServerAre(standIn, coins + Room.signin_reward[0].reward));
 
         // A second sign-in the same day gives nothing.
         daily.Clike_qianDao();
-        Assert.True(Frames.RunUntil(() => standIn.Logged("POST /signin_reward") == 3, 10f));
-        Frames.Run(50);
-        Assert.Equal(coins + Room.signin_reward[0].reward, CoinsOnServer(standIn));
+        Assert.True(Frames.RunUntil(() => standIn.Logged("POST /signin_reward") == 3 && !Frames.Downloading, 20f));
+        Assert.True(CoinsOnServerAre(standIn, coins + Room.signin_reward[0].reward));
         Assert.Equal(1, Room.signin_reward[0].continue_day);
     }
 

@@ -92,6 +92,11 @@ public sealed class StandIn : IDisposable
         return port;
     }
 
+    string Tail()
+    {
+        lock (output) return string.Join("\n", output.GetRange(Math.Max(0, output.Count - 30), Math.Min(30, output.Count)));
+    }
+
     // How many lines of the stand-in's log hold the text as a whole word or words.
     public int Logged(string text)
     {
@@ -128,10 +133,9 @@ public sealed class StandIn : IDisposable
         var account = Register();
         int asks = Logged("POST /login_reward");
         Assert.Equal(1, Login(account.user, account.pwd));
-        Assert.True(Frames.RunUntil(() => MessageLogic.m_LoginState == 3 && Room.RoomList.Count > 0, 20f));
+        Assert.True(Frames.RunUntil(() => MessageLogic.m_LoginState == 3 && Room.RoomList.Count > 0, 20f), "login state " + MessageLogic.m_LoginState + ", the stand-in's log:\n" + Tail());
         // The hall's asks after login have their answers (the login prize comes up over the other screens).
-        Assert.True(Frames.RunUntil(() => Logged("POST /login_reward") > asks, 10f));
-        Frames.Run(50);
+        Assert.True(Frames.RunUntil(() => Logged("POST /login_reward") > asks && !Frames.Downloading, 20f));
         return account;
     }
 

@@ -8,7 +8,7 @@ using UnityEngine;
 
 static class Play
 {
-    static bool entered, settled;
+    static bool entered, settled, answered = true;
     static float settledAt;
 
     public static void Start()
@@ -48,6 +48,7 @@ static class Play
                 break;
             case 21:
                 Console.WriteLine("== seat " + v[0] + (v[0] == Desk.GetMySiteID() ? " (me)" : "") + ": " + (PaiOper)v[1] + " " + v[2]);
+                answered |= v[0] == Desk.GetMySiteID();
                 break;
             case 50:
                 settled = true;
@@ -70,8 +71,10 @@ static class Play
             else if (shown == "btnPeng") oper.sm_peng_click();
             else if (shown == "btnGang") oper.sm_gang_click();
             else oper.sm_guo_click();
+            // A tile is played only once the stand-in has answered the operation, as a player sees it first.
+            answered = shown == "btnGuo";
         }
-        else if (GameRun.Self.CanChupai && GameRun.Self.playerHandsPai.keyPoint[0].GetComponentsInChildren<Majiang>().FirstOrDefault(m => m.Visible && m.EventsEnable) is Majiang tile)
+        else if (answered && GameRun.Self.CanChupai && GameRun.Self.playerHandsPai.keyPoint[0].GetComponentsInChildren<Majiang>().FirstOrDefault(m => m.Visible && m.EventsEnable) is Majiang tile)
         {
             Console.WriteLine("== I click tile " + tile.PaiVal);
             tile.SendMessage("OnClick");

@@ -66,6 +66,9 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) Step();
         }
 
+        // Whether a coroutine still waits on a web request: its answer has not been taken in yet.
+        public static bool Downloading { get { return live.Any(mb => mb.routines.Any(c => c.WaitsOnWeb)); } }
+
         // Runs frames until the condition holds or the seconds pass; tells whether it held.
         public static bool RunUntil(Func<bool> condition, float seconds = 10f)
         {

@@ -196,6 +196,8 @@ namespace UnityEngine
 
         internal bool Runs(IEnumerator e) { return first == e || stack.Contains(e); }
 
+        internal bool WaitsOnWeb { get { return !done && waitingOn is WWW; } }
+
         internal void Stop()
         {
             done = true;
