@@ -82,6 +82,8 @@ public class MJHelper
         showNum = new int[40];
         currOper.Clear();
         isAskingHu = false;
+        // 听是一手牌里的，新的一手不再听
+        GameRun.Self.currDeskData.Tingpaizhuangtai = new bool[4];
     }
 
     public void SetLaizi(List<byte> laizi, List<byte> gang)
