@@ -29,9 +29,44 @@ public class TableTests
         using StandIn standIn = new StandIn();
         standIn.LoggedIn();
         Time.timeScale = 5f;
-        int state = 0, discards = 0, opers = 0;
-        MessageLogic.event_GameState += s => state = s;
         UIManage.Self.EnterRoom(Room.RoomList[0], 0, 0);
+        (int discards, int opers) = PlayHand(standIn);
+        Assert.True(discards > 0 && opers > 0);
+        Assert.Equal(1, standIn.Logged("-> 4_50"));
+        Assert.True(standIn.Logged("[game] <- 4_21") >= discards + opers);
+    }
+
+    [Fact]
+    public void AfterAHandTheTableChangesDeskAndGoesBackToTheHallButNotDuringOne()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        Time.timeScale = 5f;
+        UIManage.Self.GetFrm<UIFrmSystem>().Sm_Clikc_begin();
+        PlayHand(standIn);
+        int desk = Desk.Deskid;
+        Assert.True(Frames.RunUntil(() => !MessageLogic.IsInGameing && uiMainOper.Self.gameObject.activeSelf, 30f));
+        uiMainOper.Self.sm_Leave_Click();
+        Assert.True(Frames.RunUntil(() => Desk.Deskid > desk && Desk.currDeskPlayerNum == 4 && MessageLogic.IsInGameing, 20f));
+        Assert.Equal(1, standIn.Logged("desk " + desk + ": " + Desk.Players[0].Nick + " leaves seat 0"));
+        // Leaving while a hand is played is refused with a tip.
+        uiBtnFunction.Self.sm_btnBack_click();
+        Assert.True(UIManage.Self.GetFrm<UIFrmGirlTips>().gameObject.activeSelf);
+        PlayHand(standIn);
+        Assert.True(Frames.RunUntil(() => !MessageLogic.IsInGameing, 30f));
+        uiBtnFunction.Self.sm_btnBack_click();
+        Assert.True(Frames.RunUntil(() => Room.currRoomInfo.roomIndex == -1 && Desk.Deskid == 0, 20f));
+        Assert.False(GameRun.Self.gameObject.activeSelf);
+        Assert.Equal(2, standIn.Logged(Desk.Players[0].Nick + " leaves seat 0"));
+    }
+
+    // Plays the player's seat of a hand to its settlement as a player would: an option shown is taken (hu, peng,
+    // gang) or passed, else a tile of the hand is clicked when it may be discarded.
+    static (int discards, int opers) PlayHand(StandIn standIn)
+    {
+        int state = 0, discards = 0, opers = 0;
+        Event_GameState settled = s => state = s;
+        MessageLogic.event_GameState += settled;
         Assert.True(Frames.RunUntil(() =>
         {
             if (Button("btnHu")) uiGameOper.Self.sm_hu_click();
@@ -49,10 +84,9 @@ public class TableTests
             Answered(standIn);
             return false;
         }, 90f));
-        Assert.True(discards > 0 && opers > 0);
+        MessageLogic.event_GameState -= settled;
         Assert.True(Frames.RunUntil(() => uiSuanfen.Self.suanFenFrm.gameObject.activeSelf, 20f));
-        Assert.Equal(1, standIn.Logged("-> 4_50"));
-        Assert.True(standIn.Logged("[game] <- 4_21") >= discards + opers);
+        return (discards, opers);
     }
 
     // Runs frames until the stand-in has been quiet a while: the answer to an operation (its echo, a replacement

@@ -41,6 +41,12 @@ public static class GameScene
             ("Progress/Ico", typeof(UISprite)), ("Progress/Label", typeof(UILabel)) },
     };
 
+    // Widget arrays whose scene holds more entries than a seat each (the code indexes them beside a fixed table).
+    static readonly Dictionary<(Type, string), int> Lengths = new Dictionary<(Type, string), int>
+    {
+        [(typeof(uiMainOper), "btnArr")] = 8, [(typeof(uiSfItem), "objItem")] = 10,
+    };
+
     // The host's blank screens (--play): each screen on a panel with blank widgets, as tests/Prefabs.cs builds them.
     public static void AddScreens()
     {
@@ -136,7 +142,10 @@ public static class GameScene
                     continue;
                 // A reference to a part of the same object is that part; NGUI's own parts are named as NGUI names them.
                 Component same = f.FieldType.IsSubclassOf(typeof(MonoBehaviour)) ? owner.GetComponent(f.FieldType) : null;
+                int seats = ArrayLength;
+                if (Lengths.TryGetValue((t, f.Name), out int length)) ArrayLength = length;
                 object value = same ?? Blank(f.FieldType, t.Assembly == typeof(UIWidget).Assembly ? char.ToUpper(f.Name[0]) + f.Name.Substring(1) : f.Name, owner.transform, depth);
+                ArrayLength = seats;
                 if (value != null) f.SetValue(owner, value);
             }
     }
