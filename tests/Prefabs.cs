@@ -26,6 +26,8 @@ public static class Prefabs
         [typeof(CtrlTips)] = new[] { ("myGiftTip/lingqudel0", typeof(BoxCollider)), ("myGiftTip/lingqudel1", typeof(BoxCollider)) },
         [typeof(UIFrmDailyCheck)] = new[] { ("jiandao", typeof(BoxCollider)), ("jiandao/animation/back/Background", typeof(UISprite)) },
         [typeof(UIFrmGameChat)] = new[] { ("", typeof(AudioSource)) },
+        [typeof(UIFrmCharteredRoom)] = Enumerable.Range(0, 2).SelectMany(i => new[] { ("RoomType" + i + "/BackGround/lblJushu", typeof(UILabel)),
+            ("RoomType" + i + "/BackGround/lblCost", typeof(UILabel)), ("RoomType" + i + "/BackGround/choose", typeof(UISprite)), ("RoomType" + i + "/BackGround/chooseok", typeof(UISprite)) }).ToArray(),
     };
     // The layer a screen's prefab puts it on (UIFrmBase.uilayer) where it is not the default Game layer:
     // a screen hides the others of its layer when shown.

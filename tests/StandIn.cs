@@ -53,6 +53,7 @@ public sealed class StandIn : IDisposable
         ConfigManage.ClearConfigInfo();
         Prefabs.AddAllScreens();
         MessageLogic.IsStart = false;
+        MessageLogic.IsInGameing = false;
         FirstScene.Load();
         Frames.RunUntil(() => MessageLogic.IsStart);
     }

@@ -60,6 +60,49 @@ public class TableTests
         Assert.Equal(2, standIn.Logged(Desk.Players[0].Nick + " leaves seat 0"));
     }
 
+    [Fact]
+    public void APrivateDeskIsCreatedClosedByItsOwnerAndFoundByItsNumber()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        int pwd = CreateDesk();
+        Assert.Equal(1, standIn.Logged("private number " + pwd + ", " + Room.vipRoomList[0].num + " games"));
+        // Its owner closes it before a game, and is back in the hall when the tip is closed; its number is then refused.
+        Assert.True(Frames.RunUntil(() => uiVIPRoomOper.Self.gameObject.activeSelf, 10f));
+        uiVIPRoomOper.Self.sm_click_exit();
+        Assert.True(Frames.RunUntil(() => standIn.Logged("private desk " + pwd + " closed") == 1 && UIManage.Self.GetFrm<AllSuccesTips>().gameObject.activeSelf, 10f));
+        UIManage.Self.GetFrm<AllSuccesTips>().btnClose();
+        Assert.True(Frames.RunUntil(() => Room.currRoomInfo.roomIndex == -1 && Desk.Deskid == 0, 20f));
+        Assert.Equal("没有找到这个包房", FindDesk(pwd));
+        // A desk left open is found from the hall by its number and sat at again.
+        pwd = CreateDesk();
+        uiBtnFunction.Self.sm_btnBack_click();
+        Assert.True(Frames.RunUntil(() => Room.currRoomInfo.roomIndex == -1 && Desk.Deskid == 0, 20f));
+        Assert.Null(FindDesk(pwd));
+        Assert.True(Frames.RunUntil(() => Desk.DeskPwd == pwd && Desk.DeskType == 1 && Desk.Owner == Desk.Players[0].Uid, 20f));
+        Assert.Equal(2, standIn.Logged("sits at seat 0, private number " + pwd + ","));
+    }
+
+    // The chartered-room screen's create button (the first kind of private desk); the desk's number.
+    static int CreateDesk()
+    {
+        UIManage.Self.GetFrm<UIFrmRoom_txt>().sm_roomItem2();
+        UIFrmCharteredRoom create = UIManage.Self.GetFrm<UIFrmCharteredRoom>();
+        create.btnCreate1OnClick();
+        Assert.True(Frames.RunUntil(() => Desk.DeskType == 1 && Desk.DeskPwd > 0 && !create.gameObject.activeSelf, 20f));
+        return Desk.DeskPwd;
+    }
+
+    // What the number pad's OK does on the find-desk screen: the refusal shown, or null when the desk was found.
+    static string FindDesk(int pwd)
+    {
+        UIFrmGirlTips tips = UIManage.Self.GetFrm<UIFrmGirlTips>();
+        tips.Hide();
+        UIFrmFindDesk.InputNumFinish(pwd.ToString(), 1);
+        Frames.RunUntil(() => tips.gameObject.activeSelf || UIManage.Self.GetFrm<UIFrmFindDesk>().gameObject.activeSelf, 10f);
+        return tips.gameObject.activeSelf ? MoneyTests.Widget<UILabel>(tips, "lbMsg").text : null;
+    }
+
     // Plays the player's seat of a hand to its settlement as a player would: an option shown is taken (hu, peng,
     // gang) or passed, else a tile of the hand is clicked when it may be discarded.
     static (int discards, int opers) PlayHand(StandIn standIn)

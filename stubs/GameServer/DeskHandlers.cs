@@ -90,7 +90,7 @@ partial class DeskHandlers
             reply.WriteDate(room.CoinType);
             reply.WriteDate(room.Dijin);
             reply.WriteDate((byte)0);
-            reply.WriteDate((byte)(createflag > 0 ? createflag + 1 : 0));   // the client creates a desk of type quickType - 2
+            reply.WriteDate(createflag);            // the client creates a private desk of type createflag - 2 (Room.vipRoomList index)
             reply.WriteDate(pwd);
         }
         session.Send(reply);
@@ -153,7 +153,7 @@ partial class DeskHandlers
         int site = Array.IndexOf(t.Seats, null);
         t.Seats[site] = new Seat { Session = session, Uid = session.Account.Uid, Nick = session.Account.Nick, Sex = session.Account.Sex };
         SendSat(session, operType, (byte)site, t.Id, t.Pwd, t.Dijin);
-        Console.WriteLine("desk " + t.Id + ": " + session.Account.Nick + " sits at seat " + site + (t.Private ? ", private number " + t.Pwd : ""));
+        Console.WriteLine("desk " + t.Id + ": " + session.Account.Nick + " sits at seat " + site + (t.Private ? ", private number " + t.Pwd + ", " + t.TotalGames + " games" : ""));
         PushDesk(t);
     }
 
@@ -192,7 +192,8 @@ partial class DeskHandlers
             SendLeft(session, t, 0);
         foreach (Seat s in t.Seats.Where(s => s != null && !s.Robot))
             SendLeft(s.Session, t, (byte)site);
-        if (!t.Seats.Any(s => s != null && !s.Robot))
+        // A private desk stays to be found by its number until its owner closes it (3_70).
+        if (!t.Private && !t.Seats.Any(s => s != null && !s.Robot))
             tables.Remove(t);
     }
 
