@@ -200,4 +200,24 @@ public class MoneyTests
         Assert.True(Frames.RunUntil(() => tip.text == "修改的内容不合法", 10f));
         Assert.Equal(before, Me.Nick);
     }
+
+
+
+    // Relief is asked at login when the coins (with the bank's) are low: the stand-in grants it three times a day.
+    [Fact]
+    public void ReliefIsAddedWhenTheBalanceIsLowUntilNoneIsLeft()
+    {
+        using StandIn standIn = new StandIn();
+        var (user, pwd) = standIn.LoggedIn();
+        UILabel tip = Widget<UILabel>(UI.GetFrm<uiFrmBenefits>(), "lbtip");
+        foreach (string text in new[] { "领取救济金2000，今日还剩2次", "领取救济金2000，今日还剩1次", "领取救济金2000", "今日救济金已领完" })
+        {
+            RedPacketTests.Send(Me.m_Coin0 - 50);
+            Assert.True(Frames.RunUntil(() => Me.m_Coin0 == 50, 10f));
+            Assert.Equal(1, standIn.Login(user, pwd));
+            Assert.True(Frames.RunUntil(() => tip.text == text, 10f));
+            Assert.True(Frames.RunUntil(() => Me.m_Coin0 == (text == "今日救济金已领完" ? 50 : 2050), 10f));
+        }
+        Assert.Equal(50, RewardTests.CoinsOnServer(standIn));
+    }
 }

@@ -4,20 +4,25 @@ using Xunit;
 // Red packets: sent from the hall's red packet screen, pushed to the players in the room, grabbed.
 public class RedPacketTests
 {
+    // Sends a red packet of the coins in one share from the hall's red packet screen.
+    internal static void Send(long coins)
+    {
+        Assert.True(Frames.RunUntil(() => Desk.Players[0].Hongbzx.Hong_coin_min > 0, 10f));
+        UIManage.Self.GetFrm<UIFrmSystem>();
+        UIfrmFHongB send = UIManage.Self.GetFrm<UIfrmFHongB>();
+        send.Show(0, "4");
+        send.transform.Find("Jinbi").GetComponent<UILabel>().text = coins.ToString();
+        send.transform.Find("RenNum").GetComponent<UILabel>().text = "1";
+        send.sm_ok_click();
+    }
+
     [Fact]
     public void ARedPacketSentIsPushedAndGrabbedAndAnEmptyOneGivesNothing()
     {
         using StandIn standIn = new StandIn();
         standIn.LoggedIn();
-        Assert.True(Frames.RunUntil(() => Desk.Players[0].Hongbzx.Hong_coin_min > 0, 10f));
-        UIManage.Self.GetFrm<UIFrmSystem>();
         long coins = RewardTests.CoinsOnServer(standIn);
-
-        UIfrmFHongB send = UIManage.Self.GetFrm<UIfrmFHongB>();
-        send.Show(0, "4");
-        send.transform.Find("Jinbi").GetComponent<UILabel>().text = "2000";
-        send.transform.Find("RenNum").GetComponent<UILabel>().text = "1";
-        send.sm_ok_click();
+        Send(2000);
         Assert.True(Frames.RunUntil(() => Room.DQHong.Count == 1, 10f));
         Assert.Equal(coins - 2000, Desk.Players[0].m_Coin0);
         Assert.Equal(coins - 2000, RewardTests.CoinsOnServer(standIn));

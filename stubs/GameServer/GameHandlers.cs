@@ -189,7 +189,9 @@ class GameHandlers
         session.Send(reply);
     }
 
-    // 2_30: u8 opt, i64 -> u8 opt, u8 result (0 granted), i64 money, u8 times left today
+    // 2_30: u8 opt, i64 -> u8 opt, u8 result, i64 money, u8 times left today; results as
+    // UIManage.MessageLogic_event_DecodeMsg_2_30 shows them: 0 granted, 2 none left today, 5 low on hand but
+    // not with the bank's, 1 not low (shown nothing)
     void Relief(Session session, MessageDate msg)
     {
         byte opt = msg.ReadByte();
@@ -197,7 +199,11 @@ class GameHandlers
         account.CheckReliefDay(Hall.ReliefTimes);
         long money = 0;
         byte result = 1;
-        if (account.ReliefLeft > 0 && account.Coins[0] + account.Coins[2] < Hall.ReliefLimit)
+        if (account.ReliefLeft <= 0)
+            result = 2;
+        else if (account.Coins[0] < Hall.ReliefLimit && account.Coins[0] + account.Coins[2] >= Hall.ReliefLimit)
+            result = 5;
+        else if (account.Coins[0] < Hall.ReliefLimit)
         {
             money = Hall.ReliefAmount;
             account.Coins[0] += money;
