@@ -203,6 +203,35 @@ public class MoneyTests
 
 
 
+    // From the settings' phone button: a code is sent to the phone; a wrong code is refused, the right one
+    // registers the phone as an account, back at the login screen.
+    [Fact]
+    public void PhoneRegistrationChecksTheSmsCodeThenTheAccountLogsIn()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        UI.GetFrm<UIFrmSystem>().sm_set_click();
+        UI.GetFrm<UIFrmSeting>().Sm_click_Genghsj();
+        UIFrmPhoneBinding reg = UI.GetFrm<UIFrmPhoneBinding>();
+        string phone = "13912345678";
+        Widget<UIInput>(reg, "Phone").value = phone;
+        Widget<UIInput>(reg, "Mima").value = Widget<UIInput>(reg, "Mimaok").value = "abc123";
+        Widget<UIInput>(reg, "Nick").value = "手机玩家";
+        reg.Xieyi();
+        reg.Sm_click_yanz();
+        Assert.True(Frames.RunUntil(() => standIn.LastLogged("sms code for " + phone) != null, 10f));
+        string code = standIn.LastLogged("sms code for " + phone).Split(' ')[^1];
+        UILabel tip = Widget<UILabel>(UI.GetFrm<AllSuccesTips>(), "lbtip");
+        Widget<UIInput>(reg, "YanzhengMa").value = code == "100000" ? "100001" : (int.Parse(code) - 1).ToString();
+        reg.Sm_click_ok();
+        Assert.True(Frames.RunUntil(() => tip.text == "注册失败", 10f));
+        Assert.True(reg.Visible);
+        Widget<UIInput>(reg, "YanzhengMa").value = code;
+        reg.Sm_click_ok();
+        Assert.True(Frames.RunUntil(() => UI.GetFrm<UIFrmLogin>().Visible && !reg.Visible, 10f));
+        Assert.Equal(1, standIn.Login(phone, "abc123"));
+    }
+
     // Relief is asked at login when the coins (with the bank's) are low: the stand-in grants it three times a day.
     [Fact]
     public void ReliefIsAddedWhenTheBalanceIsLowUntilNoneIsLeft()

@@ -26,6 +26,7 @@ public static class Prefabs
         [typeof(CtrlTips)] = new[] { ("myGiftTip/lingqudel0", typeof(BoxCollider)), ("myGiftTip/lingqudel1", typeof(BoxCollider)) },
         [typeof(UIFrmDailyCheck)] = new[] { ("jiandao", typeof(BoxCollider)), ("jiandao/animation/back/Background", typeof(UISprite)) },
         [typeof(UIFrmGameChat)] = new[] { ("", typeof(AudioSource)) },
+        [typeof(UIFrmPhoneBinding)] = new[] { ("lbSex2", typeof(BoxCollider)), ("lbSex3", typeof(BoxCollider)), ("btnYanzheng", typeof(BoxCollider)), ("btnYanzheng/animation/back/Label", typeof(UILabel)) },
     };
     // The layer a screen's prefab puts it on (UIFrmBase.uilayer) where it is not the default Game layer:
     // a screen hides the others of its layer when shown.

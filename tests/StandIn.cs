@@ -99,6 +99,12 @@ public sealed class StandIn : IDisposable
         lock (output) return output.FindAll(l => l != null && word.IsMatch(l)).Count;
     }
 
+    // The last line of the stand-in's log that holds the text, or null.
+    public string LastLogged(string text)
+    {
+        lock (output) return output.FindLast(l => l != null && l.Contains(text));
+    }
+
     // A new trial account, registered through the program's own registration.
     public (string user, string pwd) Register()
     {

@@ -22,6 +22,7 @@ class Program
         new RedPacketHandlers(hall, game, web);
         new PrizeRoutes(hall, web);
         new MoneyRoutes(hall, web, money);
+        new PhoneRoutes(hall, web);
         new FriendRoutes(hall, web);
         new RefreshHandler(game);
 
