@@ -203,6 +203,75 @@ public class MoneyTests
 
 
 
+    // A picture the test makes (40 x 30), written where the phone's picker would leave it.
+    static string PictureFile()
+    {
+        Texture2D picture = new Texture2D(40, 30);
+        for (int x = 0; x < 40; x++) picture.SetPixel(x, x * 30 / 40, Color.red);
+        string path = System.IO.Path.GetTempFileName();
+        System.IO.File.WriteAllBytes(path, picture.EncodeToPNG());
+        return path;
+    }
+
+    // From the album's add slot (after the pictures, from slot 4 on) the picker's picture is uploaded.
+    static void UploadToAlbum()
+    {
+        int count = dataStore.ImgItem.Count;
+        typeof(UIFrmPlayerinfo).GetMethod("Sm_headN_clilk" + (count + 4)).Invoke(UI.GetFrm<UIFrmPlayerinfo>(), null);
+        UI.androidCallBack(PictureFile());
+        UI.GetFrm<UIFrmImgPhotoupload>().Sm_clilk_ok();
+        Assert.True(Frames.RunUntil(() => dataStore.ImgItem.Count == count + 1 && !UI.GetFrm<UIFrmImgPhotoupload>().Visible, 10f));
+    }
+
+    // Pictures uploaded to the album from the picker, seen as the stand-in serves them, one chosen as the
+    // head; another deleted; the head itself is not deleted.
+    [Fact]
+    public void HeadImagesAreUploadedChosenAndDeleted()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        UI.GetFrm<UIFrmSystem>().sm_PlayerClick();
+        UploadToAlbum();
+        long charm = Me.m_Coin3;
+        UIFrmPlayerinfo info = UI.GetFrm<UIFrmPlayerinfo>();
+        UIFrmImgPhotoalbum album = UI.GetFrm<UIFrmImgPhotoalbum>();
+        // The album's first slot shows the picture as the stand-in serves it, then the album view.
+        UITexture slot = Widget<UITexture[]>(info, "imgHead_web")[4], shown = Widget<UITexture>(album, "imghead");
+        Assert.True(Frames.RunUntil(() => slot.mainTexture != null && slot.mainTexture.width == 40 && slot.mainTexture.height == 30, 10f));
+        info.Sm_headN_clilk4();
+        Assert.True(Frames.RunUntil(() => shown.mainTexture != null && shown.mainTexture.width == 40, 10f));
+        string head = dataStore.ImgItem[0].id;
+        album.Sm_set_clilk();
+        Assert.True(Frames.RunUntil(() => Me.Newhead == head && dataStore.ImgItem[0].type == "1" && info.Visible, 10f));
+
+        UploadToAlbum();
+        Assert.Equal(charm + 10, Me.m_Coin3);
+        info.Sm_headN_clilk5();
+        album.Sm_del_clilk();
+        Assert.True(Frames.RunUntil(() => dataStore.ImgItem.Count == 1 && Me.m_Coin3 == charm, 10f));
+        info.Sm_headN_clilk4();
+        album.Sm_del_clilk();
+        UILabel tip = Widget<UILabel>(UI.GetFrm<AllSuccesTips>(), "lbtip");
+        Assert.Equal(ConstString.Constring.headdefault1, tip.text);
+        Assert.Single(dataStore.ImgItem);
+    }
+
+    // The camera's picture (the camera is a device this machine has not: the test makes the picture) is
+    // uploaded as the head.
+    [Fact]
+    public void CameraPictureIsUploadedAsTheHead()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        Texture2D picture = new Texture2D(40, 30);
+        picture.LoadImage(System.IO.File.ReadAllBytes(PictureFile()));
+        string stored = null;
+        GameWWW.UpLoadHead(Me.Uid, Me.pwdMd5, picture, (result, desc, name) => stored = result == 0 ? name : desc);
+        Assert.True(Frames.RunUntil(() => stored != null, 10f));
+        GameWWW.GetImgHead(Me, 0, string.Empty);
+        Assert.True(Frames.RunUntil(() => Me.Newhead == stored, 10f));
+    }
+
     // From the settings' phone button: a code is sent to the phone; a wrong code is refused, the right one
     // registers the phone as an account, back at the login screen.
     [Fact]

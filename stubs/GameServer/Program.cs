@@ -23,6 +23,7 @@ class Program
         new PrizeRoutes(hall, web);
         new MoneyRoutes(hall, web, money);
         new PhoneRoutes(hall, web);
+        new HeadRoutes(hall, web);
         new FriendRoutes(hall, web);
         new RefreshHandler(game);
 

@@ -21,6 +21,7 @@ class WebServer
     readonly HttpListener listener = new HttpListener();
     public readonly Dictionary<string, Func<NameValueCollection, string>> Routes = new Dictionary<string, Func<NameValueCollection, string>>();
     public readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();     // path -> bytes served as they are
+    public readonly Dictionary<string, Func<NameValueCollection, byte[]>> FileRoutes = new Dictionary<string, Func<NameValueCollection, byte[]>>();  // path -> bytes from the request, null none
     int guestCount = 1000;
 
     public WebServer(Hall hall, ConfigFiles config)
@@ -110,6 +111,10 @@ class WebServer
         byte[] file = null;
         lock (hall.Lock)
             if (text == null && Files.TryGetValue(path, out file))
+                text = string.Empty;
+        Func<NameValueCollection, byte[]> fileRoute;
+        lock (hall.Lock)
+            if (text == null && FileRoutes.TryGetValue(path, out fileRoute) && (file = fileRoute(fields)) != null)
                 text = string.Empty;
         Console.WriteLine("[web] " + request.HttpMethod + " " + path + (text == null ? " -> 404" : ""));
         byte[] body = Encoding.UTF8.GetBytes(text ?? "not found");
