@@ -301,6 +301,39 @@ public class MoneyTests
         Assert.Equal(1, standIn.Login(phone, "abc123"));
     }
 
+
+    // The recharge screen lists the stand-in's packages; buying one hands the payment to the phone, which
+    // this machine has not: nothing is paid, nothing credited. The payment provider's notice (the test's own
+    // call) credits it, and the program shows the payment's result.
+    [Fact]
+    public void RechargeListsThePackagesAndCreditsOnlyAPaymentMade()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        for (int i = 0; i < 8; i++)
+        {
+            GameObject item = Prefabs.Build(typeof(PayItem));
+            item.name = "PayItem" + i;
+            Resources.AddPrefab("UIPrefabs/PayItems/PayItem" + i, item);
+        }
+        UI.GetFrm<UIFrmSystem>().sm_chongzhi_click();
+        var items = Widget<System.Collections.Generic.List<PayItem>>(UI.GetFrm<UiFrmPay>(), "payitems");
+        Assert.True(Frames.RunUntil(() => items.FindAll(i => i.gameObject.activeSelf).Count == 4, 10f));
+        Assert.Equal("30元", Widget<UILabel>(items[1], "lbrmb").text);
+        Assert.Equal("300钻石", Widget<UILabel>(items[1], "lbld").text);
+
+        long diamonds = Me.m_Coin1;
+        items[1].btnbuy();
+        RewardTests.CoinsOnServer(standIn);
+        Assert.Equal(diamonds, Me.m_Coin1);
+        Assert.False(UI.GetFrm<UIFrmpay_finish>().Visible);
+
+        string notify = GameConfig.URL_PayConfig.Replace("URL_PayConfig", "pay/notify?uid=" + Me.Uid + "&rmb=30");
+        var answer = new System.Net.Http.HttpClient().Send(new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Get, notify));
+        Assert.Equal("0", new System.IO.StreamReader(answer.Content.ReadAsStream()).ReadToEnd());
+        Assert.True(Frames.RunUntil(() => UI.GetFrm<UIFrmpay_finish>().Visible && Me.m_Coin1 == diamonds + 300, 10f));
+    }
+
     // Relief is asked at login when the coins (with the bank's) are low: the stand-in grants it three times a day.
     [Fact]
     public void ReliefIsAddedWhenTheBalanceIsLowUntilNoneIsLeft()

@@ -295,7 +295,7 @@ class GameHandlers
     }
 
     // 3_5 push: opt, site type, oper (1 add, 2 take), money changed; opt 3 + site type 5 = recharge credited
-    public void SendUserInfo(Session session, int opt, byte siteType, byte oper, long money)
+    public static void SendUserInfo(Session session, int opt, byte siteType, byte oper, long money)
     {
         Account account = session.Account;
         MessageDate reply = session.NewMessage(3, 5);

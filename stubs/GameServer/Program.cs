@@ -24,6 +24,7 @@ class Program
         new MoneyRoutes(hall, web, money);
         new PhoneRoutes(hall, web);
         new HeadRoutes(hall, web);
+        new PayRoutes(hall, web);
         new FriendRoutes(hall, web);
         new RefreshHandler(game);
 
