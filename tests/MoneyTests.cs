@@ -200,4 +200,155 @@ public class MoneyTests
         Assert.True(Frames.RunUntil(() => tip.text == "修改的内容不合法", 10f));
         Assert.Equal(before, Me.Nick);
     }
+
+
+
+    // A picture the test makes (40 x 30), written where the phone's picker would leave it.
+    static string PictureFile()
+    {
+        Texture2D picture = new Texture2D(40, 30);
+        for (int x = 0; x < 40; x++) picture.SetPixel(x, x * 30 / 40, Color.red);
+        string path = System.IO.Path.GetTempFileName();
+        System.IO.File.WriteAllBytes(path, picture.EncodeToPNG());
+        return path;
+    }
+
+    // From the album's add slot (after the pictures, from slot 4 on) the picker's picture is uploaded.
+    static void UploadToAlbum()
+    {
+        int count = dataStore.ImgItem.Count;
+        typeof(UIFrmPlayerinfo).GetMethod("Sm_headN_clilk" + (count + 4)).Invoke(UI.GetFrm<UIFrmPlayerinfo>(), null);
+        UI.androidCallBack(PictureFile());
+        UI.GetFrm<UIFrmImgPhotoupload>().Sm_clilk_ok();
+        Assert.True(Frames.RunUntil(() => dataStore.ImgItem.Count == count + 1 && !UI.GetFrm<UIFrmImgPhotoupload>().Visible, 10f));
+    }
+
+    // Pictures uploaded to the album from the picker, seen as the stand-in serves them, one chosen as the
+    // head; another deleted; the head itself is not deleted.
+    [Fact]
+    public void HeadImagesAreUploadedChosenAndDeleted()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        UI.GetFrm<UIFrmSystem>().sm_PlayerClick();
+        UploadToAlbum();
+        long charm = Me.m_Coin3;
+        UIFrmPlayerinfo info = UI.GetFrm<UIFrmPlayerinfo>();
+        UIFrmImgPhotoalbum album = UI.GetFrm<UIFrmImgPhotoalbum>();
+        // The album's first slot shows the picture as the stand-in serves it, then the album view.
+        UITexture slot = Widget<UITexture[]>(info, "imgHead_web")[4], shown = Widget<UITexture>(album, "imghead");
+        Assert.True(Frames.RunUntil(() => slot.mainTexture != null && slot.mainTexture.width == 40 && slot.mainTexture.height == 30, 10f));
+        info.Sm_headN_clilk4();
+        Assert.True(Frames.RunUntil(() => shown.mainTexture != null && shown.mainTexture.width == 40, 10f));
+        string head = dataStore.ImgItem[0].id;
+        album.Sm_set_clilk();
+        Assert.True(Frames.RunUntil(() => Me.Newhead == head && dataStore.ImgItem[0].type == "1" && info.Visible, 10f));
+
+        UploadToAlbum();
+        Assert.Equal(charm + 10, Me.m_Coin3);
+        info.Sm_headN_clilk5();
+        album.Sm_del_clilk();
+        Assert.True(Frames.RunUntil(() => dataStore.ImgItem.Count == 1 && Me.m_Coin3 == charm, 10f));
+        info.Sm_headN_clilk4();
+        album.Sm_del_clilk();
+        UILabel tip = Widget<UILabel>(UI.GetFrm<AllSuccesTips>(), "lbtip");
+        Assert.Equal(ConstString.Constring.headdefault1, tip.text);
+        Assert.Single(dataStore.ImgItem);
+    }
+
+    // The camera's picture (the camera is a device this machine has not: the test makes the picture) is
+    // uploaded as the head.
+    [Fact]
+    public void CameraPictureIsUploadedAsTheHead()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        Texture2D picture = new Texture2D(40, 30);
+        picture.LoadImage(System.IO.File.ReadAllBytes(PictureFile()));
+        string stored = null;
+        GameWWW.UpLoadHead(Me.Uid, Me.pwdMd5, picture, (result, desc, name) => stored = result == 0 ? name : desc);
+        Assert.True(Frames.RunUntil(() => stored != null, 10f));
+        GameWWW.GetImgHead(Me, 0, string.Empty);
+        Assert.True(Frames.RunUntil(() => Me.Newhead == stored, 10f));
+    }
+
+    // From the settings' phone button: a code is sent to the phone; a wrong code is refused, the right one
+    // registers the phone as an account, back at the login screen.
+    [Fact]
+    public void PhoneRegistrationChecksTheSmsCodeThenTheAccountLogsIn()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        UI.GetFrm<UIFrmSystem>().sm_set_click();
+        UI.GetFrm<UIFrmSeting>().Sm_click_Genghsj();
+        UIFrmPhoneBinding reg = UI.GetFrm<UIFrmPhoneBinding>();
+        string phone = "13912345678";
+        Widget<UIInput>(reg, "Phone").value = phone;
+        Widget<UIInput>(reg, "Mima").value = Widget<UIInput>(reg, "Mimaok").value = "abc123";
+        Widget<UIInput>(reg, "Nick").value = "手机玩家";
+        reg.Xieyi();
+        reg.Sm_click_yanz();
+        Assert.True(Frames.RunUntil(() => standIn.LastLogged("sms code for " + phone) != null, 10f));
+        string code = standIn.LastLogged("sms code for " + phone).Split(' ')[^1];
+        UILabel tip = Widget<UILabel>(UI.GetFrm<AllSuccesTips>(), "lbtip");
+        Widget<UIInput>(reg, "YanzhengMa").value = code == "100000" ? "100001" : (int.Parse(code) - 1).ToString();
+        reg.Sm_click_ok();
+        Assert.True(Frames.RunUntil(() => tip.text == "注册失败", 10f));
+        Assert.True(reg.Visible);
+        Widget<UIInput>(reg, "YanzhengMa").value = code;
+        reg.Sm_click_ok();
+        Assert.True(Frames.RunUntil(() => UI.GetFrm<UIFrmLogin>().Visible && !reg.Visible, 10f));
+        Assert.Equal(1, standIn.Login(phone, "abc123"));
+    }
+
+
+    // The recharge screen lists the stand-in's packages; buying one hands the payment to the phone, which
+    // this machine has not: nothing is paid, nothing credited. The payment provider's notice (the test's own
+    // call) credits it, and the program shows the payment's result.
+    [Fact]
+    public void RechargeListsThePackagesAndCreditsOnlyAPaymentMade()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        for (int i = 0; i < 8; i++)
+        {
+            GameObject item = Prefabs.Build(typeof(PayItem));
+            item.name = "PayItem" + i;
+            Resources.AddPrefab("UIPrefabs/PayItems/PayItem" + i, item);
+        }
+        UI.GetFrm<UIFrmSystem>().sm_chongzhi_click();
+        var items = Widget<System.Collections.Generic.List<PayItem>>(UI.GetFrm<UiFrmPay>(), "payitems");
+        Assert.True(Frames.RunUntil(() => items.FindAll(i => i.gameObject.activeSelf).Count == 4, 10f));
+        Assert.Equal("30元", Widget<UILabel>(items[1], "lbrmb").text);
+        Assert.Equal("300钻石", Widget<UILabel>(items[1], "lbld").text);
+
+        long diamonds = Me.m_Coin1;
+        items[1].btnbuy();
+        RewardTests.CoinsOnServer(standIn);
+        Assert.Equal(diamonds, Me.m_Coin1);
+        Assert.False(UI.GetFrm<UIFrmpay_finish>().Visible);
+
+        string notify = GameConfig.URL_PayConfig.Replace("URL_PayConfig", "pay/notify?uid=" + Me.Uid + "&rmb=30");
+        var answer = new System.Net.Http.HttpClient().Send(new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Get, notify));
+        Assert.Equal("0", new System.IO.StreamReader(answer.Content.ReadAsStream()).ReadToEnd());
+        Assert.True(Frames.RunUntil(() => UI.GetFrm<UIFrmpay_finish>().Visible && Me.m_Coin1 == diamonds + 300, 10f));
+    }
+
+    // Relief is asked at login when the coins (with the bank's) are low: the stand-in grants it three times a day.
+    [Fact]
+    public void ReliefIsAddedWhenTheBalanceIsLowUntilNoneIsLeft()
+    {
+        using StandIn standIn = new StandIn();
+        var (user, pwd) = standIn.LoggedIn();
+        UILabel tip = Widget<UILabel>(UI.GetFrm<uiFrmBenefits>(), "lbtip");
+        foreach (string text in new[] { "领取救济金2000，今日还剩2次", "领取救济金2000，今日还剩1次", "领取救济金2000", "今日救济金已领完" })
+        {
+            RedPacketTests.Send(Me.m_Coin0 - 50);
+            Assert.True(Frames.RunUntil(() => Me.m_Coin0 == 50, 10f));
+            Assert.Equal(1, standIn.Login(user, pwd));
+            Assert.True(Frames.RunUntil(() => tip.text == text, 10f));
+            Assert.True(Frames.RunUntil(() => Me.m_Coin0 == (text == "今日救济金已领完" ? 50 : 2050), 10f));
+        }
+        Assert.Equal(50, RewardTests.CoinsOnServer(standIn));
+    }
 }

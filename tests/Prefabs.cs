@@ -28,6 +28,7 @@ public static class Prefabs
         [typeof(UIFrmGameChat)] = new[] { ("", typeof(AudioSource)) },
         [typeof(UIFrmCharteredRoom)] = Enumerable.Range(0, 2).SelectMany(i => new[] { ("RoomType" + i + "/BackGround/lblJushu", typeof(UILabel)),
             ("RoomType" + i + "/BackGround/lblCost", typeof(UILabel)), ("RoomType" + i + "/BackGround/choose", typeof(UISprite)), ("RoomType" + i + "/BackGround/chooseok", typeof(UISprite)) }).ToArray(),
+        [typeof(UIFrmPhoneBinding)] = new[] { ("lbSex2", typeof(BoxCollider)), ("lbSex3", typeof(BoxCollider)), ("btnYanzheng", typeof(BoxCollider)), ("btnYanzheng/animation/back/Label", typeof(UILabel)) },
     };
     // The layer a screen's prefab puts it on (UIFrmBase.uilayer) where it is not the default Game layer:
     // a screen hides the others of its layer when shown.
