@@ -71,4 +71,26 @@ public class RewardTests
         Assert.Equal(coins.data.user_rowno, ranks.transform.Find("myrank").GetComponent<UILabel>().text);
         Assert.Equal(RankStore.FindList(Room.rangk.IndexOf(coins)).Count, 2);
     }
+
+    [Fact]
+    public void AHandPlayedCompletesTheDailyTaskWhoseRewardIsTakenOnce()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        Assert.True(Frames.RunUntil(() => DayTaskWWW.CurDayTaskNew.Count == 2, 10f));
+        TaskItemNew play = DayTaskWWW.CurDayTaskNew.Single(t => t.rule_id == "2");
+        Assert.Equal(0, Desk.Players[0].m_Coin5);
+
+        TableTests.PlayHand(standIn);
+        Assert.True(Frames.RunUntil(() => standIn.Logged("day task " + play.id + " done by " + Desk.Players[0].Uid) == 1, 20f));
+        CoinsOnServer(standIn);
+        Assert.Equal(long.Parse(play.prize_num), Desk.Players[0].m_Coin5);
+
+        // Its reward is taken: the list that comes with the room list leaves the task out.
+        int lists = standIn.Logged("POST /URL_DaytaskNew");
+        MessageLogic.SendMsg_2_10();
+        Assert.True(Frames.RunUntil(() => standIn.Logged("POST /URL_DaytaskNew") > lists, 20f));
+        Frames.Run(50);
+        Assert.DoesNotContain(DayTaskWWW.CurDayTaskNew, t => t.id == play.id);
+    }
 }

@@ -33,6 +33,7 @@ public sealed class StandIn : IDisposable
         }
         Resources.Root = root;
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
+        Environment.SetEnvironmentVariable("GAMESERVER_ROBOT_MS", "30");     // robot seats play quickly
         server = Process.Start(new ProcessStartInfo("dotnet")
         {
             ArgumentList = { GameServerDll(), "--host", Host, "--game-port", gamePort.ToString(),

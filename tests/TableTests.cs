@@ -28,6 +28,17 @@ public class TableTests
     {
         using StandIn standIn = new StandIn();
         standIn.LoggedIn();
+        var (discards, opers) = PlayHand(standIn);
+        Assert.True(discards > 0 && opers > 0);
+        Assert.True(Frames.RunUntil(() => uiSuanfen.Self.suanFenFrm.gameObject.activeSelf, 20f));
+        Assert.Equal(1, standIn.Logged("-> 4_50"));
+        Assert.True(standIn.Logged("[game] <- 4_21") >= discards + opers);
+    }
+
+    // Enters the first room and plays the program's seat of a hand to its settlement, as a player would:
+    // a tile of the hand clicked at each turn, an offered operation taken. Returns the discards and operations.
+    public static (int discards, int opers) PlayHand(StandIn standIn)
+    {
         Time.timeScale = 5f;
         int state = 0, discards = 0, opers = 0;
         MessageLogic.event_GameState += s => state = s;
@@ -49,10 +60,7 @@ public class TableTests
             Answered(standIn);
             return false;
         }, 90f));
-        Assert.True(discards > 0 && opers > 0);
-        Assert.True(Frames.RunUntil(() => uiSuanfen.Self.suanFenFrm.gameObject.activeSelf, 20f));
-        Assert.Equal(1, standIn.Logged("-> 4_50"));
-        Assert.True(standIn.Logged("[game] <- 4_21") >= discards + opers);
+        return (discards, opers);
     }
 
     // Runs frames until the stand-in has been quiet a while: the answer to an operation (its echo, a replacement

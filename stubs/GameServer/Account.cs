@@ -32,6 +32,7 @@ class Account
     public DateTime ReliefDay;
 
     public Session GameSession;             // connection to the game server while online
+    public List<(DateTime day, bool won)> Hands = new List<(DateTime, bool)>();   // hands settled at public desks
 
     // The token as the client puts it into the head: bytes 0, 1 and 3 inverted (MessageLogic.DecodeMsg_1_1).
     public int HeadToken
@@ -58,5 +59,18 @@ class Account
             ReliefDay = DateTime.Today;
             ReliefLeft = timesPerDay;
         }
+    }
+
+    // A prize as the program's prize lists give it: under 10000 an item id, 10000 + n coin type n.
+    public void Give(int prizeType, long num)
+    {
+        if (prizeType >= 10000)
+        {
+            Coins[prizeType - 10000] += num;
+            return;
+        }
+        int n;
+        Items.TryGetValue(prizeType, out n);
+        Items[prizeType] = n + (int)num;
     }
 }

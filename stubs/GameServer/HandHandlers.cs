@@ -354,6 +354,8 @@ partial class DeskHandlers
             Account a = s.Session.Account;
             if (!t.Private)
                 a.Coins[0] += s.Won;
+            if (!t.Private)
+                a.Hands.Add((DateTime.Today, s.Won > 0));
             if (s.Won > 0) { a.Win += s.Won; a.GameWin++; }
             if (s.Won < 0) { a.Lose -= s.Won; a.GameLose++; }
         }

@@ -23,6 +23,7 @@ class Program
         new PrizeRoutes(hall, web);
         new MoneyRoutes(hall, web, money);
         new FriendRoutes(hall, web);
+        new DayTaskRoutes(hall, web);
         new RefreshHandler(game);
 
         login.Start(settings.LoginPort);
