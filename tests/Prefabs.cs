@@ -26,6 +26,7 @@ public static class Prefabs
         [typeof(CtrlTips)] = new[] { ("myGiftTip/lingqudel0", typeof(BoxCollider)), ("myGiftTip/lingqudel1", typeof(BoxCollider)) },
         [typeof(UIFrmDailyCheck)] = new[] { ("jiandao", typeof(BoxCollider)), ("jiandao/animation/back/Background", typeof(UISprite)) },
         [typeof(UIFrmGameChat)] = new[] { ("", typeof(AudioSource)) },
+        [typeof(UIFrmrecordJV)] = new[] { ("BtnOk/Label", typeof(UILabel)) },
     };
     // The layer a screen's prefab puts it on (UIFrmBase.uilayer) where it is not the default Game layer:
     // a screen hides the others of its layer when shown.
@@ -33,6 +34,7 @@ public static class Prefabs
     {
         [typeof(UIFrmShopBuyItem)] = UILayer.Oper, [typeof(UIFrmBuyResult)] = UILayer.MsgBox, [typeof(AllSuccesTips)] = UILayer.OptTop,
         [typeof(UIFrmEditNick)] = UILayer.Oper, [typeof(UIFrmTips)] = UILayer.BoxTop,
+        [typeof(UIFrmrecordJV)] = UILayer.Oper, [typeof(UIFrmrecord)] = UILayer.Oper,
     };
     // Widget arrays whose prefab holds fewer than ArrayLength entries (the code indexes them beside a fixed table).
     static readonly Dictionary<(Type, string), int> Lengths = new Dictionary<(Type, string), int>

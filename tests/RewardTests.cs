@@ -93,4 +93,29 @@ public class RewardTests
         Frames.Run(50);
         Assert.DoesNotContain(DayTaskWWW.CurDayTaskNew, t => t.id == play.id);
     }
+
+    [Fact]
+    public void ALuckyCardPaysByItsOddsAndShowsInTheRecordsAndTenBeyondTheDiamondsAreRefused()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        long coins = CoinsOnServer(standIn), diamonds = Desk.Players[0].m_Coin1;
+        UIManage.Self.GetFrm<UIFrmSystem>().Sm_clike_jinbfff();
+        UIFrmluckycard card = UIManage.Self.GetFrm<UIFrmluckycard>();
+        card.Sm_clike_ledouYiH();
+        Assert.True(Frames.RunUntil(() => UIManage.Self.GetFrm<UIFrmrecordJV>().Visible, 10f));
+        card.Sm_clike_record();
+        Assert.True(Frames.RunUntil(() => UIManage.Self.GetFrm<UIFrmrecord>().Visible, 10f));
+        cardUers_json drawn = Room.cardUersJson.Single();
+        Assert.Equal(((int)CardID.ledouyiH).ToString(), drawn.card_id);
+        Assert.Equal(coins + long.Parse(drawn.jb), CoinsOnServer(standIn));
+        Assert.Equal(diamonds - long.Parse(drawn.yb), Desk.Players[0].m_Coin1);
+        Assert.Contains(Room.cardUersmoreJson, r => r.c_time == drawn.c_time && r.uid == Desk.Players[0].Uid.ToString());
+
+        card.Sm_clike_ledouShij();
+        UILabel tip = UIManage.Self.GetFrm<AllSuccesTips>().transform.Find("lbtip").GetComponent<UILabel>();
+        Assert.True(Frames.RunUntil(() => tip.text == "钻石不足", 10f));
+        Assert.True(card.transform.Find("btnyuan0").GetComponent<BoxCollider>().enabled);
+        Assert.Equal(coins + long.Parse(drawn.jb), CoinsOnServer(standIn));
+    }
 }

@@ -24,6 +24,7 @@ class Program
         new MoneyRoutes(hall, web, money);
         new FriendRoutes(hall, web);
         new DayTaskRoutes(hall, web);
+        new LuckyCardRoutes(hall, web);
         new RefreshHandler(game);
 
         login.Start(settings.LoginPort);
