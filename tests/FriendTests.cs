@@ -112,4 +112,45 @@ public class FriendTests
         Assert.True(Frames.RunUntil(() => standIn.Logged("POST /Url_tool_revice") == 2, 10f));
         Assert.True(InBag(103, 3));
     }
+
+    [Fact]
+    public void AGiftBoughtForAnotherIsPaidFromTheCoinsAndLandsInTheirMailbox()
+    {
+        using StandIn standIn = new StandIn();
+        var b = standIn.LoggedIn();
+        int bUid = Desk.Players[0].Uid;
+        standIn.LoggedIn();
+        long coins = RewardTests.CoinsOnServer(standIn);
+        CtrlTips tips = UIManage.Self.GetFrm<CtrlTips>();
+        tips.ShowGift_List(bUid.ToString(), "B");
+        tips.SendGift_List(GameConfig.SrcItemList.GetSrcItemById(105));
+        Assert.True(Frames.RunUntil(() => standIn.Logged("POST /URL_Hiddenshop") == 1, 10f));
+        Assert.Equal(coins - ShopConfig.GetShopItemByID(105).CoinVal, RewardTests.CoinsOnServer(standIn));
+
+        // One for a player who is not there is refused with the stand-in's words, and nothing is paid.
+        tips.ShowGift_List("1", "X");
+        tips.SendGift_List(GameConfig.SrcItemList.GetSrcItemById(105));
+        UILabel tip = Part<UILabel>(UIManage.Self.GetFrm<AllSuccesTips>(), "lbtip");
+        Assert.True(Frames.RunUntil(() => tip.text == "用户不存在", 10f));
+        Assert.Equal(coins - ShopConfig.GetShopItemByID(105).CoinVal, RewardTests.CoinsOnServer(standIn));
+
+        Assert.Equal(1, standIn.Login(b.user, b.pwd));
+        Assert.True(Frames.RunUntil(() => MessageLogic.m_LoginState == 3, 10f));
+        Mailbox(standIn);
+        Assert.Equal("105", GiftList_New.ListgiftinfoNew.Single().toolid);
+    }
+
+    [Fact]
+    public void AnotherPlayersDetailsComeFromTheirAccount()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        int bUid = Desk.Players[0].Uid;
+        long bCoins = RewardTests.CoinsOnServer(standIn), bCharm = Desk.Players[0].m_Coin3;
+        standIn.LoggedIn();
+        UIFrmShowGiving giving = UIManage.Self.GetFrm<UIFrmShowGiving>();
+        giving.Show(0, 0, 0, 2, bUid.ToString());
+        Assert.True(Frames.RunUntil(() => Room.UesJson.m_Uid == bUid && Part<UILabel>(giving, "money").text == bCoins.ToString(), 10f));
+        Assert.Equal(bCharm.ToString(), Part<UILabel>(giving, "Charm").text);
+    }
 }

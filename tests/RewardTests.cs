@@ -29,8 +29,12 @@ public class RewardTests
     {
         using StandIn standIn = new StandIn();
         AddDayCell();
+        dataStore.leka_json.Clear();
         standIn.LoggedIn();
         UIFrmLoginPrize loginPrize = UIManage.Self.GetFrm<UIFrmLoginPrize>();
+        // No coins paid through Lakala wait to be collected: closing the login prize shows no tip of them.
+        Assert.True(Frames.RunUntil(() => dataStore.leka_json.Count == 1, 10f));
+        Assert.Equal("0", dataStore.leka_json[0].data.opt);
         Assert.True(Frames.RunUntil(() => Room.signin_reward.Count == 1 && Room.sign.reward[0] != null, 10f));
         Assert.Equal(0, Room.signin_reward[0].continue_day);
         long coins = CoinsOnServer(standIn);

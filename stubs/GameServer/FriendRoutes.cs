@@ -67,7 +67,8 @@ class FriendRoutes
     }
 
     // sig-B + arr0 1 (friends, arr8 gameid) -> MyFriendJson_New; 2 (ask arr7 uid) -> Gift_new;
-    // 3 (answer the request arr10 from arr7: arr9 1 accept / 2 refuse) -> tool_sendJson
+    // 3 (answer the request arr10 from arr7: arr9 1 accept / 2 refuse) -> tool_sendJson; 6 (a player's record, arr7 uid)
+    // -> GetuersInfo_json; 8 (arr9 1, coins paid through Lakala to collect) -> Money_leka_Json
     string Lbs(NameValueCollection f)
     {
         Account account = RewardRoutes.ByUid(hall, f["arr1"]);
@@ -96,8 +97,37 @@ class FriendRoutes
                     FriendsOf(mail.From).Add(account.Uid);
                 }
                 return RewardRoutes.Json(new { status = "0", info = string.Empty, data = new string[0] });
+            case "6":
+                Account other = ByUid(Int(f["arr7"]));
+                if (other == null)
+                    return RewardRoutes.Json(new { status = "1", info = "用户不存在" });
+                return RewardRoutes.Json(new { status = "0", info = string.Empty, data = UserInfo(other) });
+            case "8":
+                // Coins paid through a Lakala terminal that wait to be collected: payments are answered unpaid, so none.
+                return RewardRoutes.Json(new { status = "0", info = string.Empty, data = new { opt = "0", info = string.Empty } });
         }
         return null;
+    }
+
+    // A player's record as GameWWW.UesinfoJson reads it (coin1 = coins, coin2 = diamonds, jfen = charm, dhk = exchange
+    // cards, integral = score, stool3..8 = the gifts 103..108 received).
+    static Dictionary<string, string> UserInfo(Account a)
+    {
+        Dictionary<string, string> d = new Dictionary<string, string>
+        {
+            ["uid"] = a.Uid.ToString(), ["uname"] = a.Uname, ["nick"] = a.Nick, ["sp"] = a.Sp.ToString(), ["sex"] = a.Sex.ToString(),
+            ["credit"] = a.Coins[6].ToString(), ["coin1"] = a.Coins[0].ToString(), ["coin2"] = a.Coins[1].ToString(), ["jfen"] = a.Coins[3].ToString(),
+            ["dhk"] = a.Coins[5].ToString(), ["uinfo"] = a.Signature, ["viplv"] = "0", ["usecar"] = a.CarId.ToString(), ["HeadImgName"] = a.Head.ToString(),
+            ["gname"] = a.GameSession != null ? "麻将" : string.Empty, ["gwin"] = a.GameWin.ToString(), ["glose"] = a.GameLose.ToString(),
+            ["integral"] = a.Score.ToString(), ["unionName"] = string.Empty, ["unionId"] = "0",
+        };
+        for (int item = 103; item <= 108; item++)
+        {
+            int n;
+            a.RecItems.TryGetValue(item, out n);
+            d["stool" + (item - 100)] = n.ToString();
+        }
+        return d;
     }
 
     static object Uinfo(Account a)
@@ -194,7 +224,7 @@ class FriendRoutes
         if (account == null || other == null || num <= 0 || held < num)
             return RewardRoutes.Json(new { status = "1", info = "赠送失败", data = new string[0] });
         account.Items[item] = held - num;
-        mails.Add(new Mail { Autoid = nextAutoid++, To = other.Uid, From = account.Uid, Toolid = item, Num = num, Type = "1", Time = Hall.Now, Text = account.Nick + "赠送给您的礼物" });
+        Gift(account, other, item, num, account.Nick + "赠送给您的礼物");
         return RewardRoutes.Json(new { status = "0", info = string.Empty, data = new string[0] });
     }
 
@@ -212,11 +242,23 @@ class FriendRoutes
         if (account == null || other == null || held < 1)
             return RewardRoutes.Json(new { arr0 = "5", arr1 = f["arr1"], result = "1", msg = "赠送失败" });
         account.Items[item] = held - 1;
-        string[] fields = (f["arr8"] ?? string.Empty).Split("υσξ".ToCharArray(), System.StringSplitOptions.RemoveEmptyEntries);
-        Mail mail = new Mail { Autoid = nextAutoid++, To = other.Uid, From = account.Uid, Toolid = item, Num = 1, Type = "1", Time = Hall.Now,
-            Text = fields.Length > 4 ? fields[4] : account.Nick + "赠送给您的礼物" };
-        mails.Add(mail);
+        int time = Gift(account, other, item, 1, GiftWords(account, f["arr8"]));
         return RewardRoutes.Json(new { arr0 = "5", arr1 = f["arr1"], result = "0", msg = string.Empty, arr7 = f["arr7"],
-            arr8 = new { tid = item.ToString(), sms = f["arr8"] ?? string.Empty, stime = mail.Time.ToString() } });
+            arr8 = new { tid = item.ToString(), sms = f["arr8"] ?? string.Empty, stime = time.ToString() } });
+    }
+
+    // The words of a gift's text fields joined by "υσξ" (the fifth), else the plain words.
+    public static string GiftWords(Account from, string sms)
+    {
+        string[] fields = (sms ?? string.Empty).Split("υσξ".ToCharArray(), System.StringSplitOptions.RemoveEmptyEntries);
+        return fields.Length > 4 ? fields[4] : from.Nick + "赠送给您的礼物";
+    }
+
+    // The items go to the other player's mailbox as a gift; returns its time.
+    public int Gift(Account from, Account to, int item, int num, string text)
+    {
+        int now = Hall.Now;
+        mails.Add(new Mail { Autoid = nextAutoid++, To = to.Uid, From = from.Uid, Toolid = item, Num = num, Type = "1", Time = now, Text = text });
+        return now;
     }
 }

@@ -22,7 +22,8 @@ class Program
         new RedPacketHandlers(hall, game, web);
         new PrizeRoutes(hall, web);
         new MoneyRoutes(hall, web, money);
-        new FriendRoutes(hall, web);
+        FriendRoutes friends = new FriendRoutes(hall, web);
+        new HiddenShopRoutes(hall, web, money, friends);
         new DayTaskRoutes(hall, web);
         new LuckyCardRoutes(hall, web);
         new RefreshHandler(game);
