@@ -1,6 +1,8 @@
 // Stand-in for the game's servers: the prize exchange. URL_prizeList_app lists the prizes,
 // URL_ajaxExchangePrize_app exchanges one for the account's exchange cards (coin5), refused when it
-// holds too few; URL_FillInfo tells whether the player's details are there for a delivery.
+// holds too few; URL_FillInfo tells whether the player's details are there for a delivery. Phone credit
+// (bag item 31) goes to a phone number (URl_hfDh) in the amounts /game/hf/gethfinfo.php lists.
+using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
@@ -9,16 +11,18 @@ class PrizeRoutes
 {
     class Prize
     {
-        public int Pid, Price, Sum, Stock, Out;
+        public int Pid, Price, Sum, Stock, Out, Item, ItemNum;
         public string Name, Desc, AddrType;
     }
 
-    // addrtype 0 = credited at once (sum tickets to coin2), 3 = sent to an address
+    // addrtype 0 = credited at once (sum tickets to coin2, ItemNum of the bag item Item), 3 = sent to an address
     readonly List<Prize> prizes = new List<Prize>
     {
         new Prize { Pid = 1, Name = "奖券x10", Price = 5, Sum = 10, Stock = 1000, Desc = "5乐卡兑换10奖券", AddrType = "0" },
         new Prize { Pid = 2, Name = "话费10元", Price = 100, Sum = 0, Stock = 100, Desc = "100乐卡兑换10元话费", AddrType = "3" },
+        new Prize { Pid = 3, Name = "话费5元", Price = 5, Item = 31, ItemNum = 5, Stock = 100, Desc = "5乐卡兑换5元话费", AddrType = "0" },
     };
+    static readonly string[] PhoneCredits = { "5", "10", "30", "50" };
     readonly Hall hall;
 
     public PrizeRoutes(Hall hall, WebServer web)
@@ -27,6 +31,8 @@ class PrizeRoutes
         web.Routes["/URL_prizeList_app"] = List;
         web.Routes["/URL_ajaxExchangePrize_app"] = Exchange;
         web.Routes["/URL_FillInfo"] = f => RewardRoutes.ByUid(hall, f["uid"]) != null && RewardRoutes.ByUid(hall, f["uid"]).Nick.Length > 0 ? "0" : "1";
+        web.Routes["/URl_hfDh"] = PhoneCredit;
+        web.Routes["/game/hf/gethfinfo.php"] = f => RewardRoutes.Json(PhoneCredits);
     }
 
     // uid, pwdmd5, sp -> {status, info, data{totalCount, data[prizeListData]}}
@@ -53,6 +59,8 @@ class PrizeRoutes
             return RewardRoutes.Json(new { status = "3", info = "奖品已兑完" });
         account.Coins[5] -= prize.Price;
         account.Coins[2] += prize.Sum;
+        if (prize.Item > 0)
+            account.Give(prize.Item, prize.ItemNum);
         prize.Out++;
         return RewardRoutes.Json(new
         {
@@ -65,5 +73,23 @@ class PrizeRoutes
                     outnum = (prize.Stock - prize.Out).ToString(), uptime = Hall.Now.ToString(), str = "兑换成功：" + prize.Name, addrtype = prize.AddrType },
             },
         });
+    }
+
+    // uid, gameid, vgameid, sp, mach, type, imei, num (yuan), phone, ckey, vcode -> {status, info}: num of the
+    // phone credit in the bag (item 31) is sent to the phone
+    string PhoneCredit(NameValueCollection f)
+    {
+        Account account = RewardRoutes.ByUid(hall, f["uid"]);
+        int num, held = 0;
+        int.TryParse(f["num"], out num);
+        string ckey = MessageDate.JalrevexPwdMd5(f["uid"] + f["gameid"] + f["vgameid"] + f["sp"] + f["mach"] + f["type"] + f["imei"] + f["num"] + f["phone"]);
+        if (account == null || ckey != f["ckey"])
+            return RewardRoutes.Json(new { status = "1", info = "校验失败" });
+        account.Items.TryGetValue(31, out held);
+        if (num <= 0 || num > held)
+            return RewardRoutes.Json(new { status = "2", info = "话费不足" });
+        account.Items[31] = held - num;
+        Console.WriteLine("phone credit " + num + " to " + f["phone"]);
+        return RewardRoutes.Json(new { status = "0", info = num + "元话费已充值到" + f["phone"] });
     }
 }
