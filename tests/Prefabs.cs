@@ -29,6 +29,7 @@ public static class Prefabs
         [typeof(UIFrmCharteredRoom)] = Enumerable.Range(0, 2).SelectMany(i => new[] { ("RoomType" + i + "/BackGround/lblJushu", typeof(UILabel)),
             ("RoomType" + i + "/BackGround/lblCost", typeof(UILabel)), ("RoomType" + i + "/BackGround/choose", typeof(UISprite)), ("RoomType" + i + "/BackGround/chooseok", typeof(UISprite)) }).ToArray(),
         [typeof(UIFrmPhoneBinding)] = new[] { ("lbSex2", typeof(BoxCollider)), ("lbSex3", typeof(BoxCollider)), ("btnYanzheng", typeof(BoxCollider)), ("btnYanzheng/animation/back/Label", typeof(UILabel)) },
+        [typeof(UIFrmrecordJV)] = new[] { ("BtnOk/Label", typeof(UILabel)) },
     };
     // The layer a screen's prefab puts it on (UIFrmBase.uilayer) where it is not the default Game layer:
     // a screen hides the others of its layer when shown.
@@ -36,6 +37,8 @@ public static class Prefabs
     {
         [typeof(UIFrmShopBuyItem)] = UILayer.Oper, [typeof(UIFrmBuyResult)] = UILayer.MsgBox, [typeof(AllSuccesTips)] = UILayer.OptTop,
         [typeof(UIFrmEditNick)] = UILayer.Oper, [typeof(UIFrmTips)] = UILayer.BoxTop,
+        [typeof(UIFrmrecordJV)] = UILayer.Oper, [typeof(UIFrmrecord)] = UILayer.Oper,
+        [typeof(UIfrmLekabuy)] = UILayer.Oper, [typeof(UIFrmHFItem)] = UILayer.Oper,
     };
     // Widget arrays whose prefab holds fewer than ArrayLength entries (the code indexes them beside a fixed table).
     static readonly Dictionary<(Type, string), int> Lengths = new Dictionary<(Type, string), int>

@@ -37,8 +37,12 @@ public class RewardTests
     {
         using StandIn standIn = new StandIn();
         AddDayCell();
+        dataStore.leka_json.Clear();
         standIn.LoggedIn();
         UIFrmLoginPrize loginPrize = UIManage.Self.GetFrm<UIFrmLoginPrize>();
+        // No coins paid through Lakala wait to be collected: closing the login prize shows no tip of them.
+        Assert.True(Frames.RunUntil(() => dataStore.leka_json.Count == 1, 10f));
+        Assert.Equal("0", dataStore.leka_json[0].data.opt);
         Assert.True(Frames.RunUntil(() => Room.signin_reward.Count == 1 && Room.sign.reward[0] != null, 10f));
         Assert.Equal(0, Room.signin_reward[0].continue_day);
         long coins = CoinsOnServer(standIn);
@@ -77,5 +81,54 @@ public class RewardTests
         Assert.Equal(Desk.Players[0].m_Coin0.ToString(), coins.data.list[0].str);
         Assert.Equal(coins.data.user_rowno, ranks.transform.Find("myrank").GetComponent<UILabel>().text);
         Assert.Equal(RankStore.FindList(Room.rangk.IndexOf(coins)).Count, 2);
+    }
+
+    [Fact]
+    public void AHandPlayedCompletesTheDailyTaskWhoseRewardIsTakenOnce()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        Assert.True(Frames.RunUntil(() => DayTaskWWW.CurDayTaskNew.Count == 2, 10f));
+        TaskItemNew play = DayTaskWWW.CurDayTaskNew.Single(t => t.rule_id == "2");
+        Assert.Equal(0, Desk.Players[0].m_Coin5);
+
+        Time.timeScale = 5f;
+        UIManage.Self.EnterRoom(Room.RoomList[0], 0, 0);
+        TableTests.PlayHand(standIn);
+        Assert.True(Frames.RunUntil(() => standIn.Logged("day task " + play.id + " done by " + Desk.Players[0].Uid) == 1, 20f));
+        CoinsOnServer(standIn);
+        Assert.Equal(long.Parse(play.prize_num), Desk.Players[0].m_Coin5);
+
+        // Its reward is taken: the list that comes with the room list leaves the task out.
+        int lists = standIn.Logged("POST /URL_DaytaskNew");
+        MessageLogic.SendMsg_2_10();
+        Assert.True(Frames.RunUntil(() => standIn.Logged("POST /URL_DaytaskNew") > lists, 20f));
+        Frames.Run(50);
+        Assert.DoesNotContain(DayTaskWWW.CurDayTaskNew, t => t.id == play.id);
+    }
+
+    [Fact]
+    public void ALuckyCardPaysByItsOddsAndShowsInTheRecordsAndTenBeyondTheDiamondsAreRefused()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        long coins = CoinsOnServer(standIn), diamonds = Desk.Players[0].m_Coin1;
+        UIManage.Self.GetFrm<UIFrmSystem>().Sm_clike_jinbfff();
+        UIFrmluckycard card = UIManage.Self.GetFrm<UIFrmluckycard>();
+        card.Sm_clike_ledouYiH();
+        Assert.True(Frames.RunUntil(() => UIManage.Self.GetFrm<UIFrmrecordJV>().Visible, 10f));
+        card.Sm_clike_record();
+        Assert.True(Frames.RunUntil(() => UIManage.Self.GetFrm<UIFrmrecord>().Visible, 10f));
+        cardUers_json drawn = Room.cardUersJson.Single();
+        Assert.Equal(((int)CardID.ledouyiH).ToString(), drawn.card_id);
+        Assert.Equal(coins + long.Parse(drawn.jb), CoinsOnServer(standIn));
+        Assert.Equal(diamonds - long.Parse(drawn.yb), Desk.Players[0].m_Coin1);
+        Assert.Contains(Room.cardUersmoreJson, r => r.c_time == drawn.c_time && r.uid == Desk.Players[0].Uid.ToString());
+
+        card.Sm_clike_ledouShij();
+        UILabel tip = UIManage.Self.GetFrm<AllSuccesTips>().transform.Find("lbtip").GetComponent<UILabel>();
+        Assert.True(Frames.RunUntil(() => tip.text == "钻石不足", 10f));
+        Assert.True(card.transform.Find("btnyuan0").GetComponent<BoxCollider>().enabled);
+        Assert.Equal(coins + long.Parse(drawn.jb), CoinsOnServer(standIn));
     }
 }

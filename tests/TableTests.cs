@@ -6,11 +6,6 @@ using Xunit;
 // Rooms, desks and a hand of mahjong, through the hall's and the table's own code against the stand-in.
 public class TableTests
 {
-    static TableTests()
-    {
-        Environment.SetEnvironmentVariable("GAMESERVER_ROBOT_MS", "30");
-    }
-
     [Fact]
     public void QuickStartEntersTheFirstRoomAndSitsAtADeskWithRobots()
     {
@@ -105,7 +100,7 @@ public class TableTests
 
     // Plays the player's seat of a hand to its settlement as a player would: an option shown is taken (hu, peng,
     // gang) or passed, else a tile of the hand is clicked when it may be discarded.
-    static (int discards, int opers) PlayHand(StandIn standIn)
+    public static (int discards, int opers) PlayHand(StandIn standIn)
     {
         int state = 0, discards = 0, opers = 0;
         Event_GameState settled = s => state = s;

@@ -25,7 +25,10 @@ class Program
         new PhoneRoutes(hall, web);
         new HeadRoutes(hall, web);
         new PayRoutes(hall, web);
-        new FriendRoutes(hall, web);
+        FriendRoutes friends = new FriendRoutes(hall, web);
+        new HiddenShopRoutes(hall, web, money, friends);
+        new DayTaskRoutes(hall, web);
+        new LuckyCardRoutes(hall, web);
         new RefreshHandler(game);
 
         login.Start(settings.LoginPort);
