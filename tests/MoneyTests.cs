@@ -6,7 +6,7 @@ using Xunit;
 public class MoneyTests
 {
     // A widget of a screen, as the prefab holds it.
-    static T Widget<T>(object screen, string name)
+    internal static T Widget<T>(object screen, string name)
     {
         return (T)screen.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(screen);
     }

@@ -14,6 +14,7 @@ partial class DeskHandlers
     readonly HashSet<Session> waiting = new HashSet<Session>();
     int nextDesk = 1;
     int robotMs = Settings.RobotMs;
+    public event Action<Table> HandSettled;     // a hand's settlement sent
 
     public DeskHandlers(Hall hall, MessageServer server)
     {

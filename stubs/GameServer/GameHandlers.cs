@@ -21,15 +21,12 @@ class GameHandlers
         On(2, 10, RoomList);
         On(2, 12, RoomDesc);
         On(2, 14, RoomPeople);
-        On(2, 20, MatchList);
-        On(2, 24, MySignUps);
         On(2, 30, Relief);
         On(2, 32, PhoneInfo);
         On(2, 33, ReliefInfo);
         On(2, 72, Bag);
         On(2, 73, Car);
         On(2, 81, ScoreInfo);
-        On(2, 89, MatchState);
         On(3, 5, UserInfo);
         On(6, 5, HongLimits);
     }
@@ -170,25 +167,6 @@ class GameHandlers
         session.Send(reply);
     }
 
-    // 2_20: u8 match type -> u8 isMatch, u8 n matches, u8 n bsk entries (the stand-in holds no matches yet)
-    void MatchList(Session session, MessageDate msg)
-    {
-        MessageDate reply = session.NewMessage(2, 20);
-        reply.WriteDate((byte)0);
-        reply.WriteDate((byte)0);
-        reply.WriteDate((byte)0);
-        session.Send(reply);
-    }
-
-    // 2_24 -> u8, u8 n sign-ups
-    void MySignUps(Session session, MessageDate msg)
-    {
-        MessageDate reply = session.NewMessage(2, 24);
-        reply.WriteDate((byte)1);
-        reply.WriteDate((byte)0);
-        session.Send(reply);
-    }
-
     // 2_30: u8 opt, i64 -> u8 opt, u8 result (0 granted), i64 money, u8 times left today
     void Relief(Session session, MessageDate msg)
     {
@@ -270,15 +248,6 @@ class GameHandlers
         MessageDate reply = session.NewMessage(2, 81);
         reply.WriteDate(session.Account.Score);
         reply.WriteDate(session.Account.Accumulated);
-        session.Send(reply);
-    }
-
-    // 2_89 -> u8 type (0 = in no match), u8
-    void MatchState(Session session, MessageDate msg)
-    {
-        MessageDate reply = session.NewMessage(2, 89);
-        reply.WriteDate((byte)0);
-        reply.WriteDate((byte)0);
         session.Send(reply);
     }
 

@@ -27,7 +27,7 @@ class Hall
         Settings = settings;
         Rooms.Add(new Room(1, 1, "新手场", 100, 1000, 100000));
         Rooms.Add(new Room(2, 1, "高手场", 1000, 20000, 0) { MaxDijin = 5 });
-        Rooms.Add(new Room(3, 2, "比赛场", 0, 0, 0));
+        Rooms.Add(new Room(3, 2, "比赛场", 10, 0, 0));       // dijin: match points a fan scores
         Rooms.Add(new Room(5, 1, "包房", 100, 1000, 0) { IsCreate = true, VipNum = new int[] { 8, 16 }, VipCoin = new int[] { 1, 2 } });
     }
 

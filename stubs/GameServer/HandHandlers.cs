@@ -352,7 +352,7 @@ partial class DeskHandlers
             if (s.Robot)
                 continue;
             Account a = s.Session.Account;
-            if (!t.Private)
+            if (!t.Private && RoomOf(t.RoomIndex).Type == 1)     // a match room's hands score match points
                 a.Coins[0] += s.Won;
             if (s.Won > 0) { a.Win += s.Won; a.GameWin++; }
             if (s.Won < 0) { a.Lose -= s.Won; a.GameLose++; }
@@ -422,6 +422,8 @@ partial class DeskHandlers
             s.Ready = s.Robot;
         if (winner >= 0)
             t.Banker = (byte)winner;
+        if (HandSettled != null)
+            HandSettled(t);
     }
 
     // 4_22: u8 site, u8 -> u8 site, u8 hu only (the seabed tile), i64 time limit, i64 now, i64 now (ms)

@@ -14,7 +14,7 @@ class Program
         new LoginHandlers(hall, login);
         MessageServer game = new MessageServer(hall, "game");
         new GameHandlers(hall, game);
-        new DeskHandlers(hall, game);
+        DeskHandlers desks = new DeskHandlers(hall, game);
         MoneyHandlers money = new MoneyHandlers(hall, game);
         new ChatHandlers(hall, game);
         WebServer web = new WebServer(hall, new ConfigFiles(settings.ConfigDir));
@@ -24,6 +24,7 @@ class Program
         new MoneyRoutes(hall, web, money);
         new FriendRoutes(hall, web);
         new RefreshHandler(game);
+        new MatchHandlers(hall, game, web, desks);
 
         login.Start(settings.LoginPort);
         game.Start(settings.GamePort);
