@@ -9,7 +9,7 @@ public class MatchTests
     static MatchTests()
     {
         Environment.SetEnvironmentVariable("GAMESERVER_ROBOT_MS", "30");
-        Environment.SetEnvironmentVariable("GAMESERVER_MATCH_SECS", "8");
+        Environment.SetEnvironmentVariable("GAMESERVER_MATCH_SECS", "10");
     }
 
     static T Widget<T>(object screen, string name) => MoneyTests.Widget<T>(screen, name);
@@ -40,5 +40,38 @@ public class MatchTests
         info.ExitGame();
         Assert.True(Frames.RunUntil(() => match.PlayerState == 0 && Me.GetCoin(0) == coins, 20f));
         Assert.Equal(1, standIn.Logged("withdraws, fee " + fee + " back"));
+    }
+
+    [Fact]
+    public void ARoundIsPlayedToItsEndAndTheRankingAndPrizeShown()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        long coins = Me.GetCoin(0);
+        var (info, match) = OpenList();
+        info.ok();
+        Assert.True(Frames.RunUntil(() => match.PlayerState == 1, 20f));
+        // The round starts and the player, seated with robots, plays its hand: it discards and lets every claim pass.
+        Time.timeScale = 5f;
+        GameObject end = Widget<GameObject>(UIFrmGameMatch.Self, "MatchEndRoot");
+        Assert.True(Frames.RunUntil(() =>
+        {
+            if (TableTests.Button("btnGuo"))
+            {
+                uiGameOper.Self.sm_guo_click();
+                TableTests.Answered(standIn);
+            }
+            else if (GameRun.Self.currDeskData.CurrGameState == GameState.Game && GameRun.Self.CanChupai && TableTests.MyTile() is Majiang tile)
+                tile.SendMessage("OnClick");
+            return end.activeSelf;
+        }, 120f));
+        Assert.Equal(1, standIn.Logged("-> 4_50"));
+        Assert.Equal(4, match.matchRanking.Count);
+        Assert.Equal(4, match.MatchAllNum);
+        int rank = match.myRanking;
+        Assert.Equal(Me.Uid, match.matchRanking[rank - 1].uid);
+        Assert.Contains(rank + "/" + match.MatchAllNum, Widget<UILabel>(UIFrmGameMatch.Self, "MatchJiangli").text);
+        long prize = rank <= match.GuJRen ? match.GuJHuafei * match.GuJGiving[rank - 1] / 10 : 0;
+        Assert.True(Frames.RunUntil(() => Me.GetCoin(0) == coins - match.applyMoney[0].coinNum + prize, 20f));
     }
 }

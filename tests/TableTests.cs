@@ -57,7 +57,7 @@ public class TableTests
 
     // Runs frames until the stand-in has been quiet a while: the answer to an operation (its echo, a replacement
     // draw) is in before a tile is clicked, as a player sees it before playing on.
-    static void Answered(StandIn standIn)
+    internal static void Answered(StandIn standIn)
     {
         int lines = -1;
         System.Diagnostics.Stopwatch quiet = System.Diagnostics.Stopwatch.StartNew();
@@ -68,12 +68,12 @@ public class TableTests
         });
     }
 
-    static bool Button(string name)
+    internal static bool Button(string name)
     {
         return uiGameOper.Self != null && uiGameOper.Self.transform.Find("objBtnArr/" + name).gameObject.activeSelf;
     }
 
-    static Majiang MyTile()
+    internal static Majiang MyTile()
     {
         return GameRun.Self.playerHandsPai.keyPoint[0].GetComponentsInChildren<Majiang>().FirstOrDefault(m => m.Visible && m.EventsEnable);
     }

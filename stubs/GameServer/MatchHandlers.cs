@@ -109,7 +109,7 @@ class MatchHandlers
     {
         if (state != 1)
             return;
-        if (entrants.Count < MinNum && Hall.Now >= btime - 3)
+        if (entrants.Count < MinNum && Hall.Now >= btime - 5)
         {
             btime = Hall.Now + Settings.MatchSecs;
             etime = btime + PlaySecs;
