@@ -74,4 +74,26 @@ public class MatchTests
         long prize = rank <= match.GuJRen ? match.GuJHuafei * match.GuJGiving[rank - 1] / 10 : 0;
         Assert.True(Frames.RunUntil(() => Me.GetCoin(0) == coins - match.applyMoney[0].coinNum + prize, 20f));
     }
+
+    [Fact]
+    public void ASignUpWithTooFewDiamondsIsRefusedByTheScreenAndByTheStandIn()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        long diamonds = Me.GetCoin(1);
+        var (info, match) = OpenList();
+        Assert.True(match.applyMoney[1].coinNum > diamonds);
+        info.ledou();
+        info.ok();
+        Assert.Equal(ConstString.Constring.HongLeDnum, Widget<UILabel>(UIManage.Self.GetFrm<UIFrmGirlTips>(), "lbMsg").text);
+        // Entering the match room signs up with the fee chosen on the screen, unchecked: the stand-in refuses it.
+        byte result = 0;
+        MessageLogic.event_DecodeMsg_2_23 += (m, r, desc) => result = r;
+        UIManage.Self.EnterRoom(Room.RoomList[2], 0, 0);
+        Assert.True(Frames.RunUntil(() => result != 0, 20f));
+        Assert.Equal(2, result);
+        Assert.Equal(0, match.PlayerState);
+        Assert.Equal(diamonds, Me.GetCoin(1));
+        Assert.Equal(1, standIn.Logged("signs up, result 2"));
+    }
 }
