@@ -24,6 +24,7 @@ class Program
         new MoneyRoutes(hall, web, money);
         new FriendRoutes(hall, web);
         new RefreshHandler(game);
+        new CaishenRoutes(hall, web, new ConfigFiles(settings.ConfigDir));
 
         login.Start(settings.LoginPort);
         game.Start(settings.GamePort);
