@@ -9,6 +9,36 @@ public class HallTests
         return UIManage.Self.GetFrm<AllSuccesTips>().transform.Find("lbtip").GetComponent<UILabel>().text;
     }
 
+    static T Part<T>(Component screen, string path) where T : Component
+    {
+        return screen.transform.Find(path).GetComponent<T>();
+    }
+
+    // The share screen's four milestone rows as its prefab holds them: a sprite with a collider, the
+    // milestone's label and its coins.
+    static void AddMilestoneRows(UIFrmShare share)
+    {
+        Prefabs.Fill(share, "BGJiangli", 4);
+        for (int i = 0; i < 4; i++)
+        {
+            GameObject row = share.transform.Find("BGJiangli" + i).gameObject;
+            row.AddComponent<UISprite>();
+            row.AddComponent<BoxCollider>();
+            new GameObject("Label", typeof(UILabel)).transform.parent = row.transform;
+            new GameObject("jinbi", typeof(UILabel)).transform.parent = row.transform;
+        }
+    }
+
+    // The share screen's first tab: the player's shares and their milestones.
+    static void ShowShares(UIFrmShare share, int count)
+    {
+        share.Show();
+        Part<UIToggle>(share, "Toggle2").value = false;
+        Part<UIToggle>(share, "Toggle0").value = true;
+        share.ToggleTypeOnClick();
+        Assert.True(Frames.RunUntil(() => Part<UILabel>(share, "NameChi").text == string.Format(ConstString.Constring.shareString, count), 10f));
+    }
+
     [Fact]
     public void TheGodOfWealthTakesItsCostAndPaysWhatTheDrawWins()
     {
@@ -36,5 +66,51 @@ public class HallTests
         UIManage.Self.GetFrm<UIfrmCaishen>().btnBai();
         Assert.True(Frames.RunUntil(() => Tip() == ConstString.Constring.strRoomTip2, 10f));
         Assert.Equal(1, standIn.Logged("POST /URL_MoneyCost"));
+    }
+
+    [Fact]
+    public void ASharePaysOnceADayAndAReachedMilestonePaysOnce()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        UIFrmShare share = UIManage.Self.GetFrm<UIFrmShare>();
+        AddMilestoneRows(share);
+        UIManage.Self.GetFrm<UIFrmSystem>().Sm_clike_jinbi();
+        ShowShares(share, 0);
+        long coins = RewardTests.CoinsOnServer(standIn);
+
+        // The phone's share services are not here: the share button stops at the native call.
+        share.Sm_clike_WEIXHY();
+        Frames.Run(20);
+        Assert.Equal(0, standIn.Logged("POST /invitePrize_app_new"));
+        // What the phone's share service sends back once a share is done (WeChat, to a friend).
+        MessageLogic.getInstance().gameObject.SendMessage("callbackShare", "1_1");
+        Assert.True(Frames.RunUntil(() => !share.Visible, 10f));
+        Assert.Equal(coins + long.Parse(share.Share[0].data.coin), RewardTests.CoinsOnServer(standIn));
+        // The hall, shown again, has no share button while today's share prize is taken.
+        Assert.True(Frames.RunUntil(() => !UIManage.Self.GetFrm<UIFrmSystem>().fxjb.gameObject.activeSelf, 10f));
+        // A second share the same day counts but pays nothing.
+        MessageLogic.getInstance().gameObject.SendMessage("callbackShare", "1_1");
+        Assert.True(Frames.RunUntil(() => standIn.Logged("POST /invitePrize_app_new") == 2, 10f));
+        coins = RewardTests.CoinsOnServer(standIn);
+
+        // Two shares reach the first milestone: its prize is taken once; the next one is not reached.
+        ShowShares(share, 2);
+        Assert.True(Part<BoxCollider>(share, "BGJiangli0").enabled);
+        Assert.False(Part<BoxCollider>(share, "BGJiangli1").enabled);
+        share.Sm_clike_Yi();
+        Assert.True(Frames.RunUntil(() => standIn.Logged("POST /get_invite_achievement") == 1, 10f));
+        Assert.True(Frames.RunUntil(() => Tip().EndsWith(share.Share[0].data.leiji_data[0].coin), 10f));
+        Assert.Equal(coins + long.Parse(share.Share[0].data.leiji_data[0].coin), RewardTests.CoinsOnServer(standIn));
+        share.Sm_clike_Yi();
+        Assert.True(Frames.RunUntil(() => !Tip().EndsWith(share.Share[0].data.leiji_data[0].coin), 10f));
+        share.Sm_clike_Er();
+        Assert.True(Frames.RunUntil(() => standIn.Logged("POST /get_invite_achievement") == 3, 10f));
+        Assert.Equal(coins + long.Parse(share.Share[0].data.leiji_data[0].coin), RewardTests.CoinsOnServer(standIn));
+
+        // The invite code: a picture of the game's link for the channel.
+        share.Erwmtexture();
+        Assert.True(Frames.RunUntil(() => Part<UITexture>(share, "Erwm").gameObject.activeSelf, 10f));
+        Assert.True(Part<UITexture>(share, "Erwm").mainTexture.width > 0);
     }
 }

@@ -33,6 +33,7 @@ public static class Prefabs
     {
         [typeof(UIFrmShopBuyItem)] = UILayer.Oper, [typeof(UIFrmBuyResult)] = UILayer.MsgBox, [typeof(AllSuccesTips)] = UILayer.OptTop,
         [typeof(UIFrmEditNick)] = UILayer.Oper, [typeof(UIFrmTips)] = UILayer.BoxTop,
+        [typeof(UIFrmSystem)] = UILayer.Main,
     };
     // Widget arrays whose prefab holds fewer than ArrayLength entries (the code indexes them beside a fixed table).
     static readonly Dictionary<(Type, string), int> Lengths = new Dictionary<(Type, string), int>

@@ -25,6 +25,7 @@ class Program
         new FriendRoutes(hall, web);
         new RefreshHandler(game);
         new CaishenRoutes(hall, web, new ConfigFiles(settings.ConfigDir));
+        new ShareRoutes(hall, web);
 
         login.Start(settings.LoginPort);
         game.Start(settings.GamePort);
