@@ -113,4 +113,41 @@ public class HallTests
         Assert.True(Frames.RunUntil(() => Part<UITexture>(share, "Erwm").gameObject.activeSelf, 10f));
         Assert.True(Part<UITexture>(share, "Erwm").mainTexture.width > 0);
     }
+
+    [Fact]
+    public void TheHallShowsItsBannerActivitiesRecommendedButtonAndGames()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        // The banner that the hall asks for at login.
+        Assert.True(Frames.RunUntil(() => Part<UITexture>(UIManage.Self.GetFrm<UIFrmAds>(), "imgAds").mainTexture != null, 10f));
+
+        // The activities screen lists the activities; the god of wealth's opens its screen.
+        Assert.True(Frames.RunUntil(() => standIn.Logged("GET /Active_adsUrl_new") == 2 && Room.jsonadslist.data != null, 10f));
+        Frames.Run(20);
+        UIFrmSystem system = UIManage.Self.GetFrm<UIFrmSystem>();
+        system.sm_active_click();
+        UIFrmConvert convert = UIManage.Self.GetFrm<UIFrmConvert>();
+        JsonAdsInfoLsit.adsinfolist[] list = Room.jsonadslist.data.list;
+        for (int i = 0; i < list.Length; i++)
+            Assert.Equal(list[i].title, Part<UILabel>(convert, "Convertitme" + i + "/name").text);
+        Assert.False(convert.transform.Find("Convertitme" + list.Length).gameObject.activeSelf);
+        Part<ConvertItem>(convert, "Convertitme" + System.Array.FindIndex(list, a => a.id == "-1")).Sm_Click_xiangqing();
+        Assert.True(UIManage.Self.GetFrm<UIfrmCaishen>().Visible);
+
+        // The hall's recommended game button.
+        Assert.True(Frames.RunUntil(() => OperWWW.Self.Tuijianyiyuan.Count == 1, 10f));
+        system.Show();
+        Assert.True(system.transform.Find("TuiJian").gameObject.activeSelf);
+        Assert.Equal(OperWWW.Self.Tuijianyiyuan[0].data.Find(b => b.button_type == "0").name, Part<UILabel>(system, "Tuijianname").text);
+
+        // The hall's games, from the friends panel's game tab (a new process has none yet).
+        OperWWW.GameshowList.Clear();
+        UiFrmNewLBS.isLock = false;
+        Prefabs.Build(typeof(MapItems)).SetActive(true);
+        Prefabs.Build(typeof(MyFriendPanel)).SetActive(true);
+        MyFriendPanel.Self.Show(4);
+        Assert.True(Frames.RunUntil(() => OperWWW.GameshowList.Count > 0, 10f));
+        Assert.Contains(OperWWW.GameshowList, g => g.id == GameConfig.GameId && g.item.num > 0);
+    }
 }

@@ -26,6 +26,7 @@ class Program
         new RefreshHandler(game);
         new CaishenRoutes(hall, web, new ConfigFiles(settings.ConfigDir));
         new ShareRoutes(hall, web);
+        new AdsRoutes(hall, web);
 
         login.Start(settings.LoginPort);
         game.Start(settings.GamePort);
