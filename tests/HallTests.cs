@@ -150,4 +150,27 @@ public class HallTests
         Assert.True(Frames.RunUntil(() => OperWWW.GameshowList.Count > 0, 10f));
         Assert.Contains(OperWWW.GameshowList, g => g.id == GameConfig.GameId && g.item.num > 0);
     }
+
+    [Fact]
+    public void TheGuildScreenShowsTheLevelsAndAGuildThatIsGoneIsRefused()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        UIFrmPlayerinfo info = UIManage.Self.GetFrm<UIFrmPlayerinfo>();
+        info.Show(Desk.Players[0]);
+        info.sm_click_gonghui();
+        UIFrmGuild guild = UIManage.Self.GetFrm<UIFrmGuild>();
+        Assert.True(guild.Visible);
+        Assert.True(Frames.RunUntil(() => Part<UILabel>(guild, "lblLv0").text == "1" + ConstString.Constring.guildLv, 10f));
+        Assert.Equal(ConstString.Constring.giveAway + "1%", Part<UILabel>(guild, "lblDesc0").text);
+        Assert.Equal("4" + ConstString.Constring.guildLv, Part<UILabel>(guild, "lblLv3").text);
+        guild.Close();
+        Assert.True(info.Visible);
+
+        // Another player whose guild (as the player's details carried it) is no longer there.
+        Player other = new Player { m_Uid = Desk.Players[0].m_Uid + 1, guild = 99, PlayerIndex = 1 };
+        info.Show(other);
+        info.sm_click_gonghui();
+        Assert.True(Frames.RunUntil(() => Tip() == "公会不存在", 10f));
+    }
 }

@@ -27,6 +27,7 @@ class Program
         new CaishenRoutes(hall, web, new ConfigFiles(settings.ConfigDir));
         new ShareRoutes(hall, web);
         new AdsRoutes(hall, web);
+        new GuildRoutes(hall, web);
 
         login.Start(settings.LoginPort);
         game.Start(settings.GamePort);
