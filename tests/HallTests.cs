@@ -173,4 +173,64 @@ public class HallTests
         info.sm_click_gonghui();
         Assert.True(Frames.RunUntil(() => Tip() == "公会不存在", 10f));
     }
+
+    [Fact]
+    public void SettingsAreKeptForTheNextStartBesideTheRulesPhoneFeedbackAndSwitchAccount()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        UIFrmSystem system = UIManage.Self.GetFrm<UIFrmSystem>();
+        UIFrmSeting set = UIManage.Self.GetFrm<UIFrmSeting>();
+        system.sm_set_click();
+        Assert.True(Frames.RunUntil(() => Part<UILabel>(set, "ShouJH").text == ConstString.Constring.Newunbounded, 10f));
+        Part<UISlider>(set, "MusicSlider").value = 0.25f;
+        set.MusicSliderChange();
+        Part<UISlider>(set, "SoundSlider").value = 0.75f;
+        set.SoundSliderChange();
+        Assert.Equal(0.25f, SoundHelper.Self.SoundValBack);
+        set.btnHelpOnClick();
+        Assert.False(string.IsNullOrEmpty(GameConfig.GameRuleXmlConfig.RuleText));
+        Assert.Equal(GameConfig.GameRuleXmlConfig.RuleText, Part<UILabel>(set, "lbContent").text);
+        set.Sm_click_Jixu();
+
+        // Feedback: an empty one is not sent.
+        system.sm_task_click();
+        UIFrmHelp help = UIManage.Self.GetFrm<UIFrmHelp>();
+        Part<UIToggle>(help, "Toggle0").value = false;
+        Part<UIToggle>(help, "Toggle1").value = true;
+        help.ToggleTypeOnClick();
+        help.Sm_clike_ok();
+        Assert.Equal(ConstString.Constring.servicefeedback, Tip());
+        Part<UIInput>(help, "input").value = "胡牌提示能再快一点吗";
+        help.Sm_clike_ok();
+        Assert.True(Frames.RunUntil(() => Tip() == ConstString.Constring.FangKui, 10f));
+        Assert.Equal(1, standIn.Logged("胡牌提示能再快一点吗"));
+
+        system.sm_set_click();
+        set.Sm_click_Qiehzh();
+        Assert.True(UIManage.Self.GetFrm<UIFrmLogin>().Visible);
+
+        // A new process reads the saved settings when it reaches the hall.
+        standIn.Stop();
+        typeof(GameConfig).GetField("mGameSetConfig", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+        standIn.Start();
+        Assert.True(Frames.RunUntil(() => MessageLogic.m_LoginState == 3 && SoundHelper.Self.SoundValBack == 0.25f, 20f));
+        Assert.Equal(0.75f, SoundHelper.Self.SoundValOther);
+    }
+
+    [Fact]
+    public void TheAgreementPageComesFromThePortalsHostName()
+    {
+        using StandIn standIn = new StandIn();
+        UIFrmAgreement agreement = UIManage.Self.GetFrm<UIFrmAgreement>();
+        UILabel text = Part<UILabel>(agreement, "Showhelp");
+        text.text = "...";
+        // Port 80 is one stand-in's at a time on this machine: the page is asked again until one answers it.
+        Assert.True(Frames.RunUntil(() =>
+        {
+            if (!UIManage.Self.GetFrm<UIFrmTips>().Visible)
+                agreement.Show();
+            return text.text != "...";
+        }, 60f));
+    }
 }

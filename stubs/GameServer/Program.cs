@@ -28,6 +28,7 @@ class Program
         new ShareRoutes(hall, web);
         new AdsRoutes(hall, web);
         new GuildRoutes(hall, web);
+        new SettingRoutes(hall, web);
 
         login.Start(settings.LoginPort);
         game.Start(settings.GamePort);
