@@ -76,16 +76,15 @@ public class TcpSocket : MonoBehaviour
 	}  
     
     /// <summary>
-    /// Runs on a thread-pool thread and reads until Recv returns null (socket closed or failed).
+    /// Reads on a thread-pool thread until Recv returns null (socket closed or failed); nothing when the
+    /// connect timed out and the socket was dropped. The callback itself runs on the connecting thread
+    /// when the connect completes at once.
     /// </summary>
     void ConnectedCallBack(IAsyncResult rt)  
     {
-        if (ts.Connected)
+        if (ts != null && ts.Connected)
         {
-            while (Recv() != null)
-            {
-            }
-           
+            System.Threading.ThreadPool.QueueUserWorkItem(_ => { while (Recv() != null) { } });
         }
 	}  
 	void Update() 
