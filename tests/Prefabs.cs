@@ -39,6 +39,7 @@ public static class Prefabs
         [typeof(UIFrmEditNick)] = UILayer.Oper, [typeof(UIFrmTips)] = UILayer.BoxTop,
         [typeof(UIFrmrecordJV)] = UILayer.Oper, [typeof(UIFrmrecord)] = UILayer.Oper,
         [typeof(UIfrmLekabuy)] = UILayer.Oper, [typeof(UIFrmHFItem)] = UILayer.Oper,
+        [typeof(UIFrmSystem)] = UILayer.Main,
     };
     // Widget arrays whose prefab holds fewer than ArrayLength entries (the code indexes them beside a fixed table).
     static readonly Dictionary<(Type, string), int> Lengths = new Dictionary<(Type, string), int>

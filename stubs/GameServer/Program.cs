@@ -31,6 +31,11 @@ class Program
         new LuckyCardRoutes(hall, web);
         new RefreshHandler(game);
         new MatchHandlers(hall, game, web, desks);
+        new CaishenRoutes(hall, web, new ConfigFiles(settings.ConfigDir));
+        new ShareRoutes(hall, web);
+        new AdsRoutes(hall, web);
+        new GuildRoutes(hall, web);
+        new SettingRoutes(hall, web);
 
         login.Start(settings.LoginPort);
         game.Start(settings.GamePort);
