@@ -1,5 +1,5 @@
-// Stand-in for the game's servers: the web calls of the account and money jobs (shop, bag, bank
-// transfer, profile, head images, phone registration, recharge), answered from the accounts' state.
+// Stand-in for the game's servers: the web calls of the account and money jobs (shop, bag, profile),
+// answered from the accounts' state; head images, phone registration and recharge have files of their own.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;

@@ -1,12 +1,14 @@
 // Part of the game server stand-in: registration with a mobile phone. URL_regValiCode makes a code for the
 // phone number (kept here and written to the log, as the SMS would carry it); URL_regResult checks it and
-// creates the account named by the phone number.
+// creates the account named by the phone number. The user agreement the form links to is served at the
+// page's path on the host name the program writes (port 80).
 using System.Collections.Generic;
 using System.Collections.Specialized;
 
 class PhoneRoutes
 {
     readonly Hall hall;
+    const string Agreement = "用户协议：注册即表示您同意遵守本游戏的服务条款，妥善保管账号和密码。";
     readonly Dictionary<string, string> codes = new Dictionary<string, string>();     // phone -> code sent
 
     public PhoneRoutes(Hall hall, WebServer web)
@@ -14,6 +16,7 @@ class PhoneRoutes
         this.hall = hall;
         web.Routes["/URL_regValiCode"] = SendCode;
         web.Routes["/URL_regResult"] = Register;
+        web.Routes["/tools/index/getAgreePage"] = f => Agreement;
     }
 
     // tel, sp, opt 1, skey = md5(tel + sp + opt) -> "0" sent, "1" refused (the client shows only a failed call)
