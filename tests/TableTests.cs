@@ -61,7 +61,7 @@ public class TableTests
         using StandIn standIn = new StandIn();
         standIn.LoggedIn();
         int pwd = CreateDesk();
-        Assert.Equal(1, standIn.Logged("private number " + pwd + ", " + Room.vipRoomList[0].num + " games"));
+        Assert.True(Frames.RunUntil(() => standIn.Logged("private number " + pwd + ", " + Room.vipRoomList[0].num + " games") == 1, 10f));
         // Its owner closes it before a game, and is back in the hall when the tip is closed; its number is then refused.
         Assert.True(Frames.RunUntil(() => uiVIPRoomOper.Self.gameObject.activeSelf, 10f));
         uiVIPRoomOper.Self.sm_click_exit();
