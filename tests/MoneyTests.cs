@@ -334,6 +334,25 @@ public class MoneyTests
         Assert.True(Frames.RunUntil(() => UI.GetFrm<UIFrmpay_finish>().Visible && Me.m_Coin1 == diamonds + 300, 10f));
     }
 
+
+    // Coins too few for a room: the quick pay offers the stand-in's package; closing it asks for relief.
+    [Fact]
+    public void QuickPayOffersAPackageWhenCoinsAreShortAndClosingItAsksForRelief()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        RedPacketTests.Send(Me.m_Coin0 - 50);
+        Assert.True(Frames.RunUntil(() => Me.m_Coin0 == 50, 10f));
+        UI.GetFrm<UIFrmRoom>().sm_roomItem0();
+        UIFrmPayOne pay = UI.GetFrm<UIFrmPayOne>();
+        Assert.True(Frames.RunUntil(() => pay.Visible && Widget<UILabel>(pay, "lbcost").text == "充值6元", 10f));
+        Assert.Equal("60000金豆", Widget<UILabel>(pay, "lbcoin").text);
+        Assert.Equal("仅需6元", Widget<UILabel>(pay, "lbdes1").text);
+        pay.sm_close();
+        UILabel tip = Widget<UILabel>(UI.GetFrm<uiFrmBenefits>(), "lbtip");
+        Assert.True(Frames.RunUntil(() => tip.text == "领取救济金2000，今日还剩2次" && Me.m_Coin0 == 2050, 10f));
+    }
+
     // Relief is asked at login when the coins (with the bank's) are low: the stand-in grants it three times a day.
     [Fact]
     public void ReliefIsAddedWhenTheBalanceIsLowUntilNoneIsLeft()

@@ -51,6 +51,7 @@ public sealed class StandIn : IDisposable
     {
         ForgetEarlierScenes();
         ConfigManage.ClearConfigInfo();
+        Room.rangk.Clear();     // a new process has no rank lists: an earlier test may have left part of its three
         Prefabs.AddAllScreens();
         MessageLogic.IsStart = false;
         FirstScene.Load();

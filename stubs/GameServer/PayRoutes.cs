@@ -2,14 +2,15 @@
 // DiamondsPerYuan). No payment is ever made here: every payment is unpaid, and nothing the program does
 // credits coins. Only /pay/notify, the payment provider's notice that a payment was made, which a test
 // calls and nothing in the program does, credits the package and tells the player with 3_5 (opt 3: site
-// type 1 with the yuan paid, then site type 5, the recharge credited).
+// type 1 with the yuan paid, then site type 5, the recharge credited). URl_user_infoMoney offers the quick
+// pay's package: the first package's yuan in coins (coin0, at CoinsPerYuan).
 using System.Collections.Specialized;
 using System.Linq;
 using System.Text;
 
 class PayRoutes
 {
-    const int DiamondsPerYuan = 10;
+    const int DiamondsPerYuan = 10, CoinsPerYuan = 10000;
     static readonly int[] Packages = { 6, 30, 100, 500 };       // yuan
 
     readonly Hall hall;
@@ -19,6 +20,7 @@ class PayRoutes
         this.hall = hall;
         web.Routes["/URL_PayConfig"] = PayList;
         web.Routes["/pay/notify"] = Paid;
+        web.Routes["/URl_user_infoMoney"] = QuickPay;
     }
 
     // ?uid&gameid&vgameid&sp&mach&type&imei&ckey&vcode -> XML root/list: money@rmb,lddes,pic,vip,giftbag,st,sb
@@ -34,6 +36,18 @@ class PayRoutes
                 + "\" vip=\"0\" giftbag=\"\" st=\"" + Packages[i] + "元\" sb=\"" + (i == 0 ? 1 : 0) + "\"/>");
         xml.Append("<label val=\"1元可得" + DiamondsPerYuan + "钻石\" val2=\"\" bl=\"" + DiamondsPerYuan + "\"/>");
         return xml.Append("</list></root>").ToString();
+    }
+
+    // sig-B arr0 2: arr1 uid, arr2 sp, arr3 pwdMd5, arr4 oper 11, arr5 time, arr6 md5(arr1..arr5)
+    // -> {status, info, data {rmb, st, kefu, coin, coindes, coin2, coin2des}}
+    string QuickPay(NameValueCollection f)
+    {
+        Account account = hall.Accounts.Values.FirstOrDefault(a => a.Uid.ToString() == f["arr1"] && a.PwdMd5 == (f["arr3"] ?? "").ToLower());
+        if (account == null || MessageDate.JalrevexPwdMd5(f["arr1"] + f["arr2"] + f["arr3"] + f["arr4"] + f["arr5"]) != f["arr6"])
+            return JsonText.Object("status", "1", "info", "校验失败");
+        string coins = (Packages[0] * CoinsPerYuan).ToString();
+        return JsonText.Raw("status", "\"0\"", "info", "\"\"", "data", JsonText.Object("rmb", Packages[0].ToString(), "st", "充值" + Packages[0] + "元",
+            "kefu", "客服", "coin", coins, "coindes", coins + "金豆", "coin2", coins, "coin2des", coins));
     }
 
     // uid, rmb (a package's yuan) -> "0" credited, "1" no such account or package
