@@ -69,7 +69,6 @@ public class RewardTests
     public void RanksListTheAccountsByCoinsDiamondsAndCharm()
     {
         using StandIn standIn = new StandIn();
-        Room.rangk.Clear();     // as in a new process: the lists of earlier tests' logins are gone
         standIn.LoggedIn();
         Assert.True(Frames.RunUntil(() => Room.rangk.Count == 3, 10f));
         UIFrmPaiHang ranks = UIManage.Self.GetFrm<UIFrmPaiHang>();
