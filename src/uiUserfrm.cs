@@ -107,6 +107,7 @@ public class uiUserfrm : MonoBehaviour
     /// </summary>
     void Awake()
     {
+        if (self == null) self = this;
         ItemSrcShop();
         objSelf = this.gameObject;
         for (int i = 0; i < 6; i++)

@@ -83,6 +83,24 @@ public class TableTests
         Assert.Equal(2, standIn.Logged("sits at seat 0, private number " + pwd + ","));
     }
 
+    [Fact]
+    public void AnotherPlayerAtTheTableIsShownWithTheirDetailAndARobotIsNotFollowed()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        UIManage.Self.GetFrm<UIFrmSystem>().Sm_Clikc_begin();
+        Assert.True(Frames.RunUntil(() => Desk.Deskid > 0 && Desk.currDeskPlayerNum == 4, 20f));
+        uiUserfrm.Self.ShowPlayer(1);
+        Assert.True(uiUserfrm.Self.gameObject.activeSelf);
+        Assert.Equal(Desk.Players[1].Uid.ToString(), MoneyTests.Widget<UILabel>(uiUserfrm.Self, "txtID").text);
+        // The detail asked for (3_7) comes back.
+        Assert.True(Frames.RunUntil(() => Desk.Players[1].DiBao > 0, 10f));
+        Assert.Equal(1, standIn.Logged("-> 3_7"));
+        uiUserfrm.Self.sm_guanzhu_click();
+        AllSuccesTips tip = UIManage.Self.GetFrm<AllSuccesTips>();
+        Assert.True(Frames.RunUntil(() => tip.gameObject.activeSelf && MoneyTests.Widget<UILabel>(tip, "lbtip").text == "用户不存在", 10f));
+    }
+
     // The chartered-room screen's create button (the first kind of private desk); the desk's number.
     static int CreateDesk()
     {
