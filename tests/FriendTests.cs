@@ -124,14 +124,14 @@ public class FriendTests
         tips.ShowGift_List(bUid.ToString(), "B");
         tips.SendGift_List(GameConfig.SrcItemList.GetSrcItemById(105));
         Assert.True(Frames.RunUntil(() => standIn.Logged("POST /URL_Hiddenshop") == 1, 10f));
-        Assert.Equal(coins - ShopConfig.GetShopItemByID(105).CoinVal, RewardTests.CoinsOnServer(standIn));
+        Assert.True(RewardTests.CoinsOnServerAre(standIn, coins - ShopConfig.GetShopItemByID(105).CoinVal));
 
         // One for a player who is not there is refused with the stand-in's words, and nothing is paid.
         tips.ShowGift_List("1", "X");
         tips.SendGift_List(GameConfig.SrcItemList.GetSrcItemById(105));
         UILabel tip = Part<UILabel>(UIManage.Self.GetFrm<AllSuccesTips>(), "lbtip");
         Assert.True(Frames.RunUntil(() => tip.text == "用户不存在", 10f));
-        Assert.Equal(coins - ShopConfig.GetShopItemByID(105).CoinVal, RewardTests.CoinsOnServer(standIn));
+        Assert.True(RewardTests.CoinsOnServerAre(standIn, coins - ShopConfig.GetShopItemByID(105).CoinVal));
 
         Assert.Equal(1, standIn.Login(b.user, b.pwd));
         Assert.True(Frames.RunUntil(() => MessageLogic.m_LoginState == 3, 10f));

@@ -32,6 +32,8 @@ public class HallTests
     // The share screen's first tab: the player's shares and their milestones.
     static void ShowShares(UIFrmShare share, int count)
     {
+        // The screen's loading tip of an earlier refresh is gone, as a player waits for it.
+        Assert.True(Frames.RunUntil(() => !Frames.Downloading && !UIManage.Self.GetFrm<UIFrmTips>().Visible, 10f));
         share.Show();
         Part<UIToggle>(share, "Toggle2").value = false;
         Part<UIToggle>(share, "Toggle0").value = true;
@@ -56,7 +58,7 @@ public class HallTests
         long shown = Desk.Players[0].m_Coin0;
         Assert.Equal(ret == 1 ? coins + long.Parse(desc.Split('_')[0]) : coins, shown);
         long cost = long.Parse(GameConfig.LbsCaiShenCost.Split('_')[0]);
-        Assert.Equal(shown - cost, RewardTests.CoinsOnServer(standIn));
+        Assert.True(RewardTests.CoinsOnServerAre(standIn, shown - cost));
 
         // With fewer coins on hand than the cost (the rest in the bank), the screen asks nothing.
         long keep = cost - 1;
@@ -86,7 +88,7 @@ public class HallTests
         // What the phone's share service sends back once a share is done (WeChat, to a friend).
         MessageLogic.getInstance().gameObject.SendMessage("callbackShare", "1_1");
         Assert.True(Frames.RunUntil(() => !share.Visible, 10f));
-        Assert.Equal(coins + long.Parse(share.Share[0].data.coin), RewardTests.CoinsOnServer(standIn));
+        Assert.True(RewardTests.CoinsOnServerAre(standIn, coins + long.Parse(share.Share[0].data.coin)));
         // The hall, shown again, has no share button while today's share prize is taken.
         Assert.True(Frames.RunUntil(() => !UIManage.Self.GetFrm<UIFrmSystem>().fxjb.gameObject.activeSelf, 10f));
         // A second share the same day counts but pays nothing.
@@ -101,12 +103,12 @@ public class HallTests
         share.Sm_clike_Yi();
         Assert.True(Frames.RunUntil(() => standIn.Logged("POST /get_invite_achievement") == 1, 10f));
         Assert.True(Frames.RunUntil(() => Tip().EndsWith(share.Share[0].data.leiji_data[0].coin), 10f));
-        Assert.Equal(coins + long.Parse(share.Share[0].data.leiji_data[0].coin), RewardTests.CoinsOnServer(standIn));
+        Assert.True(RewardTests.CoinsOnServerAre(standIn, coins + long.Parse(share.Share[0].data.leiji_data[0].coin)));
         share.Sm_clike_Yi();
         Assert.True(Frames.RunUntil(() => !Tip().EndsWith(share.Share[0].data.leiji_data[0].coin), 10f));
         share.Sm_clike_Er();
         Assert.True(Frames.RunUntil(() => standIn.Logged("POST /get_invite_achievement") == 3, 10f));
-        Assert.Equal(coins + long.Parse(share.Share[0].data.leiji_data[0].coin), RewardTests.CoinsOnServer(standIn));
+        Assert.True(RewardTests.CoinsOnServerAre(standIn, coins + long.Parse(share.Share[0].data.leiji_data[0].coin)));
 
         // The invite code: a picture of the game's link for the channel.
         share.Erwmtexture();

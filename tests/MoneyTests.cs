@@ -368,6 +368,6 @@ public class MoneyTests
             Assert.True(Frames.RunUntil(() => tip.text == text, 10f));
             Assert.True(Frames.RunUntil(() => Me.m_Coin0 == (text == "今日救济金已领完" ? 50 : 2050), 10f));
         }
-        Assert.Equal(50, RewardTests.CoinsOnServer(standIn));
+        Assert.True(RewardTests.CoinsOnServerAre(standIn, 50));
     }
 }

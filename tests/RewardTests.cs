@@ -121,7 +121,7 @@ public class RewardTests
         Assert.True(Frames.RunUntil(() => UIManage.Self.GetFrm<UIFrmrecord>().Visible, 10f));
         cardUers_json drawn = Room.cardUersJson.Single();
         Assert.Equal(((int)CardID.ledouyiH).ToString(), drawn.card_id);
-        Assert.Equal(coins + long.Parse(drawn.jb), CoinsOnServer(standIn));
+        Assert.True(CoinsOnServerAre(standIn, coins + long.Parse(drawn.jb)));
         Assert.Equal(diamonds - long.Parse(drawn.yb), Desk.Players[0].m_Coin1);
         Assert.Contains(Room.cardUersmoreJson, r => r.c_time == drawn.c_time && r.uid == Desk.Players[0].Uid.ToString());
 
@@ -129,6 +129,6 @@ public class RewardTests
         UILabel tip = UIManage.Self.GetFrm<AllSuccesTips>().transform.Find("lbtip").GetComponent<UILabel>();
         Assert.True(Frames.RunUntil(() => tip.text == "钻石不足", 10f));
         Assert.True(card.transform.Find("btnyuan0").GetComponent<BoxCollider>().enabled);
-        Assert.Equal(coins + long.Parse(drawn.jb), CoinsOnServer(standIn));
+        Assert.True(CoinsOnServerAre(standIn, coins + long.Parse(drawn.jb)));
     }
 }

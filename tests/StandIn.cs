@@ -131,7 +131,7 @@ public sealed class StandIn : IDisposable
         MessageLogic.CloseSocket();
         MessageLogic.m_LoginState = 0;
         MessageLogic.Login_server(user, pwd);
-        Frames.RunUntil(() => login != -1, 20f);
+        Assert.True(Frames.RunUntil(() => login != -1, 20f), "no login answer, the stand-in's log:\n" + Tail());
         MessageLogic.event_Login -= done;
         return login;
     }
