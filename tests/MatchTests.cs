@@ -96,4 +96,19 @@ public class MatchTests
         Assert.Equal(diamonds, Me.GetCoin(1));
         Assert.Equal(1, standIn.Logged("signs up, result 2"));
     }
+
+    [Fact]
+    public void APlayerLeavingTheRunningMatchIsOutAndTheRoundEnds()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        var (info, match) = OpenList();
+        info.ok();
+        Assert.True(Frames.RunUntil(() => match.PlayerState == 1 && Desk.currDeskPlayerNum == 4, 30f));
+        UIManage.Self.GetFrm<INdexBang>().OKTxit();
+        Assert.True(Frames.RunUntil(() => match.PlayerState == 100, 20f));
+        Assert.True(Frames.RunUntil(() => standIn.Logged("1. " + Me.Nick + " 0") == 1, 20f));
+        Assert.Equal(0, standIn.Logged("-> 4_50"));
+        Assert.False(Widget<GameObject>(UIFrmGameMatch.Self, "MatchEndRoot").activeSelf);
+    }
 }

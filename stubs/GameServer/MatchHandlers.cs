@@ -22,6 +22,7 @@ class MatchHandlers
         public int Fee;
         public long Score;
         public bool Done;               // its hand is over, or it left
+        public bool Out;                // it left the running match
     }
 
     const byte Type = 2;                // gold match
@@ -141,7 +142,7 @@ class MatchHandlers
         CheckEnd();
     }
 
-    // When every entrant's hand is over: prizes to the first places, the final ranking and the end to each player.
+    // When every entrant's hand is over: prizes to the first places, the final ranking and the end to each player still in.
     void CheckEnd()
     {
         if (entrants.Any(e => !e.Done))
@@ -152,7 +153,7 @@ class MatchHandlers
             if (ranked[i].Account != null)
                 ranked[i].Account.Coins[0] += pool * Giving[i] / 10;
         Console.WriteLine("match " + matchId + ": ends, " + string.Join(", ", ranked.Select((e, i) => (i + 1) + ". " + e.Nick + " " + e.Score)));
-        foreach (Entrant e in entrants.Where(e => e.Account != null && e.Account.GameSession != null))
+        foreach (Entrant e in entrants.Where(e => e.Account != null && !e.Out && e.Account.GameSession != null))
         {
             SendRanking(e.Account.GameSession);
             PushState(e.Account, 4);
@@ -356,7 +357,7 @@ class MatchHandlers
         Entrant me = Find(session.Account);
         if (me == null || state != 3 || me.Done)
             return;
-        me.Done = true;
+        me.Done = me.Out = true;
         Console.WriteLine("match " + matchId + ": " + me.Nick + " leaves");
         PushState(me.Account, 6);
         CheckEnd();
@@ -375,7 +376,7 @@ class MatchHandlers
             reply.WriteDate(BsIndex);
             reply.WriteDate(matchId);
             reply.WriteDate((byte)1);
-            reply.WriteDate((byte)(state == 3 && me.Done ? 0 : 1));
+            reply.WriteDate((byte)(me.Out ? 0 : 1));
             reply.WriteDate((byte)0);
         }
         session.Send(reply);
