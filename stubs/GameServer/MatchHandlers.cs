@@ -7,7 +7,6 @@
 // the match room (2_11) and the description (URL_GetMatchdesc).
 using System;
 using System.Collections.Generic;
-using System.Collections.Specialized;
 using System.Linq;
 using System.Threading;
 
@@ -122,14 +121,18 @@ class MatchHandlers
             state = 3;
             Console.WriteLine("match " + matchId + ": starts with " + string.Join(", ", entrants.Select(e => e.Nick)));
             foreach (Entrant e in entrants)
-                PushState(e.Account, 3);
+                if (e.Account.GameSession != null)
+                    PushState(e.Account, 3);
+                else
+                    e.Done = e.Out = true;
+            CheckEnd();
         }
     }
 
-    // A hand of the match room is over: its seats score; robots of the desk become entrants.
+    // An entrant's hand in the match room is over: its seats score; the robots of the desk become entrants.
     void HandSettled(Table t)
     {
-        if (state != 3 || t.RoomIndex != room.Index || !t.Seats.Any(s => !s.Robot && Find(s.Session.Account) != null))
+        if (state != 3 || t.RoomIndex != room.Index || !t.Seats.Any(s => !s.Robot && Find(s.Session.Account) is Entrant e && !e.Done))
             return;
         foreach (Seat seat in t.Seats)
         {
