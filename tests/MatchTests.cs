@@ -73,6 +73,8 @@ public class MatchTests
         Assert.Contains(rank + "/" + match.MatchAllNum, Widget<UILabel>(UIFrmGameMatch.Self, "MatchJiangli").text);
         long prize = rank <= match.GuJRen ? match.GuJHuafei * match.GuJGiving[rank - 1] / 10 : 0;
         Assert.True(Frames.RunUntil(() => Me.GetCoin(0) == coins - match.applyMoney[0].coinNum + prize, 20f));
+        UIFrmGameMatch.Self.MatchEndRoot_Close();
+        Assert.True(Frames.RunUntil(() => Room.currRoomInfo.roomIndex == -1 && !end.activeSelf, 20f));
     }
 
     [Fact]
