@@ -73,6 +73,8 @@ public class MatchTests
         Assert.Contains(rank + "/" + match.MatchAllNum, Widget<UILabel>(UIFrmGameMatch.Self, "MatchJiangli").text);
         long prize = rank <= match.GuJRen ? match.GuJHuafei * match.GuJGiving[rank - 1] / 10 : 0;
         Assert.True(Frames.RunUntil(() => Me.GetCoin(0) == coins - match.applyMoney[0].coinNum + prize, 20f));
+        UIFrmGameMatch.Self.MatchEndRoot_Close();
+        Assert.True(Frames.RunUntil(() => Room.currRoomInfo.roomIndex == -1 && !end.activeSelf, 20f));
     }
 
     [Fact]
@@ -95,5 +97,20 @@ public class MatchTests
         Assert.Equal(0, match.PlayerState);
         Assert.Equal(diamonds, Me.GetCoin(1));
         Assert.Equal(1, standIn.Logged("signs up, result 2"));
+    }
+
+    [Fact]
+    public void APlayerLeavingTheRunningMatchIsOutAndTheRoundEnds()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        var (info, match) = OpenList();
+        info.ok();
+        Assert.True(Frames.RunUntil(() => match.PlayerState == 1 && Desk.currDeskPlayerNum == 4, 30f));
+        UIManage.Self.GetFrm<INdexBang>().OKTxit();
+        Assert.True(Frames.RunUntil(() => match.PlayerState == 100, 20f));
+        Assert.True(Frames.RunUntil(() => standIn.Logged("1. " + Me.Nick + " 0") == 1, 20f));
+        Assert.Equal(0, standIn.Logged("-> 4_50"));
+        Assert.False(Widget<GameObject>(UIFrmGameMatch.Self, "MatchEndRoot").activeSelf);
     }
 }

@@ -7,7 +7,6 @@
 // the match room (2_11) and the description (URL_GetMatchdesc).
 using System;
 using System.Collections.Generic;
-using System.Collections.Specialized;
 using System.Linq;
 using System.Threading;
 
@@ -22,6 +21,7 @@ class MatchHandlers
         public int Fee;
         public long Score;
         public bool Done;               // its hand is over, or it left
+        public bool Out;                // it left the running match
     }
 
     const byte Type = 2;                // gold match
@@ -121,14 +121,18 @@ class MatchHandlers
             state = 3;
             Console.WriteLine("match " + matchId + ": starts with " + string.Join(", ", entrants.Select(e => e.Nick)));
             foreach (Entrant e in entrants)
-                PushState(e.Account, 3);
+                if (e.Account.GameSession != null)
+                    PushState(e.Account, 3);
+                else
+                    e.Done = e.Out = true;
+            CheckEnd();
         }
     }
 
-    // A hand of the match room is over: its seats score; robots of the desk become entrants.
+    // An entrant's hand in the match room is over: its seats score; the robots of the desk become entrants.
     void HandSettled(Table t)
     {
-        if (state != 3 || t.RoomIndex != room.Index || !t.Seats.Any(s => !s.Robot && Find(s.Session.Account) != null))
+        if (state != 3 || t.RoomIndex != room.Index || !t.Seats.Any(s => !s.Robot && Find(s.Session.Account) is Entrant e && !e.Done))
             return;
         foreach (Seat seat in t.Seats)
         {
@@ -141,7 +145,7 @@ class MatchHandlers
         CheckEnd();
     }
 
-    // When every entrant's hand is over: prizes to the first places, the final ranking and the end to each player.
+    // When every entrant's hand is over: prizes to the first places, the final ranking and the end to each player still in.
     void CheckEnd()
     {
         if (entrants.Any(e => !e.Done))
@@ -152,7 +156,7 @@ class MatchHandlers
             if (ranked[i].Account != null)
                 ranked[i].Account.Coins[0] += pool * Giving[i] / 10;
         Console.WriteLine("match " + matchId + ": ends, " + string.Join(", ", ranked.Select((e, i) => (i + 1) + ". " + e.Nick + " " + e.Score)));
-        foreach (Entrant e in entrants.Where(e => e.Account != null && e.Account.GameSession != null))
+        foreach (Entrant e in entrants.Where(e => e.Account != null && !e.Out && e.Account.GameSession != null))
         {
             SendRanking(e.Account.GameSession);
             PushState(e.Account, 4);
@@ -356,7 +360,7 @@ class MatchHandlers
         Entrant me = Find(session.Account);
         if (me == null || state != 3 || me.Done)
             return;
-        me.Done = true;
+        me.Done = me.Out = true;
         Console.WriteLine("match " + matchId + ": " + me.Nick + " leaves");
         PushState(me.Account, 6);
         CheckEnd();
@@ -375,7 +379,7 @@ class MatchHandlers
             reply.WriteDate(BsIndex);
             reply.WriteDate(matchId);
             reply.WriteDate((byte)1);
-            reply.WriteDate((byte)(state == 3 && me.Done ? 0 : 1));
+            reply.WriteDate((byte)(me.Out ? 0 : 1));
             reply.WriteDate((byte)0);
         }
         session.Send(reply);
