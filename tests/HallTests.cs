@@ -147,7 +147,10 @@ public class HallTests
         Prefabs.Build(typeof(MapItems)).SetActive(true);
         Prefabs.Build(typeof(MyFriendPanel)).SetActive(true);
         MyFriendPanel.Self.Show(4);
-        Assert.True(Frames.RunUntil(() => OperWWW.GameshowList.Count > 0, 10f));
+        bool listed = Frames.RunUntil(() => OperWWW.GameshowList.Count > 0, 10f);
+        // Nothing frees the panel's lock after the game list (the LBS screen that would is not reachable).
+        UiFrmNewLBS.isLock = false;
+        Assert.True(listed);
         Assert.Contains(OperWWW.GameshowList, g => g.id == GameConfig.GameId && g.item.num > 0);
     }
 

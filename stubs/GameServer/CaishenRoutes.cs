@@ -21,19 +21,25 @@ class CaishenRoutes
         web.Routes["/URL_MoneyCost"] = Draw;
     }
 
-    // -> {ret 0 won value of coin type, 1 not won, 2 refused (msg), value, type, result, msg}
+    static string Reply(int ret, long value, string msg)
+    {
+        return JsonText.Raw("ret", ret.ToString(), "value", value.ToString(), "type", JsonText.Text("0"),
+            "result", JsonText.Text(ret == 2 ? "1" : "0"), "msg", JsonText.Text(msg));
+    }
+
+    // -> {ret 0 won value of coin type (coin0), 1 not won, 2 refused (msg), value, type, result, msg}
     string Draw(NameValueCollection f)
     {
         Account account = WebAccount.Of(hall, f["arr1"], f["arr3"]);
         if (account == null || f["arr0"] != "6")
-            return JsonText.Raw("ret", "2", "value", "0", "type", JsonText.Text("0"), "result", JsonText.Text("1"), "msg", JsonText.Text("用户不存在"));
+            return Reply(2, 0, "用户不存在");
         if (account.Coins[costType] < cost)
-            return JsonText.Raw("ret", "2", "value", "0", "type", JsonText.Text("0"), "result", JsonText.Text("1"), "msg", JsonText.Text("金豆不足，拜财神需要" + cost + "金豆"));
+            return Reply(2, 0, "金豆不足，拜财神需要" + cost + "金豆");
         account.Coins[costType] -= cost;
         if (hall.Rand.Next(2) == 0)
-            return JsonText.Raw("ret", "1", "value", "0", "type", JsonText.Text("0"), "result", JsonText.Text("0"), "msg", JsonText.Text("财神爷保佑你下次好运"));
+            return Reply(1, 0, "财神爷保佑你下次好运");
         long prize = Prizes[hall.Rand.Next(Prizes.Length)];
         account.Coins[0] += prize;
-        return JsonText.Raw("ret", "0", "value", prize.ToString(), "type", JsonText.Text("0"), "result", JsonText.Text("0"), "msg", JsonText.Text("恭喜获得" + prize + "金豆"));
+        return Reply(0, prize, "恭喜获得" + prize + "金豆");
     }
 }

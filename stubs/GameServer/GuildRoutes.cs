@@ -61,8 +61,9 @@ class GuildRoutes
                     return Reply("1", "公会不存在", "null");
                 if (mine != null)
                     return Reply("2", "你已加入公会" + mine.Name, "null");
-                if (!asked.Asking.Contains(account.Uid))
-                    asked.Asking.Add(account.Uid);
+                if (asked.Asking.Contains(account.Uid))
+                    return Reply("3", "已申请加入" + asked.Name + "，请等待会长审核", "null");
+                asked.Asking.Add(account.Uid);
                 return Reply("0", "已申请加入" + asked.Name, "null");
             case "11":
                 if (mine == null)

@@ -11,7 +11,7 @@ using System.Linq;
 
 class ShareRoutes
 {
-    public const long SharePrize = 200;
+    const long SharePrize = 200;
     static readonly (int time, long coin)[] ShareSteps = { (1, 500), (3, 1000), (5, 2000), (10, 5000) };
     static readonly (int time, long coin)[] InviteSteps = { (1, 1000), (3, 3000), (5, 5000), (10, 10000) };
 
