@@ -216,9 +216,12 @@ public class HallTests
         // A new process reads the saved settings when it reaches the hall.
         standIn.Stop();
         typeof(GameConfig).GetField("mGameSetConfig", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+        int asks = standIn.Logged("POST /URL_Rank_new");
         standIn.Start();
         Assert.True(Frames.RunUntil(() => MessageLogic.m_LoginState == 3 && SoundHelper.Self.SoundValBack == 0.25f, 20f));
         Assert.Equal(0.75f, SoundHelper.Self.SoundValOther);
+        // The hall's rank lists of this login are all in before the test ends.
+        Assert.True(Frames.RunUntil(() => standIn.Logged("POST /URL_Rank_new") == asks + 3 && Room.rangk.Count == 3, 20f));
     }
 
     [Fact]

@@ -58,6 +58,10 @@ public class RewardTests
     public void RanksListTheAccountsByCoinsDiamondsAndCharm()
     {
         using StandIn standIn = new StandIn();
+        // A new process has no rank lists: an earlier test's login may have left some of its own.
+        Room.rangk.Clear();
+        for (int i = 0; i < 3; i++)
+            RankStore.ClearList(i);
         standIn.LoggedIn();
         Assert.True(Frames.RunUntil(() => Room.rangk.Count == 3, 10f));
         UIFrmPaiHang ranks = UIManage.Self.GetFrm<UIFrmPaiHang>();
