@@ -149,7 +149,10 @@ public class HallTests
         Prefabs.Build(typeof(MapItems)).SetActive(true);
         Prefabs.Build(typeof(MyFriendPanel)).SetActive(true);
         MyFriendPanel.Self.Show(4);
-        Assert.True(Frames.RunUntil(() => OperWWW.GameshowList.Count > 0, 10f));
+        bool listed = Frames.RunUntil(() => OperWWW.GameshowList.Count > 0, 10f);
+        // Nothing frees the panel's lock after the game list (the LBS screen that would is not reachable).
+        UiFrmNewLBS.isLock = false;
+        Assert.True(listed);
         Assert.Contains(OperWWW.GameshowList, g => g.id == GameConfig.GameId && g.item.num > 0);
     }
 
@@ -215,9 +218,12 @@ public class HallTests
         // A new process reads the saved settings when it reaches the hall.
         standIn.Stop();
         typeof(GameConfig).GetField("mGameSetConfig", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+        int asks = standIn.Logged("POST /URL_Rank_new");
         standIn.Start();
         Assert.True(Frames.RunUntil(() => MessageLogic.m_LoginState == 3 && SoundHelper.Self.SoundValBack == 0.25f, 20f));
         Assert.Equal(0.75f, SoundHelper.Self.SoundValOther);
+        // The hall's rank lists of this login are all in before the test ends.
+        Assert.True(Frames.RunUntil(() => standIn.Logged("POST /URL_Rank_new") == asks + 3 && Room.rangk.Count == 3, 20f));
     }
 
     [Fact]
