@@ -70,7 +70,6 @@ public class RewardTests
     {
         using StandIn standIn = new StandIn();
         // A new process has no rank lists: an earlier test's login may have left some of its own.
-        Room.rangk.Clear();
         for (int i = 0; i < 3; i++)
             RankStore.ClearList(i);
         standIn.LoggedIn();
