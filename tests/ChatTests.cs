@@ -71,4 +71,27 @@ public class ChatTests
         Assert.Equal(-0.5f, played[2], 3);
         Assert.Equal(1, standIn.Logged("POST /URL_UpLoadYuYin"));
     }
+
+    [Fact]
+    public void AHornGoesToTheHallBarAndTakesItsHornFromTheBagAndWithNoneLeftTheProgramRefuses()
+    {
+        using StandIn standIn = new StandIn();
+        var me = standIn.LoggedIn();
+        // The login reward put one horn into the bag, which the next login lists.
+        Assert.Equal(1, standIn.Login(me.user, me.pwd));
+        Assert.True(Frames.RunUntil(() => Desk.Players[0].Bag.FindItem(101) != null, 10f));
+        UIfrmSendLaba send = UIManage.Self.GetFrm<UIfrmSendLaba>();
+        UILabel bar = MoneyTests.Widget<UILabel>(UIManage.Self.GetFrm<UIFrmLaba>(), "lbMsg");
+        send.Show();
+        MoneyTests.Widget<UIInput>(send, "inputLaba").value = "hello hall";
+        send.btnSendLaba();
+        Assert.True(Frames.RunUntil(() => bar.text == "[00ff00]" + Desk.Players[0].Nick + ":[-]hello hall", 10f));
+        Assert.True(Frames.RunUntil(() => Desk.Players[0].Bag.FindItem(101).Count == 0, 10f));
+
+        send.Show();
+        MoneyTests.Widget<UIInput>(send, "inputLaba").value = "again";
+        send.btnSendLaba();
+        Assert.Equal(ConstString.Constring.propsNum, MoneyTests.Widget<UILabel>(UIManage.Self.GetFrm<AllSuccesTips>(), "lbtip").text);
+        Assert.Equal(1, standIn.Logged("<- 2_74"));
+    }
 }

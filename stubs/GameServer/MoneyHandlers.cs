@@ -107,7 +107,7 @@ class MoneyHandlers
     }
 
     // 2_74: i32 item, i32 num, u8 use type, i32 target uid, i32 target site, i32 len, text
-    // -> u8 type (1 used, 2 horn: item 101 used as type 3, 0 not in the bag), i32 item, i32 num, u8 use type, i32 target[, text]
+    // -> u8 type (1 used, 0 not in the bag), i32 item, i32 num, u8 use type, i32 target (the horn, 101: ChatHandlers)
     void UseItem(Session session, MessageDate msg)
     {
         Account account = session.Account;
@@ -115,15 +115,12 @@ class MoneyHandlers
         int num = msg.ReadInt32();
         byte useType = msg.ReadByte();
         int target = msg.ReadInt32();
-        msg.ReadInt32();
-        byte[] text = new byte[msg.ReadInt32()];
-        msg.ReadDate(ref text);
         int have;
         account.Items.TryGetValue(item, out have);
         byte type = 0;
         if (num > 0 && have >= num)
         {
-            type = (byte)(item == 101 && useType == 3 ? 2 : 1);
+            type = 1;
             if (have == num)
                 account.Items.Remove(item);
             else
@@ -135,8 +132,6 @@ class MoneyHandlers
         reply.WriteDate(num);
         reply.WriteDate(useType);
         reply.WriteDate(target);
-        if (type == 2)
-            reply.WriteDate(text);
         session.Send(reply);
     }
 
