@@ -79,7 +79,7 @@ public class ChatTests
         var me = standIn.LoggedIn();
         // The login reward put one horn into the bag, which the next login lists.
         Assert.Equal(1, standIn.Login(me.user, me.pwd));
-        Assert.True(Frames.RunUntil(() => Desk.Players[0].Bag.FindItem(101) != null, 10f));
+        Assert.True(Frames.RunUntil(() => MessageLogic.m_LoginState == 3 && Desk.Players[0].Bag.FindItem(101) != null, 20f));
         UIfrmSendLaba send = UIManage.Self.GetFrm<UIfrmSendLaba>();
         UILabel bar = MoneyTests.Widget<UILabel>(UIManage.Self.GetFrm<UIFrmLaba>(), "lbMsg");
         send.Show();
