@@ -145,8 +145,9 @@ public class FriendTests
         using StandIn standIn = new StandIn();
         standIn.LoggedIn();
         int bUid = Desk.Players[0].Uid;
-        Assert.True(Frames.RunUntil(() => Desk.Players[0].m_Coin3 > 0, 10f));     // the login reward's charm is in
-        long bCoins = RewardTests.CoinsOnServer(standIn), bCharm = Desk.Players[0].m_Coin3;
+        long bCoins = RewardTests.CoinsOnServer(standIn);
+        Assert.True(Frames.RunUntil(() => Desk.Players[0].m_Coin3 > 0, 10f));     // the login reward's charm is in (3_5 asked)
+        long bCharm = Desk.Players[0].m_Coin3;
         standIn.LoggedIn();
         UIFrmShowGiving giving = UIManage.Self.GetFrm<UIFrmShowGiving>();
         giving.Show(0, 0, 0, 2, bUid.ToString());

@@ -52,7 +52,9 @@ public class MatchTests
         info.ok();
         Assert.True(Frames.RunUntil(() => match.PlayerState == 1, 20f));
         // The round starts and the player, seated with robots, plays its hand: it discards and lets every claim pass.
-        Time.timeScale = 5f;
+        // At the match's table the client seats itself anew 12 s of game time after it sits (GameRun.dengdai, then
+        // uiMainOper.UptateTime): at the normal time scale a hand's robots and messages take little of that time.
+        Time.timeScale = 1f;
         GameObject end = Widget<GameObject>(UIFrmGameMatch.Self, "MatchEndRoot");
         Assert.True(Frames.RunUntil(() =>
         {
@@ -61,7 +63,7 @@ public class MatchTests
                 uiGameOper.Self.sm_guo_click();
                 TableTests.Answered(standIn);
             }
-            else if (GameRun.Self.currDeskData.CurrGameState == GameState.Game && GameRun.Self.CanChupai && TableTests.MyTile() is Majiang tile)
+            else if (TableTests.MyTurn() && GameRun.Self.CanChupai && TableTests.MyTile() is Majiang tile)
                 tile.SendMessage("OnClick");
             return end.activeSelf;
         }, 120f));

@@ -95,7 +95,7 @@ public sealed class StandIn : IDisposable
         return port;
     }
 
-    string Tail()
+    internal string Tail()
     {
         lock (output) return string.Join("\n", output.GetRange(Math.Max(0, output.Count - 30), Math.Min(30, output.Count)));
     }

@@ -129,7 +129,7 @@ public class TableTests
             else if (Button("btnPeng")) uiGameOper.Self.sm_peng_click();
             else if (Button("btnGang")) uiGameOper.Self.sm_gang_click();
             else if (Button("btnGuo")) uiGameOper.Self.sm_guo_click();
-            else if (GameRun.Self != null && GameRun.Self.currDeskData.CurrGameState == GameState.Game && GameRun.Self.CanChupai && MyTile() is Majiang tile)
+            else if (MyTurn() && GameRun.Self.CanChupai && MyTile() is Majiang tile)
             {
                 tile.SendMessage("OnClick");
                 discards++;
@@ -139,7 +139,7 @@ public class TableTests
             opers++;
             Answered(standIn);
             return false;
-        }, 90f));
+        }, 90f), "the hand did not end, the stand-in's log:\n" + standIn.Tail());
         MessageLogic.event_GameState -= settled;
         Assert.True(Frames.RunUntil(() => uiSuanfen.Self.suanFenFrm.gameObject.activeSelf, 20f));
         return (discards, opers);
@@ -161,6 +161,12 @@ public class TableTests
     internal static bool Button(string name)
     {
         return uiGameOper.Self != null && uiGameOper.Self.transform.Find("objBtnArr/" + name).gameObject.activeSelf;
+    }
+
+    // The player's turn as the table shows it: its countdown runs (a tile left clickable from the last hand is not played during the deal).
+    internal static bool MyTurn()
+    {
+        return uiDaojishi.Self != null && uiDaojishi.Self.gameObject.activeSelf && uiDaojishi.Self.currOperType == 2;
     }
 
     internal static Majiang MyTile()

@@ -205,7 +205,7 @@ partial class DeskHandlers
         byte pai = msg.ReadByte();
         int site = t.SeatOf(session);
         Seat seat = t.Seats[site];
-        bool myTurn = t.From < 0 && t.Turn == site && seat.Hand.Count % 3 == 2;
+        bool myTurn = t.Acks.Contains(-11) && t.From < 0 && t.Turn == site && seat.Hand.Count % 3 == 2;
         bool claim = t.From >= 0 && t.From != site && !t.Answers.ContainsKey(site);
         List<byte> hand = seat.Hand;
         bool ok;
