@@ -53,6 +53,7 @@ public sealed class StandIn : IDisposable
         ForgetEarlierScenes();
         ConfigManage.ClearConfigInfo();
         Room.rangk.Clear();     // a new process has no rank lists: an earlier test may have left part of its three
+        Desk.Players[0].IsReConnect = false;     // nor a game to resume
         Prefabs.AddAllScreens();
         MessageLogic.IsStart = false;
         MessageLogic.IsInGameing = false;

@@ -96,6 +96,30 @@ public class TableTests
         Assert.True(Frames.RunUntil(() => tip.gameObject.activeSelf && MoneyTests.Widget<UILabel>(tip, "lbtip").text == "用户不存在", 10f));
     }
 
+    [Fact]
+    public void APlayerLoggingInAgainDuringAHandIsBackAtItsDeskAndPlaysItOn()
+    {
+        using StandIn standIn = new StandIn();
+        var account = standIn.LoggedIn();
+        Time.timeScale = 5f;
+        UIManage.Self.EnterRoom(Room.RoomList[0], 0, 0);
+        Assert.True(Frames.RunUntil(() => MessageLogic.IsInGameing && standIn.Logged("plays first") == 1, 30f));
+        int desk = Desk.Deskid;
+        // The connection closes and the player logs in again: the stand-in tells of the desk and the hand as it stands.
+        Assert.Equal(1, standIn.Login(account.user, account.pwd));
+        Assert.True(Frames.RunUntil(() => standIn.Logged("[game] -> 4_60") == 1 && Desk.Players[0].Deskid == desk, 20f));
+        string back = standIn.LastLogged("is back at seat");
+        string hand = back.Substring(back.IndexOf(": ", back.IndexOf("seat")) + 2);
+        Assert.True(Frames.RunUntil(() => string.Join(" ", MyTiles()) == hand, 20f), hand + " / " + string.Join(" ", MyTiles()));
+        PlayHand(standIn);
+        Assert.Equal(1, standIn.Logged("-> 4_50"));
+    }
+
+    static System.Collections.Generic.IEnumerable<byte> MyTiles()
+    {
+        return GameRun.Self == null ? Enumerable.Empty<byte>() : GameRun.Self.playerHandsPai.keyPoint[0].GetComponentsInChildren<Majiang>().Where(m => m.Visible).Select(m => m.PaiVal).OrderBy(p => p);
+    }
+
     // The chartered-room screen's create button (the first kind of private desk); the desk's number.
     static int CreateDesk()
     {

@@ -21,6 +21,7 @@ partial class DeskHandlers
         this.hall = hall;
         this.server = server;
         server.SessionClosed += s => Leave(s, false);
+        ResumeOnLogin();
         On(2, 11, EnterRoom);
         On(2, 13, FindDesk);
         On(3, 1, DeskOper);
@@ -183,7 +184,8 @@ partial class DeskHandlers
         if (t.Playing)
         {
             t.Seats[site].Session = null;
-            t.Seats[site].Nick = "机器人";
+            if (tell)
+                t.Seats[site].Nick = "机器人";
             if (t.Turn == site || t.From >= 0)
                 Robot(t, t.Step);
         }
@@ -194,7 +196,7 @@ partial class DeskHandlers
         foreach (Seat s in t.Seats.Where(s => s != null && !s.Robot))
             SendLeft(s.Session, t, (byte)site);
         // A private desk stays to be found by its number until its owner closes it (3_70).
-        if (!t.Private && !t.Seats.Any(s => s != null && !s.Robot))
+        if (!t.Private && !t.Seats.Any(s => s != null && !s.Robot) && (tell || !t.Playing))
             tables.Remove(t);
     }
 
