@@ -73,4 +73,18 @@ class Account
         Items.TryGetValue(prizeType, out n);
         Items[prizeType] = n + (int)num;
     }
+
+    // Takes num of an item out of the bag when it holds that many; an item used up leaves the bag.
+    public bool Take(int item, int num)
+    {
+        int held;
+        Items.TryGetValue(item, out held);
+        if (num <= 0 || held < num)
+            return false;
+        if (held == num)
+            Items.Remove(item);
+        else
+            Items[item] = held - num;
+        return true;
+    }
 }

@@ -96,9 +96,7 @@ class ChatHandlers
         msg.ReadInt32();
         string text = Encoding.UTF8.GetString(msg.MessageValue, 21, msg.ReadInt32());
         Account account = session.Account;
-        int have;
-        account.Items.TryGetValue(item, out have);
-        bool used = num > 0 && have >= num;
+        bool used = account.Take(item, num);
         MessageDate reply = session.NewMessage(2, 74);
         reply.WriteDate((byte)(used ? 1 : 2));
         reply.WriteDate(item);
@@ -111,7 +109,6 @@ class ChatHandlers
             session.Send(reply);
             return;
         }
-        account.Items[item] = have - num;
         session.Send(reply);
         foreach (Session s in Receivers(session, 1))
             s.Send(ChatMessage(s, 3, 2, 1, HallFlag, account, 0, text));

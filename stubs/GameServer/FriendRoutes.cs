@@ -218,12 +218,9 @@ class FriendRoutes
     {
         Account account = RewardRoutes.ByUid(hall, f["arr1"]);
         Account other = ByUid(Int(f["arr7"]));
-        int item = Int(f["arr8"]), num = Int(f["arr9"]), held = 0;
-        if (account != null)
-            account.Items.TryGetValue(item, out held);
-        if (account == null || other == null || num <= 0 || held < num)
+        int item = Int(f["arr8"]), num = Int(f["arr9"]);
+        if (account == null || other == null || !account.Take(item, num))
             return RewardRoutes.Json(new { status = "1", info = "赠送失败", data = new string[0] });
-        account.Items[item] = held - num;
         Gift(account, other, item, num, account.Nick + "赠送给您的礼物");
         return RewardRoutes.Json(new { status = "0", info = string.Empty, data = new string[0] });
     }
@@ -236,12 +233,9 @@ class FriendRoutes
             return null;
         Account account = RewardRoutes.ByUid(hall, f["arr1"]);
         Account other = ByUid(Int(f["arr7"]));
-        int item = Int(f["arr9"]), held = 0;
-        if (account != null)
-            account.Items.TryGetValue(item, out held);
-        if (account == null || other == null || held < 1)
+        int item = Int(f["arr9"]);
+        if (account == null || other == null || !account.Take(item, 1))
             return RewardRoutes.Json(new { arr0 = "5", arr1 = f["arr1"], result = "1", msg = "赠送失败" });
-        account.Items[item] = held - 1;
         int time = Gift(account, other, item, 1, GiftWords(account, f["arr8"]));
         return RewardRoutes.Json(new { arr0 = "5", arr1 = f["arr1"], result = "0", msg = string.Empty, arr7 = f["arr7"],
             arr8 = new { tid = item.ToString(), sms = f["arr8"] ?? string.Empty, stime = time.ToString() } });

@@ -115,17 +115,7 @@ class MoneyHandlers
         int num = msg.ReadInt32();
         byte useType = msg.ReadByte();
         int target = msg.ReadInt32();
-        int have;
-        account.Items.TryGetValue(item, out have);
-        byte type = 0;
-        if (num > 0 && have >= num)
-        {
-            type = 1;
-            if (have == num)
-                account.Items.Remove(item);
-            else
-                account.Items[item] = have - num;
-        }
+        byte type = (byte)(account.Take(item, num) ? 1 : 0);
         MessageDate reply = session.NewMessage(2, 74);
         reply.WriteDate(type);
         reply.WriteDate(item);

@@ -80,15 +80,13 @@ class PrizeRoutes
     string PhoneCredit(NameValueCollection f)
     {
         Account account = RewardRoutes.ByUid(hall, f["uid"]);
-        int num, held = 0;
+        int num;
         int.TryParse(f["num"], out num);
         string ckey = MessageDate.JalrevexPwdMd5(f["uid"] + f["gameid"] + f["vgameid"] + f["sp"] + f["mach"] + f["type"] + f["imei"] + f["num"] + f["phone"]);
         if (account == null || ckey != f["ckey"])
             return RewardRoutes.Json(new { status = "1", info = "校验失败" });
-        account.Items.TryGetValue(31, out held);
-        if (num <= 0 || num > held)
+        if (!account.Take(31, num))
             return RewardRoutes.Json(new { status = "2", info = "话费不足" });
-        account.Items[31] = held - num;
         Console.WriteLine("phone credit " + num + " to " + f["phone"]);
         return RewardRoutes.Json(new { status = "0", info = num + "元话费已充值到" + f["phone"] });
     }
