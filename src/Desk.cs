@@ -95,7 +95,7 @@ public static class Desk
     }
 
     /// <summary>
-    /// isIn is indexed like Players: true keeps the player at the desk, false takes it off (the local
+    /// isIn is indexed like Players: true keeps the player at the desk (Enable), false takes it off (the local
     /// player keeps its own data, the others are cleared).
     /// </summary>
     public static void Update_deskPlayer(bool[] isIn)
@@ -109,6 +109,7 @@ public static class Desk
             {
                 num++;
                 InDesk[i] = true;
+                p.Enable = true;            // seated: items may be given to it (uiUserfrm.SendGift)
                 if (event_DeskPlayerChangeInfo != null)
                     event_DeskPlayerChangeInfo(p, (int)FrameType.OnSideIn);
             }

@@ -79,7 +79,7 @@ public class TableTests
     }
 
     [Fact]
-    public void AnotherPlayerAtTheTableIsShownWithTheirDetailAndARobotIsNotFollowed()
+    public void AnotherPlayerAtTheTableIsShownWithTheirDetailTakesAThrownFlowerAndARobotIsNotFollowed()
     {
         using StandIn standIn = new StandIn();
         standIn.LoggedIn();
@@ -94,6 +94,12 @@ public class TableTests
         uiUserfrm.Self.sm_guanzhu_click();
         AllSuccesTips tip = UIManage.Self.GetFrm<AllSuccesTips>();
         Assert.True(Frames.RunUntil(() => tip.gameObject.activeSelf && MoneyTests.Widget<UILabel>(tip, "lbtip").text == "用户不存在", 10f));
+        // A flower from the bag (the login reward's), thrown at it one at a time, is shown at the desk and adds to its charm.
+        uiUserfrm.Self.ShowPlayer(1);
+        MoneyTests.Widget<UISprite>(uiUserfrm.Self, "ShiLianfa").gameObject.SetActive(false);
+        uiUserfrm.Self.Sm_DaoJu_click0();
+        Assert.True(Frames.RunUntil(() => Desk.Players[1].m_Coin3 == 1, 10f));
+        Assert.Equal(1, standIn.Logged("throws 1 of item 103 at " + Desk.Players[1].Nick + ", charm 1"));
     }
 
     [Fact]

@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: rooms and desks on the game server. Entering and leaving a room
 // (2_11), sitting, changing and leaving a desk (3_1, 3_3), a player's detail (3_7), private desks found
-// by number (2_13, 3_70, 3_71), and the hand (4_x, see HandHandlers). A player asking for a desk (3_1 1)
+// by number (2_13, 3_70, 3_71), items thrown at a player (2_75), and the hand (4_x, see HandHandlers). A player asking for a desk (3_1 1)
 // waits in the room; its ready (4_1) seats it at a new desk with three robots.
 using System;
 using System.Collections.Generic;
@@ -230,6 +230,35 @@ partial class DeskHandlers
         session.Send(reply);
     }
 
+    // An item given to a player at the giver's desk: every player there sees it thrown (2_75 in the order GameRun
+    // takes it: i32 item, i32 num, i32 effect, i32 giver, i32 target, u8 coin type 3, i32 the target's charm, i32 0,
+    // i32 text length 0); a flower adds its number to the target's charm.
+    public void Thrown(Session session, int item, int num, int targetUid)
+    {
+        Table t = TableOf(session);
+        Seat target = t == null ? null : t.Seats.FirstOrDefault(s => s != null && s.Uid == targetUid);
+        if (target == null)
+            return;
+        if (item == Flower && target.Robot)
+            target.Charm += num;
+        else if (item == Flower)
+            target.Session.Account.Coins[3] += num;
+        long charm = target.Robot ? target.Charm : target.Session.Account.Coins[3];
+        Console.WriteLine("desk " + t.Id + ": " + session.Account.Nick + " throws " + num + " of item " + item + " at " + target.Nick + ", charm " + charm);
+        ToAll(t, 2, 75, (m, to) =>
+        {
+            m.WriteDate(item);
+            m.WriteDate(num);
+            m.WriteDate(0);
+            m.WriteDate(session.Account.Uid);
+            m.WriteDate(targetUid);
+            m.WriteDate((byte)3);
+            m.WriteDate((int)charm);
+            m.WriteDate(0);
+            m.WriteDate(0);
+        });
+    }
+
     void PushDesk(Table t)
     {
         foreach (Seat s in t.Seats.Where(s => s != null && !s.Robot))
@@ -253,7 +282,7 @@ partial class DeskHandlers
         reply.WriteDate(0);                         // player type
         reply.WriteDate(a != null ? a.Coins[0] : RobotCoins);
         reply.WriteDate(a != null ? a.Coins[5] : 0L);
-        reply.WriteDate(a != null ? a.Coins[3] : 0L);
+        reply.WriteDate(a != null ? a.Coins[3] : seat.Charm);
         reply.WriteDate(a != null ? a.Coins[6] : 0L);
         reply.WriteDate(a != null ? a.GameWin : 0);
         reply.WriteDate(a != null ? a.GameLose : 0);
@@ -268,6 +297,7 @@ partial class DeskHandlers
     }
 
     const long RobotCoins = 10000;
+    const int Flower = 103;                 // game/srcitem: 鲜花, given to a player for charm
 
     // 3_7: u8 type, i32 uid, u8 siteid -> the player's detail (a seated robot's too)
     void PlayerDetail(Session session, MessageDate msg)

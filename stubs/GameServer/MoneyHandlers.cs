@@ -8,6 +8,7 @@ using System.Xml;
 class MoneyHandlers
 {
     readonly MessageServer server;
+    public event Action<Session, int, int, int> Given;      // an item given to another player (2_74 use type 1): item, num, target uid
     public readonly Dictionary<int, ShopPrice> Shop = new Dictionary<int, ShopPrice>();    // shop item id -> price (game/shop)
 
     public class ShopPrice
@@ -123,6 +124,8 @@ class MoneyHandlers
         reply.WriteDate(useType);
         reply.WriteDate(target);
         session.Send(reply);
+        if (type == 1 && useType == 1 && Given != null)
+            Given(session, item, num, target);
     }
 
     // 2_76: i32 shop item, i32 num, u8 coin type -> u8 result, i32 item, i32 num, u8 coin type;

@@ -16,6 +16,7 @@ class Program
         new GameHandlers(hall, game);
         DeskHandlers desks = new DeskHandlers(hall, game);
         MoneyHandlers money = new MoneyHandlers(hall, game);
+        money.Given += desks.Thrown;
         new ChatHandlers(hall, game);
         WebServer web = new WebServer(hall, new ConfigFiles(settings.ConfigDir));
         new RewardRoutes(hall, web);

@@ -17,6 +17,7 @@ class Seat
     public int Melds;                   // chi, peng and gang shown
     public long Score;                  // private desk: points over its games
     public long Won;                    // the last hand's score
+    public long Charm;                  // a robot's charm (a player's is its account's coin3)
 
     public bool Robot { get { return Session == null; } }
 }
