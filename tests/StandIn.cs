@@ -129,6 +129,8 @@ public sealed class StandIn : IDisposable
         int login = -1;
         Event_Login done = (ret, p, desc) => login = ret;
         MessageLogic.event_Login += done;
+        // A login under way (to the login or the game server) ends first, as the login screen is only shown then.
+        Frames.RunUntil(() => MessageLogic.m_LoginState != 1 && MessageLogic.m_LoginState != 2, 20f);
         MessageLogic.CloseSocket();
         MessageLogic.m_LoginState = 0;
         MessageLogic.Login_server(user, pwd);
