@@ -30,9 +30,7 @@ public class PrizeTests
     {
         using StandIn standIn = new StandIn();
         standIn.LoggedIn();
-        Time.timeScale = 5f;
-        UIManage.Self.EnterRoom(Room.RoomList[0], 0, 0);
-        TableTests.PlayHand(standIn);
+        TableTests.PlayHandInTheFirstRoom(standIn);
         Assert.True(Frames.RunUntil(() => standIn.Logged("day task 1 done by " + Desk.Players[0].Uid) == 1, 20f));
         RewardTests.CoinsOnServer(standIn);
         Assert.Equal(10, Desk.Players[0].m_Coin5);

@@ -95,9 +95,7 @@ public class RewardTests
         TaskItemNew play = DayTaskWWW.CurDayTaskNew.Single(t => t.rule_id == "2");
         Assert.Equal(0, Desk.Players[0].m_Coin5);
 
-        Time.timeScale = 5f;
-        UIManage.Self.EnterRoom(Room.RoomList[0], 0, 0);
-        TableTests.PlayHand(standIn);
+        TableTests.PlayHandInTheFirstRoom(standIn);
         Assert.True(Frames.RunUntil(() => standIn.Logged("day task " + play.id + " done by " + Desk.Players[0].Uid) == 1, 20f));
         CoinsOnServer(standIn);
         Assert.Equal(long.Parse(play.prize_num), Desk.Players[0].m_Coin5);

@@ -23,9 +23,7 @@ public class TableTests
     {
         using StandIn standIn = new StandIn();
         standIn.LoggedIn();
-        Time.timeScale = 5f;
-        UIManage.Self.EnterRoom(Room.RoomList[0], 0, 0);
-        (int discards, int opers) = PlayHand(standIn);
+        (int discards, int opers) = PlayHandInTheFirstRoom(standIn);
         Assert.True(discards > 0 && opers > 0);
         Assert.Equal(1, standIn.Logged("-> 4_50"));
         Assert.True(standIn.Logged("[game] <- 4_21") >= discards + opers);
@@ -144,6 +142,14 @@ public class TableTests
         UIFrmFindDesk.InputNumFinish(pwd.ToString(), 1);
         Frames.RunUntil(() => tips.gameObject.activeSelf || UIManage.Self.GetFrm<UIFrmFindDesk>().gameObject.activeSelf, 10f);
         return tips.gameObject.activeSelf ? MoneyTests.Widget<UILabel>(tips, "lbMsg").text : null;
+    }
+
+    // Enters the first room (UIManage.EnterRoom) and plays a hand there, at five times the game speed.
+    public static (int discards, int opers) PlayHandInTheFirstRoom(StandIn standIn)
+    {
+        Time.timeScale = 5f;
+        UIManage.Self.EnterRoom(Room.RoomList[0], 0, 0);
+        return PlayHand(standIn);
     }
 
     // Plays the player's seat of a hand to its settlement as a player would: an option shown is taken (hu, peng,

@@ -205,8 +205,8 @@ partial class DeskHandlers
         byte pai = msg.ReadByte();
         int site = t.SeatOf(session);
         Seat seat = t.Seats[site];
-        bool myTurn = t.Acks.Contains(-11) && t.From < 0 && t.Turn == site && seat.Hand.Count % 3 == 2;
-        bool claim = t.From >= 0 && t.From != site && !t.Answers.ContainsKey(site);
+        bool myTurn = t.PlaysNow(site);
+        bool claim = t.MayClaim(site);
         List<byte> hand = seat.Hand;
         bool ok;
         switch (oper)

@@ -74,8 +74,8 @@ partial class DeskHandlers
         foreach (int i in order)
             foreach (byte p in t.Seats[i].Discards)
                 m.WriteDate(new byte[] { (byte)PaiOper.OPER_CHUPAI, (byte)i, p, 0 });
-        bool myTurn = t.From < 0 && t.Turn == site && seat.Hand.Count % 3 == 2;
-        m.WriteDate((byte)(myTurn ? 1 : t.From >= 0 && t.From != site && !t.Answers.ContainsKey(site) ? 2 : 0));
+        bool myTurn = t.PlaysNow(site);
+        m.WriteDate((byte)(myTurn ? 1 : t.MayClaim(site) ? 2 : 0));
         m.WriteDate((byte)t.Wall.Count);
         m.WriteDate(t.Banker);
         m.WriteDate(1);

@@ -47,6 +47,18 @@ class Table
         return Array.FindIndex(Seats, x => x != null && x.Session == s);
     }
 
+    // Whether the seat plays now: the hand's first turn given, no discard waiting, its turn with a tile drawn.
+    public bool PlaysNow(int site)
+    {
+        return Acks.Contains(-11) && From < 0 && Turn == site && Seats[site].Hand.Count % 3 == 2;
+    }
+
+    // Whether the seat may still answer the discard in play.
+    public bool MayClaim(int site)
+    {
+        return From >= 0 && From != site && !Answers.ContainsKey(site);
+    }
+
     static byte[] AllKinds()
     {
         List<byte> kinds = new List<byte>();
