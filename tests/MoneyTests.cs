@@ -328,10 +328,51 @@ public class MoneyTests
         Assert.Equal(diamonds, Me.m_Coin1);
         Assert.False(UI.GetFrm<UIFrmpay_finish>().Visible);
 
-        string notify = GameConfig.URL_PayConfig.Replace("URL_PayConfig", "pay/notify?uid=" + Me.Uid + "&rmb=30");
+        Paid(30);
+        Assert.True(Frames.RunUntil(() => UI.GetFrm<UIFrmpay_finish>().Visible && Me.m_Coin1 == diamonds + 300, 10f));
+    }
+
+    // The payment provider's notice that the account paid a package of these yuan (the test's own call).
+    internal static void Paid(int rmb)
+    {
+        string notify = GameConfig.URL_PayConfig.Replace("URL_PayConfig", "pay/notify?uid=" + Me.Uid + "&rmb=" + rmb);
         var answer = new System.Net.Http.HttpClient().Send(new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Get, notify));
         Assert.Equal("0", new System.IO.StreamReader(answer.Content.ReadAsStream()).ReadToEnd());
-        Assert.True(Frames.RunUntil(() => UI.GetFrm<UIFrmpay_finish>().Visible && Me.m_Coin1 == diamonds + 300, 10f));
+    }
+
+    static void LogIn(StandIn standIn, (string user, string pwd) account)
+    {
+        Assert.Equal(1, standIn.Login(account.user, account.pwd));
+        Assert.True(Frames.RunUntil(() => MessageLogic.m_LoginState == 3, 20f));
+    }
+
+    // The bank's tab, as a player clicks it.
+    static void BankTab(int tab)
+    {
+        UIToggle[] tabs = Widget<UIToggle[]>(UI.GetFrm<UIFrmBank>(), "Toggle");
+        for (int i = 0; i < tabs.Length; i++) tabs[i].value = i == tab;
+        UI.GetFrm<UIFrmBank>().ToggleTypeOnClick();
+    }
+
+    // What the account has paid makes its VIP tier (the pay screen's), which the bank's gift tab needs.
+    [Fact]
+    public void PaymentsMakeTheVipTierThatOpensTheBanksGiftTab()
+    {
+        using StandIn standIn = new StandIn();
+        var account = standIn.LoggedIn();
+        UILabel vip = Widget<UILabel>(UI.GetFrm<UiFrmPay>(), "lbvip");
+        UI.GetFrm<UIFrmSystem>().sm_chongzhi_click();
+        Assert.Equal("VIP0", vip.text);
+        BankTab(1);
+        Assert.Equal(ConstString.Constring.strCanSai2, Widget<UILabel>(UI.GetFrm<AllSuccesTips>(), "lbtip").text);
+        Assert.True(Widget<UIToggle[]>(UI.GetFrm<UIFrmBank>(), "Toggle")[0].value);
+
+        Paid(30);
+        LogIn(standIn, account);
+        UI.GetFrm<UIFrmSystem>().sm_chongzhi_click();
+        Assert.Equal("VIP2", vip.text);
+        BankTab(1);
+        Assert.True(Widget<GameObject[]>(UI.GetFrm<UIFrmBank>(), "Banknum")[1].activeSelf);
     }
 
 

@@ -1,6 +1,7 @@
 // Stand-in for the game's servers: one player account, kept in memory from the register web call on.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 class Account
 {
@@ -33,6 +34,13 @@ class Account
 
     public Session GameSession;             // connection to the game server while online
     public List<(DateTime day, bool won)> Hands = new List<(DateTime, bool)>();   // hands settled at public desks
+    public List<(int time, int rmb, long diamonds)> Payments = new List<(int, int, long)>();    // credited by /pay/notify
+
+    // The VIP value (Player.VipLevel): the fen paid, as the tiers of game/vipinfo count it.
+    public int Vip
+    {
+        get { return Payments.Sum(p => p.rmb) * 100; }
+    }
 
     // The token as the client puts it into the head: bytes 0, 1 and 3 inverted (MessageLogic.DecodeMsg_1_1).
     public int HeadToken

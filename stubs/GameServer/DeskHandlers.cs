@@ -277,7 +277,7 @@ partial class DeskHandlers
         reply.WriteDate(seat.Nick, 32);
         reply.WriteDate(a != null ? (int)a.Head : 0);
         reply.WriteDate(seat.Sex);
-        reply.WriteDate(0);                         // vip
+        reply.WriteDate(a != null ? a.Vip : 0);     // vip
         reply.WriteDate(0);                         // chat level
         reply.WriteDate(0);                         // player type
         reply.WriteDate(a != null ? a.Coins[0] : RobotCoins);
@@ -333,7 +333,7 @@ partial class DeskHandlers
         reply.WriteDate(a != null ? (int)a.Head : 0);
         reply.WriteDate(a != null ? a.Sex : seat.Sex);
         reply.WriteDate((short)0);
-        reply.WriteDate(0);                         // vip
+        reply.WriteDate(a != null ? a.Vip : 0);     // vip
         reply.WriteDate(0);                         // king hu
         reply.WriteDate(a != null ? a.Signature : string.Empty, 120);
         foreach (Dictionary<int, int> items in new[] { a != null ? a.Items : new Dictionary<int, int>(), a != null ? a.RecItems : new Dictionary<int, int>() })

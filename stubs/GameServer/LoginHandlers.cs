@@ -73,7 +73,7 @@ class LoginHandlers
         reply.WriteDate((byte)account.Sp);
         reply.WriteDate(0);                     // bank minimum
         reply.WriteDate((byte)(account.BankPwdMd5 != null ? 1 : 0));
-        reply.WriteDate(0);                     // vip level
+        reply.WriteDate(account.Vip);           // vip value
         reply.WriteDate((byte)0);
         reply.WriteDate((byte)0);
         reply.WriteDate(0);

@@ -3,7 +3,8 @@
 // credits coins. Only /pay/notify, the payment provider's notice that a payment was made, which a test
 // calls and nothing in the program does, credits the package and tells the player with 3_5 (opt 3: site
 // type 1 with the yuan paid, then site type 5, the recharge credited). URl_user_infoMoney offers the quick
-// pay's package: the first package's yuan in coins (coin0, at CoinsPerYuan).
+// pay's package: the first package's yuan in coins (coin0, at CoinsPerYuan). The payments credited make the
+// account's VIP value (Account.Vip).
 using System.Collections.Specialized;
 using System.Linq;
 using System.Text;
@@ -58,6 +59,7 @@ class PayRoutes
         if (account == null || !int.TryParse(f["rmb"], out rmb) || !Packages.Contains(rmb))
             return "1";
         account.Coins[1] += rmb * DiamondsPerYuan;
+        account.Payments.Add((Hall.Now, rmb, rmb * DiamondsPerYuan));
         if (account.GameSession != null)
         {
             GameHandlers.SendUserInfo(account.GameSession, 3, 1, 1, rmb);

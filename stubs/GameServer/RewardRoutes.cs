@@ -1,5 +1,5 @@
 // Stand-in for the game's servers: the web calls of the hall's rewards and ranks: login reward and
-// daily sign-in (login_reward, signin_reward, URl_signin_new, URL_PrizeInfo), ranks (URL_Rank_new,
+// daily sign-in (login_reward, signin_reward, URl_signin_new), ranks (URL_Rank_new,
 // Url_Rongjilv). sig-B requests carry arr1 uid, sig-A requests arr0 op, arr1 uid.
 using System;
 using System.Collections.Generic;
@@ -19,7 +19,6 @@ class RewardRoutes
     readonly Hall hall;
     readonly Dictionary<int, DateTime> loginRewardDay = new Dictionary<int, DateTime>();
     readonly Dictionary<int, List<DateTime>> signIns = new Dictionary<int, List<DateTime>>();
-    readonly Dictionary<(int uid, int type), DateTime> prizeDay = new Dictionary<(int, int), DateTime>();
 
     public RewardRoutes(Hall hall, WebServer web)
     {
@@ -27,7 +26,6 @@ class RewardRoutes
         web.Routes["/login_reward"] = LoginReward;
         web.Routes["/signin_reward"] = SignInReward;
         web.Routes["/URl_signin_new"] = SignInXml;
-        web.Routes["/URL_PrizeInfo"] = PrizeInfo;
         web.Routes["/URL_Rank_new"] = Rank;
         web.Routes["/Url_Rongjilv"] = Honours;
     }
@@ -119,21 +117,6 @@ class RewardRoutes
         foreach (var r in SignInRewards)
             sb.Append("<r day=\"" + r.day + "\" coin=\"" + r.coin + "\" type=\"" + r.type + "\"/>");
         return sb.Append("</reward></root>").ToString();
-    }
-
-    // sig-A op 3 + arr7 prize type (1 VIP gift, 2 tiger tally, 3 login prize), arr8 VIP level / tally level
-    // -> {result, msg, arr7, arr8}: each prize once a day
-    string PrizeInfo(NameValueCollection f)
-    {
-        Account account = ByUid(hall, f["arr1"]);
-        int type = int.Parse(f["arr7"] ?? "0");
-        DateTime day;
-        if (account == null || prizeDay.TryGetValue((account.Uid, type), out day) && day == DateTime.Today)
-            return Json(new { result = "1", msg = "今日已领取", arr7 = type.ToString(), arr8 = f["arr8"] ?? "0" });
-        prizeDay[(account.Uid, type)] = DateTime.Today;
-        long coins = (int.Parse(f["arr8"] ?? "0") + 1) * 1000L;
-        account.Coins[0] += coins;
-        return Json(new { result = "0", msg = "领取" + coins + "金豆", arr7 = type.ToString(), arr8 = f["arr8"] ?? "0" });
     }
 
     // sig-B + arr0 1 coins (coin0 + bank) / 2 diamonds (coin1) / 3 charm (coin3)
