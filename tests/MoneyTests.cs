@@ -1,3 +1,4 @@
+using System;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -375,6 +376,61 @@ public class MoneyTests
         Assert.True(Widget<GameObject[]>(UI.GetFrm<UIFrmBank>(), "Banknum")[1].activeSelf);
     }
 
+
+    // Whether row i of a bank records' tab (2 gifts, 3 payments) comes to show the text in the label.
+    static bool BankRow<T>(string rows, int i, string label, string text) where T : Component
+    {
+        var list = Widget<System.Collections.Generic.List<GameObject>>(UI.GetFrm<UIFrmBank>(), rows);
+        return Frames.RunUntil(() => list.Count > i && Widget<UILabel>(list[i].GetComponent<T>(), label).text == text, 10f);
+    }
+
+    // A VIP gives coins from the bank to another account's bank (refused to an unknown id, with a wrong
+    // password and beyond what the bank holds); both accounts' gift records list it, the recharge records the payments.
+    [Fact]
+    public void BankGiftMovesCoinsToAnotherAccountsBankAndTheRecordsListIt()
+    {
+        using StandIn standIn = new StandIn();
+        var other = standIn.LoggedIn();
+        string otherUid = Me.Uid.ToString(), otherNick = Me.Nick;
+        var account = standIn.Register();
+        LogIn(standIn, account);
+        for (int i = 0; i < 5; i++) Paid(500);
+        LogIn(standIn, account);
+        Exchange(25000);
+        Assert.True(Frames.RunUntil(() => Me.m_Coin0 >= 30000, 10f));
+        long coins = Me.m_Coin0;
+        SetBankPassword("123456");
+        BankOper(UI.GetFrm<UIFrmBank>().sm_btnIn_click, coins.ToString(), "123456");
+        Assert.True(Frames.RunUntil(() => Me.m_Coin2 == coins, 10f));
+        foreach (Type row in new[] { typeof(BankJilu), typeof(BankChongJilu) })
+            Resources.AddPrefab("UIPrefabs/" + row, Prefabs.Build(row));
+
+        UIFrmBank bank = UI.GetFrm<UIFrmBank>();
+        UILabel tip = Widget<UILabel>(UI.GetFrm<AllSuccesTips>(), "lbtip");
+        foreach (var (uid, amount, pwd, text) in new[] { ("1", "30000", "123456", "用户不存在"), (otherUid, "30000", "654321", "密码错误"),
+            (otherUid, (coins + 1).ToString(), "123456", "保险箱余额不足"), (otherUid, "30000", "123456", ConstString.Constring.FundingOk) })
+        {
+            BankTab(1);
+            Widget<UIInput>(bank, "UiInfoinput").value = uid;
+            Widget<UIInput>(bank, "UiInfoInputMong").value = amount;
+            Widget<UIInput>(bank, "UiInfoInputMima").value = pwd;
+            bank.Show_click_Zizhu();
+            Assert.True(Frames.RunUntil(() => tip.text == text, 10f));
+        }
+        Assert.Equal(coins - 30000, Me.m_Coin2);
+        BankTab(2);
+        Assert.True(BankRow<BankJilu>("ShuBankJilu", 0, "moneynum", "-30000"));
+        Assert.True(BankRow<BankJilu>("ShuBankJilu", 0, "nickName", otherNick));
+        BankTab(3);
+        Assert.True(BankRow<BankChongJilu>("CHongShuBankJilu", 4, "moneynum", "500"));
+
+        string nick = Me.Nick;
+        LogIn(standIn, other);
+        Assert.Equal(30000, Me.m_Coin2);
+        BankTab(2);
+        Assert.True(BankRow<BankJilu>("ShuBankJilu", 0, "nickName", nick));
+        Assert.True(BankRow<BankJilu>("ShuBankJilu", 0, "moneynum", "30000"));
+    }
 
     // Coins too few for a room: the quick pay offers the stand-in's package; closing it asks for relief.
     [Fact]

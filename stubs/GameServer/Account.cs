@@ -35,6 +35,7 @@ class Account
     public Session GameSession;             // connection to the game server while online
     public List<(DateTime day, bool won)> Hands = new List<(DateTime, bool)>();   // hands settled at public desks
     public List<(int time, int rmb, long diamonds)> Payments = new List<(int, int, long)>();    // credited by /pay/notify
+    public List<(int time, string nick, long before, long after)> BankGifts = new List<(int, string, long, long)>();   // bank before and after a gift, the other's nick
 
     // The VIP value (Player.VipLevel): the fen paid, as the tiers of game/vipinfo count it.
     public int Vip

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the web calls of the account and money jobs (shop, bag, profile),
+// Stand-in for the game's servers: the web calls of the account and money jobs (shop, bag, profile, bank gifts),
 // answered from the accounts' state; head images, phone registration and recharge have files of their own.
 using System;
 using System.Collections.Generic;
@@ -18,6 +18,7 @@ class MoneyRoutes
         web.Routes["/URL_BuyItemNew"] = BuyItem;
         web.Routes["/REG_UPDATE_URL"] = EditUser;
         web.Routes["/URL_Randomnick"] = RandomNicks;
+        web.Routes["/bank_funding"] = BankFunding;
     }
 
     // The account of the uid and password hash a request carries (arr1/arr3 or uid/pwdmd5).
@@ -94,6 +95,42 @@ class MoneyRoutes
         else
             msg = "修改的内容不合法";
         return Json(new { arr0 = "1", arr1 = f["arr1"], result = msg == null ? "0" : "1", msg = msg ?? "修改成功", arr7 = type, arr8 = value });
+    }
+
+    // sig-B arr7 3: arr9 coins from the bank to the bank of the account of uid arr8; arr10 the bank password's md5,
+    // empty when none is set -> {status ("0" given), info, data [{after_coin (the bank left)}]}
+    // sig-B arr7 6: the gifts given and taken -> {status, data [{bmoney, amoney (the bank before, after), opt (the
+    // other's nick), btime}]}; sig-B arr7 5: the payments credited -> {data [{val (yuan), cval (diamonds), sp, dtime}]}
+    string BankFunding(NameValueCollection f)
+    {
+        Account account = Find(f["arr1"], f["arr3"]);
+        if (account == null)
+            return Json(new { status = "1", info = "用户不存在" });
+        if (f["arr7"] == "6")
+            return Json(new { status = "0", data = account.BankGifts.Select(g => new { bmoney = g.before.ToString(), amoney = g.after.ToString(), opt = g.nick, btime = g.time.ToString() }).ToArray() });
+        if (f["arr7"] == "5")
+            return Json(new { status = "0", data = account.Payments.Select(p => new { val = p.rmb.ToString(), cval = p.diamonds.ToString(), sp = account.Sp.ToString(), dtime = p.time.ToString() }).ToArray() });
+        Account to = RewardRoutes.ByUid(hall, f["arr8"]);
+        long.TryParse(f["arr9"], out long coins);
+        string refused = null;
+        if (f["arr7"] != "3" || to == null)
+            refused = "用户不存在";
+        else if ((account.BankPwdMd5 ?? string.Empty) != (f["arr10"] ?? string.Empty).ToLower())
+            refused = "密码错误";
+        else if (coins <= 0 || coins > account.Coins[2])
+            refused = "保险箱余额不足";
+        if (refused != null)
+            return Json(new { status = "1", info = refused });
+        BankGift(account, to, -coins);
+        BankGift(to, account, coins);
+        return Json(new { status = "0", info = "转入成功", data = new[] { new { after_coin = account.Coins[2].ToString() } } });
+    }
+
+    // Coins into (or out of) the account's bank, kept as a gift record that names the other account.
+    static void BankGift(Account account, Account other, long coins)
+    {
+        account.BankGifts.Add((Hall.Now, other.Nick, account.Coins[2], account.Coins[2] + coins));
+        account.Coins[2] += coins;
     }
 
     static readonly string[] NickStart = { "快乐", "幸运", "逍遥", "无敌", "潇洒", "淡定" }, NickEnd = { "小子", "雀神", "侠客", "高手" }, NickEndGirl = { "姑娘", "美人", "仙子", "雀后" };
