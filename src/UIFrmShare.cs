@@ -700,9 +700,9 @@ public class UIFrmShare : UIFrmBase
                                 MessageLogic.SendMsg_3_5(1);
                                 // After binding, the local password hash is replaced with the hash
                                 // of the new password, so later requests send the new pwdMd5.
+                                Desk.Players[0].pwdMd5 = MessageDate.JalrevexPwdMd5(Mima.value);
                                 UIManage.Self.ChangeUserInfo(1, Phone.value);
                                 Desk.Players[0].Nick = NIckName.value;
-                                Desk.Players[0].pwdMd5 = MessageDate.JalrevexPwdMd5(Mima.value);
                                 close();
                             }
                             else if (guildInfo.status == "1")

@@ -273,6 +273,14 @@ public class MoneyTests
         Assert.True(Frames.RunUntil(() => Me.Newhead == stored, 10f));
     }
 
+    // The SMS code the stand-in sent to the phone (as its log shows it), and one that is not it.
+    static (string code, string wrong) SmsCode(StandIn standIn, string phone)
+    {
+        Assert.True(Frames.RunUntil(() => standIn.LastLogged("sms code for " + phone) != null, 10f));
+        string code = standIn.LastLogged("sms code for " + phone).Split(' ')[^1];
+        return (code, code == "100000" ? "100001" : (int.Parse(code) - 1).ToString());
+    }
+
     // From the settings' phone button: a code is sent to the phone; a wrong code is refused, the right one
     // registers the phone as an account, back at the login screen.
     [Fact]
@@ -289,10 +297,9 @@ public class MoneyTests
         Widget<UIInput>(reg, "Nick").value = "手机玩家";
         reg.Xieyi();
         reg.Sm_click_yanz();
-        Assert.True(Frames.RunUntil(() => standIn.LastLogged("sms code for " + phone) != null, 10f));
-        string code = standIn.LastLogged("sms code for " + phone).Split(' ')[^1];
+        var (code, wrong) = SmsCode(standIn, phone);
         UILabel tip = Widget<UILabel>(UI.GetFrm<AllSuccesTips>(), "lbtip");
-        Widget<UIInput>(reg, "YanzhengMa").value = code == "100000" ? "100001" : (int.Parse(code) - 1).ToString();
+        Widget<UIInput>(reg, "YanzhengMa").value = wrong;
         reg.Sm_click_ok();
         Assert.True(Frames.RunUntil(() => tip.text == "注册失败", 10f));
         Assert.True(reg.Visible);
@@ -300,6 +307,34 @@ public class MoneyTests
         reg.Sm_click_ok();
         Assert.True(Frames.RunUntil(() => UI.GetFrm<UIFrmLogin>().Visible && !reg.Visible, 10f));
         Assert.Equal(1, standIn.Login(phone, "abc123"));
+    }
+
+
+    // The share screen binds a phone to the account by the SMS code sent to it (a wrong code is refused), with
+    // a nick and a password: the account logs in by the phone.
+    [Fact]
+    public void ShareScreenBindsAPhoneByItsSmsCodeAndTheAccountLogsInByIt()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        UI.GetFrm<UIFrmSystem>().Sm_clike_jinbi();
+        UIFrmShare share = UI.GetFrm<UIFrmShare>();
+        string phone = "13912345678";
+        Widget<UIInput>(share, "Phone").value = phone;
+        share.Sm_click_yanz();
+        var (code, wrong) = SmsCode(standIn, phone);
+        Widget<UIInput>(share, "NIckName").value = "手机玩家";
+        Widget<UIInput>(share, "Mima").value = Widget<UIInput>(share, "ReMima").value = "abc123";
+        UILabel tip = Widget<UILabel>(UI.GetFrm<AllSuccesTips>(), "lbtip");
+        foreach (var (typed, text) in new[] { (wrong, ConstString.Constring.strBinding1), (code, ConstString.Constring.strBinding0) })
+        {
+            Widget<UIInput>(share, "YanzhengMa").value = typed;
+            share.Sm_click_ok();
+            Assert.True(Frames.RunUntil(() => tip.text == text, 10f));
+        }
+        Assert.True(Frames.RunUntil(() => !share.Visible && standIn.Logged("POST /REG_UPDATE_URL") == 1 && !Frames.Downloading, 10f));
+        Assert.Equal(1, standIn.Login(phone, "abc123"));
+        Assert.Equal("手机玩家", Me.Nick);
     }
 
 
