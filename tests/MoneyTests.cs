@@ -91,6 +91,8 @@ public class MoneyTests
         using StandIn standIn = new StandIn();
         var (user, pwd) = standIn.LoggedIn();
         long diamonds = Me.m_Coin1;
+        UITexture icon = Widget<UITexture>(ShopItem(1, 20), "TexIco");
+        Assert.True(Frames.RunUntil(() => icon.mainTexture != null, 10f));
         BuyInShop(1, 20, 2);
         UILabel result = Widget<UILabel>(UI.GetFrm<UIFrmBuyResult>(), "lbName");
         Assert.True(Frames.RunUntil(() => result.text == "自行车  x2", 10f));

@@ -15,6 +15,16 @@ public class PrizeTests
         Assert.True(Frames.RunUntil(() => dataStore.lakalist.Count == 1, 10f));
         prizeListData prize = dataStore.lakalist[0].data.data[0];
         Assert.Equal("1", prize.pid);
+        // The prize tab, clicked again, shows the prizes with their pictures.
+        UIFrmHf hf = UIManage.Self.GetFrm<UIFrmHf>();
+        UIToggle[] tabs = MoneyTests.Widget<UIToggle[]>(hf, "toggle");
+        foreach (int tab in new[] { 1, 0 })
+        {
+            for (int i = 0; i < tabs.Length; i++) tabs[i].value = i == tab;
+            hf.ToggleTypeOnClick();
+        }
+        var items = MoneyTests.Widget<System.Collections.Generic.List<LekaItem>>(hf, "lekalist");
+        Assert.True(Frames.RunUntil(() => items.Count == 3 && items.TrueForAll(i => MoneyTests.Widget<UITexture>(i, "texture").mainTexture != null), 10f));
 
         UIfrmLekabuy buy = UIManage.Self.GetFrm<UIfrmLekabuy>();
         buy.SHow(prize, null, Desk.Players[0].m_Coin5);

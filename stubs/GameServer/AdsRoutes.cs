@@ -2,7 +2,7 @@
 // (?arr0 uid ... &_type) answers the home banner (_type 0: the first activity with a link) or the activity
 // list (_type 1); URL_TuijianDIZ the hall's buttons (button_type 0 recommended game, 1 one-yuan offer,
 // 2 exchange, 3 red packets, 7 ranks; -1 all); URL_GameXml the hall's game list (arr1 this game, listed
-// first, with the players online). Their pictures are served beside them.
+// first, with the players online). Their pictures are served beside them, and the hall's logo (LogoResPath).
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
@@ -37,6 +37,7 @@ class AdsRoutes
         foreach (var g in Games)
             web.Files["/URL_GameIco/" + g.id + ".png"] = Pictures.Png(g.name);
         web.Files["/Public/Images/Game"] = Pictures.Png("游戏大厅");
+        web.Files["/LogoResPath"] = Pictures.Png("标志");
     }
 
     string Link(string path)

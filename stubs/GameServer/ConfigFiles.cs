@@ -47,6 +47,16 @@ class ConfigFiles
         return fid >= 1 && fid <= Keys.Count ? texts[Keys[fid - 1]] : null;
     }
 
+    // The elements of a file (none when the folder has not the file).
+    public IEnumerable<XmlNode> Nodes(string key, string element)
+    {
+        if (!texts.ContainsKey(key))
+            return Enumerable.Empty<XmlNode>();
+        XmlDocument doc = new XmlDocument();
+        doc.LoadXml(texts[key]);
+        return doc.SelectNodes("//" + element).Cast<XmlNode>();
+    }
+
     // The version the client reads from a file: @ver of the last <root, 0 when the text starts with it or has none.
     public int GetVer(string key)
     {

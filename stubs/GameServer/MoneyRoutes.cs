@@ -5,13 +5,14 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
 using System.Text.Json;
+using System.Xml;
 
 class MoneyRoutes
 {
     readonly Hall hall;
     readonly MoneyHandlers money;
 
-    public MoneyRoutes(Hall hall, WebServer web, MoneyHandlers money)
+    public MoneyRoutes(Hall hall, WebServer web, MoneyHandlers money, ConfigFiles config)
     {
         this.hall = hall;
         this.money = money;
@@ -19,6 +20,10 @@ class MoneyRoutes
         web.Routes["/REG_UPDATE_URL"] = EditUser;
         web.Routes["/URL_Randomnick"] = RandomNicks;
         web.Routes["/bank_funding"] = BankFunding;
+        // The item and shop icons (URL_ItemIco + game/srcitem's SrcPic, game/shop's ItemImg), pictures of their names.
+        foreach (var (key, item, pic, name) in new[] { ("game/srcitem", "ItemSrc", "SrcPic", "SrcName"), ("game/shop", "ShopItem", "ItemImg", "ItemName") })
+            foreach (XmlNode node in config.Nodes(key, item))
+                web.Files["/URL_ItemIco/" + node[pic].InnerText] = Pictures.Png(node[name].InnerText);
     }
 
     // The account of the uid and password hash a request carries (arr1/arr3 or uid/pwdmd5).

@@ -1,7 +1,8 @@
 // Stand-in for the game's servers: the prize exchange. URL_prizeList_app lists the prizes,
 // URL_ajaxExchangePrize_app exchanges one for the account's exchange cards (coin5), refused when it
 // holds too few; URL_FillInfo tells whether the player's details are there for a delivery. Phone credit
-// (bag item 31) goes to a phone number (URl_hfDh) in the amounts /game/hf/gethfinfo.php lists.
+// (bag item 31) goes to a phone number (URl_hfDh) in the amounts /game/hf/gethfinfo.php lists. A prize's
+// picture (URL_Prize_texture) is a picture of its name; the prizes are on the exchange screen's first tab (tag 1).
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -33,6 +34,13 @@ class PrizeRoutes
         web.Routes["/URL_FillInfo"] = f => RewardRoutes.ByUid(hall, f["uid"]) != null && RewardRoutes.ByUid(hall, f["uid"]).Nick.Length > 0 ? "0" : "1";
         web.Routes["/URl_hfDh"] = PhoneCredit;
         web.Routes["/game/hf/gethfinfo.php"] = f => RewardRoutes.Json(PhoneCredits);
+        foreach (Prize p in prizes)
+            web.Files["/URL_Prize_texture/" + PType(p) + "/" + p.Pid + "_125x125_1.png"] = Pictures.Png(p.Name);
+    }
+
+    static string PType(Prize p)
+    {
+        return p.AddrType == "0" ? "1" : "2";
     }
 
     // uid, pwdmd5, sp -> {status, info, data{totalCount, data[prizeListData]}}
@@ -40,8 +48,8 @@ class PrizeRoutes
     {
         var data = prizes.Select(p => new
         {
-            pid = p.Pid.ToString(), pname = p.Name, ptype = p.AddrType == "0" ? "1" : "2", pcoint = "5", val = p.Price.ToString(), sum = p.Sum.ToString(),
-            outnum = (p.Stock - p.Out).ToString(), uptime = Hall.Now.ToString(), str = p.Desc, addrtype = p.AddrType, tag = "0", vip = "0",
+            pid = p.Pid.ToString(), pname = p.Name, ptype = PType(p), pcoint = "5", val = p.Price.ToString(), sum = p.Sum.ToString(),
+            outnum = (p.Stock - p.Out).ToString(), uptime = Hall.Now.ToString(), str = p.Desc, addrtype = p.AddrType, tag = "1", vip = "0",
         }).ToArray();
         return RewardRoutes.Json(new { status = "0", info = string.Empty, data = new { totalCount = data.Length.ToString(), data } });
     }

@@ -18,11 +18,12 @@ class Program
         MoneyHandlers money = new MoneyHandlers(hall, game);
         money.Given += desks.Thrown;
         new ChatHandlers(hall, game);
-        WebServer web = new WebServer(hall, new ConfigFiles(settings.ConfigDir));
+        ConfigFiles config = new ConfigFiles(settings.ConfigDir);
+        WebServer web = new WebServer(hall, config);
         new RewardRoutes(hall, web);
         new RedPacketHandlers(hall, game, web);
         new PrizeRoutes(hall, web);
-        new MoneyRoutes(hall, web, money);
+        new MoneyRoutes(hall, web, money, config);
         new PhoneRoutes(hall, web);
         new HeadRoutes(hall, web);
         new PayRoutes(hall, web);
@@ -32,7 +33,7 @@ class Program
         new LuckyCardRoutes(hall, web);
         new RefreshHandler(game);
         new MatchHandlers(hall, game, web, desks);
-        new CaishenRoutes(hall, web, new ConfigFiles(settings.ConfigDir));
+        new CaishenRoutes(hall, web, config);
         new ShareRoutes(hall, web);
         new AdsRoutes(hall, web);
         new GuildRoutes(hall, web);
