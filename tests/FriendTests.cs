@@ -69,6 +69,30 @@ public class FriendTests
         Assert.Equal(aUid.ToString(), dataStore.json[0].data.jsonarr[0].uid);
     }
 
+    [Fact]
+    public void AMailIsPushedToItsReceiverOnlineAndShownInTheMailbox()
+    {
+        using StandIn standIn = new StandIn();
+        Time.timeScale = 20f;
+        standIn.LoggedIn();
+        int bUid = Desk.Players[0].Uid;
+        standIn.LoggedIn();
+        int aUid = Desk.Players[0].Uid;
+        Assert.True(Frames.RunUntil(() => standIn.Logged("[push] <- login " + aUid) == 1, 30f));
+
+        // B asks A to be friends from another device (URL_Friend op 2).
+        WWWForm form = new WWWForm();
+        form.AddField("arr0", "2");
+        form.AddField("arr1", bUid.ToString());
+        form.AddField("arr7", aUid.ToString());
+        new WWW(GameConfig.URL_Friend, form);
+        Assert.True(Frames.RunUntil(() => TCP_SaveGameObject.Self.Eail_Num == 1 && UIManage.Self.Dic_TcpMessageBuffer.ContainsKey(PANEL_FLASHING.EMAIL_PANEL_FLASHING), 10f));
+        string autoid = UIManage.Self.Dic_TcpMessageBuffer[PANEL_FLASHING.EMAIL_PANEL_FLASHING][0].Jsondata.data.mail.autoid;
+
+        UIManage.Self.GetFrm<CtrlTips>().ShowEmail(1);
+        Assert.True(Frames.RunUntil(() => GiftList_New.ListgiftinfoNew.Exists(g => g.autoid == autoid && g.senduserid == bUid.ToString()), 10f));
+    }
+
     // Whether the game server's bag (2_72, as the refresh 2_91 brings it) comes to hold this many of the item.
     static bool InBag(int item, int count)
     {

@@ -1,7 +1,8 @@
 // Stand-in for the game's servers: friends, the mailbox and gifts. A friend request (URL_Friend op 2,
 // URL_lbs_game_1_new arr0 2) is a mail of type 3 to the other player, who accepts or refuses it from
 // the mailbox (URL_lbs_game_1_new arr0 3); an item given (Url_tool_send) leaves the giver's bag as a
-// mail of type 1 that lands in the other's bag when taken (Url_tool_revice).
+// mail of type 1 that lands in the other's bag when taken (Url_tool_revice). A mail is pushed to its receiver
+// when online (PushServer.SendMail).
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
@@ -16,13 +17,15 @@ class FriendRoutes
     }
 
     readonly Hall hall;
+    readonly PushServer push;
     readonly Dictionary<int, HashSet<int>> friends = new Dictionary<int, HashSet<int>>();
     readonly List<Mail> mails = new List<Mail>();
     int nextAutoid = 1;
 
-    public FriendRoutes(Hall hall, WebServer web)
+    public FriendRoutes(Hall hall, WebServer web, PushServer push)
     {
         this.hall = hall;
+        this.push = push;
         web.Routes["/URL_lbs_game_1_new"] = Lbs;
         web.Routes["/URL_Friend"] = Friend;
         web.Routes["/URL_Tool_gift_list"] = GiftList;
@@ -62,7 +65,7 @@ class FriendRoutes
         if (FriendsOf(account.Uid).Contains(other.Uid))
             return "已经是好友";
         if (!mails.Any(m => m.Type == "3" && m.From == account.Uid && m.To == other.Uid))
-            mails.Add(new Mail { Autoid = nextAutoid++, To = other.Uid, From = account.Uid, Type = "3", Time = Hall.Now, Text = account.Nick + "请求加您为好友" });
+            Post(new Mail { Autoid = nextAutoid++, To = other.Uid, From = account.Uid, Type = "3", Time = Hall.Now, Text = account.Nick + "请求加您为好友" });
         return null;
     }
 
@@ -252,7 +255,14 @@ class FriendRoutes
     public int Gift(Account from, Account to, int item, int num, string text)
     {
         int now = Hall.Now;
-        mails.Add(new Mail { Autoid = nextAutoid++, To = to.Uid, From = from.Uid, Toolid = item, Num = num, Type = "1", Time = now, Text = text });
+        Post(new Mail { Autoid = nextAutoid++, To = to.Uid, From = from.Uid, Toolid = item, Num = num, Type = "1", Time = now, Text = text });
         return now;
+    }
+
+    // The mail lands in the receiver's mailbox and is pushed to it (status 7) when it is online.
+    void Post(Mail mail)
+    {
+        mails.Add(mail);
+        push.SendMail(mail.To, mail.Autoid.ToString(), mail.Text);
     }
 }

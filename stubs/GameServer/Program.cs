@@ -26,7 +26,8 @@ class Program
         new PhoneRoutes(hall, web);
         new HeadRoutes(hall, web);
         new PayRoutes(hall, web);
-        FriendRoutes friends = new FriendRoutes(hall, web);
+        PushServer push = new PushServer(hall);
+        FriendRoutes friends = new FriendRoutes(hall, web, push);
         new HiddenShopRoutes(hall, web, money, friends);
         new DayTaskRoutes(hall, web);
         new LuckyCardRoutes(hall, web);
@@ -41,7 +42,6 @@ class Program
         login.Start(settings.LoginPort);
         game.Start(settings.GamePort);
         web.Start();
-        PushServer push = new PushServer(hall);
         new ChatRoutes(hall, web, push);
         push.Start(settings.PushPort);
         Console.WriteLine("ready");
