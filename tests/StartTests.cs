@@ -47,6 +47,22 @@ public class StartTests
     }
 
     [Fact]
+    public void TheLaunchersVersionIsCheckedAndOnlyAnOlderAppIsOfferedTheUpdate()
+    {
+        Environment.SetEnvironmentVariable("GAMESERVER_APP_VERCODE", "3");
+        using StandIn standIn = new StandIn();
+        Environment.SetEnvironmentVariable("GAMESERVER_APP_VERCODE", null);
+        UIFrmTop top = UIManage.Self.GetFrm<UIFrmTop>();
+        // What the Android launcher sends the scene's object: "x_pname_qdid_vercode".
+        MessageLogic.getInstance().gameObject.SendMessage("appupdate", "x_pname_0_3");
+        Assert.True(Frames.RunUntil(() => standIn.Logged("GET /URL_CheckVer") == 1 && !Frames.Downloading, 10f));
+        Assert.False(top.gameObject.activeSelf);
+        MessageLogic.getInstance().gameObject.SendMessage("appupdate", "x_pname_0_2");
+        Assert.True(Frames.RunUntil(() => top.gameObject.activeSelf, 10f));
+        Assert.Equal("发现新版本，是否更新？", MoneyTests.Widget<UILabel>(top, "lbDesc").text);
+    }
+
+    [Fact]
     public void KeepAliveRunsAndAKickFromAnotherDeviceClosesTheHall()
     {
         using StandIn standIn = new StandIn();

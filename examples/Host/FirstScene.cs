@@ -34,6 +34,7 @@ public static class FirstScene
         UIManage ui = logic.AddComponent<UIManage>();
         typeof(UIManage).GetField("root", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(ui, root.transform);
         logic.AddComponent<MessageLogic>();
+        logic.AddComponent<GameVerInterface>();
         logic.SetActive(true);
         return logic;
     }

@@ -8,6 +8,7 @@ class Settings
     public static string Host { get { return Get("host", "GAMESERVER_HOST", "127.0.0.1"); } }
     public static int RobotMs { get { return Get("robot-ms", "GAMESERVER_ROBOT_MS", 300); } }     // a robot's time to act
     public static int MatchSecs { get { return Get("match-secs", "GAMESERVER_MATCH_SECS", 120); } }  // a match round's sign-up time
+    public static int AppVercode { get { return Get("app-vercode", "GAMESERVER_APP_VERCODE", 1); } }  // the app's current version (URL_CheckVer)
 
     public int LoginPort = Get("login-port", "GAMESERVER_LOGIN_PORT", 4002);
     public int GamePort = Get("game-port", "GAMESERVER_GAME_PORT", 4003);

@@ -110,8 +110,13 @@ class ShareRoutes
     // ?sp -> PNG: the QR code of the download link for the sp, served as a file
     string QrCode(NameValueCollection f)
     {
-        string link = hall.Settings.HttpRoot + "URL_UpdateVer?sp=" + f["sp"];
-        web.Files["/get_invite_Erwm"] = Pictures.Png(link);
+        web.Files["/get_invite_Erwm"] = Pictures.Png(DownloadLink(hall, f["sp"]));
         return null;
+    }
+
+    // The game's download link for an sp.
+    public static string DownloadLink(Hall hall, string sp)
+    {
+        return hall.Settings.HttpRoot + "URL_UpdateVer?sp=" + sp;
     }
 }

@@ -5,6 +5,7 @@
 //   /configlist          -> the master XML list      /configfile -> one config file by fid
 //   /URL_AUTOREGEST_INFO -> a fresh trial name and password
 //   /REG_URL             -> creates the account
+//   /URL_CheckVer        -> the app update check, against the app version Settings.AppVercode
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -33,6 +34,7 @@ class WebServer
         Routes["/configfile"] = f => config.GetText(int.Parse(f["fid"] ?? "0"));
         Routes["/URL_AUTOREGEST_INFO"] = AutoRegest;
         Routes["/REG_URL"] = Regist;
+        Routes["/URL_CheckVer"] = CheckVer;
     }
 
     public void Start()
@@ -132,6 +134,18 @@ class WebServer
         if (int.Parse(f["ver"] ?? "-1") == config.MasterVer)
             return "0|";
         return "1|" + hall.Settings.HttpRoot + "configlist";
+    }
+
+    // ?gid&sp&math&qdid&ver&vercode&pname -> <root><data upstate url title/><share msg surl/></root>: upstate 2 (an update
+    // offered, url the download link) for an app older than the current version, else 0
+    string CheckVer(NameValueCollection f)
+    {
+        int vercode;
+        int.TryParse(f["vercode"], out vercode);
+        bool older = vercode < Settings.AppVercode;
+        string link = ShareRoutes.DownloadLink(hall, f["sp"]);
+        return "<root><data upstate=\"" + (older ? 2 : 0) + "\" url=\"" + (older ? link : string.Empty) + "\" title=\"" + (older ? "发现新版本，是否更新？" : string.Empty)
+            + "\"/><share msg=\"\" surl=\"" + link + "\"/></root>";
     }
 
     // type, sp, gameid, channel, ver -> {uid (login name), pwd, nick, sp, sex, head}; REG_URL creates the account
