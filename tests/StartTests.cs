@@ -47,6 +47,23 @@ public class StartTests
     }
 
     [Fact]
+    public void AThirdPartyLoginLogsInWithTheAccountOfItsIdEachTime()
+    {
+        using StandIn standIn = new StandIn();
+        Assert.True(Frames.RunUntil(() => standIn.Logged("POST /REG_URL") == 1 && !Frames.Downloading, 20f));
+        // The platform's SDK hands its result to the object that holds MessageLogic: type#id#nick#…#head url.
+        MessageLogic.getInstance().gameObject.SendMessage("callbackLogin", "2#wx-7#微信玩家#0#http://head.example/7.png");
+        Assert.True(Frames.RunUntil(() => MessageLogic.m_LoginState == 3 && standIn.Logged("<- 2_1") == 1, 20f));
+        int uid = Desk.Players[0].Uid;
+        Assert.StartsWith("third", Desk.Players[0].Userid);
+        MessageLogic.getInstance().gameObject.SendMessage("callbackLogin", "2#wx-7#微信玩家#0#http://head.example/7.png");
+        Assert.True(Frames.RunUntil(() => MessageLogic.m_LoginState == 3 && standIn.Logged("<- 2_1") == 2, 20f));
+        Assert.Equal(uid, Desk.Players[0].Uid);
+        // The SDK's head went to the new account's album once.
+        Assert.Equal(1, standIn.Logged("POST /URL_reUserHeadImg"));
+    }
+
+    [Fact]
     public void TheLaunchersVersionIsCheckedAndOnlyAnOlderAppIsOfferedTheUpdate()
     {
         Environment.SetEnvironmentVariable("GAMESERVER_APP_VERCODE", "3");

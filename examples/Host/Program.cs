@@ -2,6 +2,9 @@
 // (30 by default) or until the program quits. It prints what the program reports through its events.
 // With --user ID --pwd PWD it types that account into the login screen and presses OK, as a player
 // would (the screen itself is a prefab made in Unity's editor and is not here).
+// With --third TEXT it builds blank screens and hands the program a third-party login's result as the
+// platform's SDK does (SendMessage "callbackLogin" to the object holding MessageLogic), TEXT as the SDK
+// writes it: "type#id#nick#…#head url" (type 1 Weibo, 2 WeChat, 3 QQ).
 // With --play it builds blank screens (as the tests do) and, once in the hall, presses the quick-start
 // button, then plays its seat of the hand: an option offered is taken (hu, peng, gang, else pass), on its
 // turn a hand tile is clicked; it prints the deal, the turns, the operations and the settlement.
@@ -14,13 +17,15 @@ static class Program
     static void Main(string[] args)
     {
         float seconds = 30f;
-        string user = null, pwd = null;
+        string user = null, pwd = null, third = null;
+        GameObject scene = null;
         bool play = false;
         for (int i = 0; i < args.Length; i++)
         {
             if (args[i] == "--user") user = args[++i];
             else if (args[i] == "--pwd") pwd = args[++i];
             else if (args[i] == "--play") play = true;
+            else if (args[i] == "--third") third = args[++i];
             else seconds = float.Parse(args[i], CultureInfo.InvariantCulture);
         }
         MessageLogic.event_FinishCheckconfig += (a, b) => Console.WriteLine("== config check finished");
@@ -29,12 +34,14 @@ static class Program
         {
             Console.WriteLine("== trial registration result " + result);
             if (user != null) Login(user, pwd);
+            if (third != null) scene.SendMessage("callbackLogin", third);
         };
         MessageLogic.event_Login += (ret, p, desc) => Console.WriteLine("== login server: result " + ret + " " + desc);
         MessageLogic.event_LoginGame += (ret, p) => Console.WriteLine("== game server: result " + ret + (ret == 1 ? ", " + p.Nick + " coins " + p.m_Coin0 : ""));
         MessageLogic.event_DecodeMsg_2_10 += rooms => Console.WriteLine("== hall: " + rooms.Count + " rooms");
         if (play) Play.Start();
-        FirstScene.Load();
+        else if (third != null) GameScene.AddScreens();
+        scene = FirstScene.Load();
         Frames.RunUntil(() => Application.isQuitting || play && Play.Step(), seconds);
     }
 

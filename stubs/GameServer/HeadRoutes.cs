@@ -58,6 +58,12 @@ class HeadRoutes
         return albums[account.Uid];
     }
 
+    // How many pictures the account's album holds.
+    public int PictureCount(Account account)
+    {
+        return AlbumOf(account.Uid.ToString()).Pictures.Count;
+    }
+
     // A new picture of the bytes in pic, or null (with why) when none can be added.
     Picture Add(Account account, NameValueCollection f, out string why)
     {

@@ -24,7 +24,8 @@ class Program
         new PrizeRoutes(hall, web);
         new MoneyRoutes(hall, web, money);
         new PhoneRoutes(hall, web);
-        new HeadRoutes(hall, web);
+        HeadRoutes heads = new HeadRoutes(hall, web);
+        new ThirdAccountRoutes(hall, web, heads);
         new PayRoutes(hall, web);
         PushServer push = new PushServer(hall);
         FriendRoutes friends = new FriendRoutes(hall, web, push);
