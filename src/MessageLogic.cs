@@ -3491,7 +3491,7 @@ public class MessageLogic : MonoBehaviour
                     byte index = 0;
                     for (; index < NewByte.Length; index++)
                     {
-                        if (NewByte[index] == NewByte[index + 1] && NewByte[index + 1] == NewByte[index + 2] && NewByte[index] == 0)
+                        if (index + 2 < NewByte.Length && NewByte[index] == NewByte[index + 1] && NewByte[index + 1] == NewByte[index + 2] && NewByte[index] == 0)
                         {
                             break;
                         }
