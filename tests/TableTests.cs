@@ -30,7 +30,7 @@ public class TableTests
     }
 
     [Fact]
-    public void AfterAHandTheTableChangesDeskAndGoesBackToTheHallButNotDuringOne()
+    public void AfterAHandARobotIsAskedToLeaveAndTheTableChangesDeskAndGoesBackToTheHallButNotDuringOne()
     {
         using StandIn standIn = new StandIn();
         standIn.LoggedIn();
@@ -39,12 +39,22 @@ public class TableTests
         PlayHand(standIn);
         int desk = Desk.Deskid;
         Assert.True(Frames.RunUntil(() => !MessageLogic.IsInGameing && uiMainOper.Self.gameObject.activeSelf, 30f));
+        // A robot asked to leave (the player's panel) goes, told by name, and another robot takes its seat.
+        int robot = Desk.Players[1].Uid;
+        string nick = Desk.Players[1].Nick.TrimEnd('\0');
+        UILabel tip = MoneyTests.Widget<UILabel>(UIManage.Self.GetFrm<AllSuccesTips>(), "lbtip");
+        uiUserfrm.Self.ShowPlayer(1);
+        uiUserfrm.Self.sm_nospeak_click();
+        Assert.True(Frames.RunUntil(() => tip.text == nick + ConstString.Constring.kickingstring && Desk.Players[1].Uid != robot && Desk.currDeskPlayerNum == 4, 10f));
         uiMainOper.Self.sm_Leave_Click();
         Assert.True(Frames.RunUntil(() => Desk.Deskid > desk && Desk.currDeskPlayerNum == 4 && MessageLogic.IsInGameing, 20f));
         Assert.Equal(1, standIn.Logged("desk " + desk + ": " + Desk.Players[0].Nick + " leaves seat 0"));
-        // Leaving while a hand is played is refused with a tip.
+        // Leaving while a hand is played is refused with a tip, and so is asking a robot to leave.
         uiBtnFunction.Self.sm_btnBack_click();
         Assert.True(UIManage.Self.GetFrm<UIFrmGirlTips>().gameObject.activeSelf);
+        uiUserfrm.Self.ShowPlayer(1);
+        uiUserfrm.Self.sm_nospeak_click();
+        Assert.True(Frames.RunUntil(() => tip.text == "游戏中不能请离玩家", 10f));
         PlayHand(standIn);
         Assert.True(Frames.RunUntil(() => !MessageLogic.IsInGameing, 30f));
         uiBtnFunction.Self.sm_btnBack_click();

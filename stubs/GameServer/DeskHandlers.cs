@@ -27,6 +27,7 @@ partial class DeskHandlers
         On(3, 1, DeskOper);
         On(3, 3, DeskInfo);
         On(3, 7, PlayerDetail);
+        On(2, 90, AskToLeave);
         On(3, 70, PrivateGoOn);
         On(4, 1, Ready);
         On(4, 10, Acked);
