@@ -25,9 +25,11 @@ class Program
         new PrizeRoutes(hall, web);
         new MoneyRoutes(hall, web, money, config);
         new PhoneRoutes(hall, web);
-        new HeadRoutes(hall, web);
+        HeadRoutes heads = new HeadRoutes(hall, web);
+        new ThirdAccountRoutes(hall, web, heads);
         new PayRoutes(hall, web);
-        FriendRoutes friends = new FriendRoutes(hall, web);
+        PushServer push = new PushServer(hall);
+        FriendRoutes friends = new FriendRoutes(hall, web, push);
         new HiddenShopRoutes(hall, web, money, friends);
         new DayTaskRoutes(hall, web);
         new LuckyCardRoutes(hall, web);
@@ -42,7 +44,6 @@ class Program
         login.Start(settings.LoginPort);
         game.Start(settings.GamePort);
         web.Start();
-        PushServer push = new PushServer(hall);
         new ChatRoutes(hall, web, push);
         push.Start(settings.PushPort);
         Console.WriteLine("ready");
