@@ -4568,7 +4568,7 @@ public class MessageLogic : MonoBehaviour
             string pwd = MessageDate.JalrevexPwdMd5(string.Empty + GameConfig.GameCurrSP + "81");//添加密码
             string url = GameConfig.URL_iosThirdAccount;
             Debug.Log(url);
-            StartCoroutine(_IosWXQQZhuc(url, "8", "1", pwd, "123123", usid, "1", unick, ctype, imgUrl));
+            StartCoroutine(_IosWXQQZhuc(url, "8", "1", pwd, "123123", unick, "1", usid, ctype, imgUrl));
         }
         catch (Exception ea)
         {

@@ -56,6 +56,7 @@ public class StartTests
         Assert.True(Frames.RunUntil(() => MessageLogic.m_LoginState == 3 && standIn.Logged("<- 2_1") == 1, 20f));
         int uid = Desk.Players[0].Uid;
         Assert.StartsWith("third", Desk.Players[0].Userid);
+        Assert.Equal("微信玩家", Desk.Players[0].Nick.TrimEnd('\0'));
         MessageLogic.getInstance().gameObject.SendMessage("callbackLogin", "2#wx-7#微信玩家#0#http://head.example/7.png");
         Assert.True(Frames.RunUntil(() => MessageLogic.m_LoginState == 3 && standIn.Logged("<- 2_1") == 2, 20f));
         Assert.Equal(uid, Desk.Players[0].Uid);

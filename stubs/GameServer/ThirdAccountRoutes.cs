@@ -21,10 +21,10 @@ class ThirdAccountRoutes
 
     // uname, sp, pwd, mach, screen, ckey, imei, nick, type, channel, openid, sdktype, gameid -> XML
     // <root><user userid id pwd headindx/></root> (headindx: the pictures of the account's album; with none the
-    // program uploads the SDK's head). callbackLogin posts the third-party id as nick and the nick as openid.
+    // program uploads the SDK's head).
     string Login(NameValueCollection f)
     {
-        string id = f["nick"] ?? string.Empty;
+        string id = f["openid"] ?? string.Empty;
         if (id.Length == 0)
             return "<root/>";
         Account account;
@@ -32,7 +32,7 @@ class ThirdAccountRoutes
         {
             string uname;
             do uname = "third" + ++count; while (hall.FindAccount(uname) != null);
-            account = hall.CreateAccount(uname, MessageDate.JalrevexPwdMd5(uname), f["openid"] ?? uname, int.Parse(f["sp"] ?? "0"), 0, 0);
+            account = hall.CreateAccount(uname, MessageDate.JalrevexPwdMd5(uname), f["nick"] ?? uname, int.Parse(f["sp"] ?? "0"), 0, 0);
             accounts[id] = account;
             System.Console.WriteLine("third-party id " + id + ": account " + uname);
         }
