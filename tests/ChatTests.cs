@@ -8,7 +8,7 @@ public class ChatTests
     // A screen part that the prefab holds, built and shown.
     static T Part<T>() where T : Component
     {
-        GameObject go = Prefabs.Build(typeof(T));
+        GameObject go = GameScene.Build(typeof(T));
         go.SetActive(true);
         return go.GetComponent<T>();
     }
@@ -49,7 +49,7 @@ public class ChatTests
     {
         using StandIn standIn = new StandIn();
         standIn.LoggedIn();
-        GameObject screen = Prefabs.Build(typeof(UIFrmGameChat));
+        GameObject screen = GameScene.Build(typeof(UIFrmGameChat));
         screen.transform.Find("btnArr0").gameObject.AddComponent<UIButton>();
         screen.SetActive(true);
         UIFrmGameChat chat = screen.GetComponent<UIFrmGameChat>();

@@ -18,7 +18,7 @@ public class HallTests
     // milestone's label and its coins.
     static void AddMilestoneRows(UIFrmShare share)
     {
-        Prefabs.Fill(share, "BGJiangli", 4);
+        GameScene.Fill(share, "BGJiangli", 4);
         for (int i = 0; i < 4; i++)
         {
             GameObject row = share.transform.Find("BGJiangli" + i).gameObject;
@@ -146,8 +146,8 @@ public class HallTests
         // The hall's games, from the friends panel's game tab (a new process has none yet).
         OperWWW.GameshowList.Clear();
         UiFrmNewLBS.isLock = false;
-        Prefabs.Build(typeof(MapItems)).SetActive(true);
-        Prefabs.Build(typeof(MyFriendPanel)).SetActive(true);
+        GameScene.Build(typeof(MapItems)).SetActive(true);
+        GameScene.Build(typeof(MyFriendPanel)).SetActive(true);
         MyFriendPanel.Self.Show(4);
         bool listed = Frames.RunUntil(() => OperWWW.GameshowList.Count > 0, 10f);
         // Nothing frees the panel's lock after the game list (the LBS screen that would is not reachable).

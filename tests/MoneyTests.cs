@@ -312,7 +312,7 @@ public class MoneyTests
         standIn.LoggedIn();
         for (int i = 0; i < 8; i++)
         {
-            GameObject item = Prefabs.Build(typeof(PayItem));
+            GameObject item = GameScene.Build(typeof(PayItem));
             item.name = "PayItem" + i;
             Resources.AddPrefab("UIPrefabs/PayItems/PayItem" + i, item);
         }

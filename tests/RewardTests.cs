@@ -48,7 +48,7 @@ public class RewardTests
         long coins = CoinsOnServer(standIn);
 
         UIFrmDailyCheck daily = UIManage.Self.GetFrm<UIFrmDailyCheck>();
-        Prefabs.Fill(daily, "Rewardrules", 13);
+        GameScene.Fill(daily, "Rewardrules", 13);
         loginPrize.btnClose();
         Assert.True(daily.Visible);
         daily.Clike_qianDao();
@@ -75,7 +75,7 @@ public class RewardTests
         standIn.LoggedIn();
         Assert.True(Frames.RunUntil(() => Room.rangk.Count == 3, 10f));
         UIFrmPaiHang ranks = UIManage.Self.GetFrm<UIFrmPaiHang>();
-        Prefabs.Fill(ranks, "myPaiHangItem", 15);
+        GameScene.Fill(ranks, "myPaiHangItem", 15);
         UIManage.Self.GetFrm<UIFrmSystem>().sm_PaiHang_click();
 
         // The trial account of the first start and this one, each with the new account's coins.

@@ -54,7 +54,7 @@ public sealed class StandIn : IDisposable
         ConfigManage.ClearConfigInfo();
         Room.rangk.Clear();     // a new process has no rank lists: an earlier test may have left part of its three
         Desk.Players[0].IsReConnect = false;     // nor a game to resume
-        Prefabs.AddAllScreens();
+        GameScene.AddScreens();
         MessageLogic.IsStart = false;
         MessageLogic.IsInGameing = false;
         FirstScene.Load();

@@ -1,8 +1,8 @@
 // The start: what Unity does when it loads the scene "Game" (UIManage.loadGame). The table's objects
 // are created with their real classes: GameRun with its rows of tiles on one object, the table's panels
-// beside it, a tile prefab for the rows and the effects' prefabs. The scene was made in Unity's editor and is not here, so
-// each widget field that the scene fills gets a blank widget (a GameObject, a Transform or the widget's
-// component), as tests/Prefabs.cs does for the screens; objects that a panel finds by path are added.
+// beside it, a tile prefab for the rows and the effects' prefabs. The scene and the screens' prefabs were made in
+// Unity's editor and are not here, so each widget field that the scene or a prefab fills gets a blank widget (a
+// GameObject, a Transform or the widget's component); objects that a panel finds by path are added.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,8 +16,9 @@ public static class GameScene
     static readonly Type[] Panels = { typeof(uiMainOper), typeof(uiUserinfo), typeof(uiVIPRoomOper), typeof(uiDaojishi), typeof(uiGameOper),
         typeof(uiLaizi), typeof(UIsuanjingfen), typeof(uiSuanfen), typeof(uiBtnFunction), typeof(UIFrmGameChat), typeof(uiEffObj),
         typeof(UIFrmGameMatch), typeof(uiUserfrm), typeof(UIFrmVIPRoomSF) };
-    // Objects that panels find by path, from the panel (a blank widget is the child named after its
-    // field; "x*" is each child whose name starts with x), with the widget each holds.
+    // Objects that panels and screens find by path, from the panel (a blank widget is the child named after its
+    // field; "x*" is each child whose name starts with x; "" is the panel's own object, for the components
+    // that sit beside it), with the widget each holds.
     static readonly Dictionary<Type, (string path, Type widget)[]> Found = new Dictionary<Type, (string, Type)[]>
     {
         [typeof(uiGameOper)] = Numbered("objTingShow/num", 9, typeof(UILabel)).Concat(Numbered("objTingShow/mj", 9, typeof(Majiang)))
@@ -31,23 +32,45 @@ public static class GameScene
         [typeof(uiSuanfen)] = Numbered("user", 8, typeof(UISprite)).Concat(new[] { ("suanFenFrm", typeof(TweenTransform)),
             ("suanFenFrm/itemArr*/objItem*/txt00", typeof(UILabel)), ("suanFenFrm/itemArr*/objItem*/txt01", typeof(UILabel)), ("suanFenFrm/itemArr*/objItem*/line", typeof(UISprite)) }).ToArray(),
         [typeof(uiBtnFunction)] = new[] { ("root/other/btnHongbao", typeof(UIButton)) },
-        [typeof(UIFrmGameChat)] = new[] { ("btnArr*", typeof(UIButton)) },
+        [typeof(UIFrmGameChat)] = new[] { ("btnArr*", typeof(UIButton)), ("", typeof(AudioSource)) },
         [typeof(UIFrmGameMatch)] = new[] { ("GameLeftTip_Root/root/btnTask", typeof(UIButton)), ("MatchingRootToNn", typeof(MatchingRootToNoe)) },
         [typeof(uiUserfrm)] = Numbered("transShoudao/g", 6, typeof(UITexture)).Concat(new[] { ("transShoudao/g*/moneg", typeof(UILabel)), ("transShoudao/g*/num", typeof(UILabel)),
             ("btnExchange/animation/back/root/Background", typeof(UISprite)), ("btnExchange/animation/back/Label", typeof(UILabel)) }).ToArray(),
         [typeof(uiMainOper)] = new[] { ("btnArr3/animation/Sprite", typeof(UISprite)) },
         [typeof(UIFrmBG)] = new[] { ("root/lbNotice", typeof(UILabel)) },
         [typeof(UIFrmSystem)] = new[] { ("Bottom/btnEmail/RedPoint", typeof(UISprite)), ("Bottom/btnFriends/RedPoint", typeof(UISprite)),
-            ("Progress/Ico", typeof(UISprite)), ("Progress/Label", typeof(UILabel)) },
+            ("Progress/Ico", typeof(UISprite)), ("Progress/Label", typeof(UILabel)), ("", typeof(TCP_SaveGameObject)) },
+        [typeof(UIFrmShop)] = new[] { ("itemRoot", typeof(UIScrollView)) },
+        [typeof(UIFrmPlayerinfo)] = new[] { ("ledoujin", typeof(BoxCollider)), ("ledoujin/animation/back/root/Background", typeof(UISprite)), ("ledoujin/animation/back/Label", typeof(UILabel)) },
+        [typeof(UIBagItem)] = new[] { ("", typeof(UIPlayAnimation)) },
+        [typeof(UIFrmBank)] = new[] { ("btnExchange", typeof(BoxCollider)), ("btnExchange/animation/back/root/Background", typeof(UISprite)), ("btnExchange/animation/back/Label", typeof(UILabel)) },
+        [typeof(CtrlTips)] = new[] { ("myGiftTip/lingqudel0", typeof(BoxCollider)), ("myGiftTip/lingqudel1", typeof(BoxCollider)) },
+        [typeof(UIFrmDailyCheck)] = new[] { ("jiandao", typeof(BoxCollider)), ("jiandao/animation/back/Background", typeof(UISprite)) },
+        [typeof(UIFrmCharteredRoom)] = Enumerable.Range(0, 2).SelectMany(i => new[] { ("RoomType" + i + "/BackGround/lblJushu", typeof(UILabel)),
+            ("RoomType" + i + "/BackGround/lblCost", typeof(UILabel)), ("RoomType" + i + "/BackGround/choose", typeof(UISprite)), ("RoomType" + i + "/BackGround/chooseok", typeof(UISprite)) }).ToArray(),
+        [typeof(UIFrmPhoneBinding)] = new[] { ("lbSex2", typeof(BoxCollider)), ("lbSex3", typeof(BoxCollider)), ("btnYanzheng", typeof(BoxCollider)), ("btnYanzheng/animation/back/Label", typeof(UILabel)) },
+        [typeof(UIFrmrecordJV)] = new[] { ("BtnOk/Label", typeof(UILabel)) },
+    };
+    // The layer a screen's prefab puts it on (UIFrmBase.uilayer) where it is not the default Game layer:
+    // a screen hides the others of its layer when shown.
+    static readonly Dictionary<Type, UILayer> Layers = new Dictionary<Type, UILayer>
+    {
+        [typeof(UIFrmShopBuyItem)] = UILayer.Oper, [typeof(UIFrmBuyResult)] = UILayer.MsgBox, [typeof(AllSuccesTips)] = UILayer.OptTop,
+        [typeof(UIFrmEditNick)] = UILayer.Oper, [typeof(UIFrmTips)] = UILayer.BoxTop,
+        [typeof(UIFrmrecordJV)] = UILayer.Oper, [typeof(UIFrmrecord)] = UILayer.Oper,
+        [typeof(UIfrmLekabuy)] = UILayer.Oper, [typeof(UIFrmHFItem)] = UILayer.Oper,
+        [typeof(UIFrmSystem)] = UILayer.Main,
     };
 
-    // Widget arrays whose scene holds more entries than a seat each (the code indexes them beside a fixed table).
+    // Widget arrays whose scene or prefab holds another number of entries than a blank array has (the code
+    // indexes them beside a fixed table).
     static readonly Dictionary<(Type, string), int> Lengths = new Dictionary<(Type, string), int>
     {
-        [(typeof(uiMainOper), "btnArr")] = 8, [(typeof(uiSfItem), "objItem")] = 10,
+        [(typeof(uiMainOper), "btnArr")] = 8, [(typeof(uiSfItem), "objItem")] = 10, [(typeof(UIFrmPlayerinfo), "lbGiftNum")] = 6,
     };
 
-    // The host's blank screens (--play): each screen on a panel with blank widgets, as tests/Prefabs.cs builds them.
+    // The screens' prefabs (the part of Unity that loads them): each screen on a panel with blank widgets,
+    // under the path ResHelper.LoadUIFrm loads.
     public static void AddScreens()
     {
         ArrayLength = 8;
@@ -58,17 +81,40 @@ public static class GameScene
         Resources.AddPrefab("UIPrefabs/backCollider", back);
     }
 
+    // One prefab: the component (a screen, or an item that a screen holds) on a panel, not yet active.
+    public static GameObject Build(Type t)
+    {
+        return Panel(t, null);
+    }
+
+    // A screen whose prefab holds more items in an array field than a blank array has (e.g. 15 rows).
+    public static void Fill(Component screen, string field, int length)
+    {
+        FieldInfo f = screen.GetType().GetField(field, Fields);
+        int blank = ArrayLength;
+        ArrayLength = length;
+        f.SetValue(screen, Blank(f.FieldType, field, screen.transform, 1));
+        ArrayLength = blank;
+    }
+
     static GameObject Panel(Type t, Transform parent)
     {
         GameObject panel = new GameObject(t != null ? t.Name : "backCollider", typeof(UIPanel));
         if (parent == null) panel.SetActive(false);
         panel.transform.parent = parent;
         if (t == null) return panel;
-        Fill(panel.AddComponent(t), 0);
-        if (Found.TryGetValue(t, out var found))
-            foreach (var (path, widget) in found) Add(panel.transform, path, widget);
-        if (t == typeof(UIFrmSystem)) panel.AddComponent<TCP_SaveGameObject>();
+        Component c = panel.AddComponent(t);
+        Fill(c, 0);
+        AddFound(panel.transform, t);
+        if (Layers.TryGetValue(t, out UILayer layer))
+            typeof(UIFrmBase).GetField("uilayer", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(c, layer);
         return panel;
+    }
+
+    static void AddFound(Transform at, Type t)
+    {
+        if (Found.TryGetValue(t, out var found))
+            foreach (var (path, widget) in found) Add(at, path, widget);
     }
 
     static IEnumerable<(string, Type)> Numbered(string path, int n, Type widget)
@@ -112,7 +158,8 @@ public static class GameScene
         List<Transform> next = new List<Transform>();
         for (int i = 0; part.EndsWith("*") && i < at.childCount; i++)
             if (at.GetChild(i).name.StartsWith(part.TrimEnd('*'))) next.Add(at.GetChild(i));
-        if (!part.EndsWith("*"))
+        if (part.Length == 0) next.Add(at);
+        else if (!part.EndsWith("*"))
         {
             Transform child = at.Find(part);
             if (child == null)
@@ -170,6 +217,7 @@ public static class GameScene
         Component c = go.AddComponent(type);
         if (!(c is Collider)) go.AddComponent<BoxCollider>();
         Fill(c, own ? depth + 1 : depth);
+        AddFound(go.transform, type);
         return c;
     }
 

@@ -13,7 +13,6 @@ static class Play
 
     public static void Start()
     {
-        GameScene.AddScreens();
         MessageLogic.event_DecodeMsg_2_10 += rooms =>
         {
             if (entered) return;

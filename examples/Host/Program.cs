@@ -2,7 +2,7 @@
 // (30 by default) or until the program quits. It prints what the program reports through its events.
 // With --user ID --pwd PWD it types that account into the login screen and presses OK, as a player
 // would (the screen itself is a prefab made in Unity's editor and is not here).
-// With --play it builds blank screens (as the tests do) and, once in the hall, presses the quick-start
+// It builds the screens' prefabs (GameScene.AddScreens). With --play, once in the hall, presses the quick-start
 // button, then plays its seat of the hand: an option offered is taken (hu, peng, gang, else pass), on its
 // turn a hand tile is clicked; it prints the deal, the turns, the operations and the settlement.
 using System;
@@ -33,6 +33,7 @@ static class Program
         MessageLogic.event_Login += (ret, p, desc) => Console.WriteLine("== login server: result " + ret + " " + desc);
         MessageLogic.event_LoginGame += (ret, p) => Console.WriteLine("== game server: result " + ret + (ret == 1 ? ", " + p.Nick + " coins " + p.m_Coin0 : ""));
         MessageLogic.event_DecodeMsg_2_10 += rooms => Console.WriteLine("== hall: " + rooms.Count + " rooms");
+        GameScene.AddScreens();
         if (play) Play.Start();
         FirstScene.Load();
         Frames.RunUntil(() => Application.isQuitting || play && Play.Step(), seconds);
