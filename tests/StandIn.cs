@@ -123,7 +123,7 @@ public sealed class StandIn : IDisposable
         return (user, pwd);
     }
 
-    // What the login screen's OK button does; runs frames until the login server answers.
+    // The account typed into the login screen and OK pressed; runs frames until the login server answers.
     public int Login(string user, string pwd)
     {
         int login = -1;
@@ -131,9 +131,7 @@ public sealed class StandIn : IDisposable
         MessageLogic.event_Login += done;
         // A login under way (to the login or the game server) ends first, as the login screen is only shown then.
         Frames.RunUntil(() => MessageLogic.m_LoginState != 1 && MessageLogic.m_LoginState != 2, 20f);
-        MessageLogic.CloseSocket();
-        MessageLogic.m_LoginState = 0;
-        MessageLogic.Login_server(user, pwd);
+        LoginScreen.Type(user, pwd);
         Assert.True(Frames.RunUntil(() => login != -1, 20f), "no login answer, the stand-in's log:\n" + Tail());
         MessageLogic.event_Login -= done;
         return login;
