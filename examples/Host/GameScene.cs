@@ -209,7 +209,8 @@ public static class GameScene
         }
         bool own = type.Assembly == typeof(GameRun).Assembly;
         if (!IsWidget(type) || (own && depth >= 2)) return null;
-        GameObject go = new GameObject(name);
+        // A widget field may name an object that is there already (a longer array filled over a blank one).
+        GameObject go = parent.Find(name)?.gameObject ?? new GameObject(name);
         go.transform.parent = parent;
         if (type == typeof(GameObject)) return go;
         if (type == typeof(Transform)) return go.transform;
