@@ -20,24 +20,30 @@ public sealed class StandIn : IDisposable
     readonly List<string> output = new List<string>();
     public readonly string Host;
 
-    public StandIn()
+    // newer, if given, changes the stand-in's own copy of the config (a newer one than the program has).
+    public StandIn(Action<string> newer = null)
     {
         Host = "127.0." + random.Next(1, 255) + "." + random.Next(2, 255);
         int gamePort = FreePort(), httpPort = FreePort();
-        string root = Directory.CreateTempSubdirectory().FullName;
-        foreach (string file in Directory.GetFiles(originalRoot, "*", SearchOption.AllDirectories))
+        string Copy()
         {
-            string to = Path.Combine(root, Path.GetRelativePath(originalRoot, file));
-            Directory.CreateDirectory(Path.GetDirectoryName(to));
-            File.WriteAllText(to, File.ReadAllText(file).Replace("127.0.0.1:18080", Host + ":" + httpPort).Replace("127.0.0.1", Host));
+            string root = Directory.CreateTempSubdirectory().FullName;
+            foreach (string file in Directory.GetFiles(originalRoot, "*", SearchOption.AllDirectories))
+            {
+                string to = Path.Combine(root, Path.GetRelativePath(originalRoot, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.WriteAllText(to, File.ReadAllText(file).Replace("127.0.0.1:18080", Host + ":" + httpPort).Replace("127.0.0.1", Host));
+            }
+            return root;
         }
-        Resources.Root = root;
+        string config = Resources.Root = Copy();
+        if (newer != null) newer(config = Copy());
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
         Environment.SetEnvironmentVariable("GAMESERVER_ROBOT_MS", "30");     // robot seats play quickly
         server = Process.Start(new ProcessStartInfo("dotnet")
         {
             ArgumentList = { GameServerDll(), "--host", Host, "--game-port", gamePort.ToString(),
-                "--http-port", httpPort.ToString(), "--parent", Environment.ProcessId.ToString(), "--config", root,
+                "--http-port", httpPort.ToString(), "--parent", Environment.ProcessId.ToString(), "--config", config,
                 "--push-port", "8292" },
             RedirectStandardOutput = true,
         });
@@ -54,6 +60,7 @@ public sealed class StandIn : IDisposable
         ConfigManage.ClearConfigInfo();
         Room.rangk.Clear();     // a new process has no rank lists: an earlier test may have left part of its three
         Desk.Players[0].IsReConnect = false;     // nor a game to resume
+        typeof(ConfigManage).GetField("MainText", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, "");     // nor a config list of an earlier check
         GameScene.AddScreens();
         MessageLogic.IsStart = false;
         MessageLogic.IsInGameing = false;

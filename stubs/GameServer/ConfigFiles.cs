@@ -48,17 +48,19 @@ class ConfigFiles
     }
 
     // The version the client reads from a file: @ver of the last <root, 0 when the text starts with it or has none.
+    // A file that the program deserializes ends with its own element (no <root after it): that element's @ver.
     public int GetVer(string key)
     {
         string text = texts[key];
         int index = text.LastIndexOf("<root");
-        if (index <= 0)
+        if (index == 0)
             return 0;
         try
         {
             XmlDocument doc = new XmlDocument();
-            doc.LoadXml(text.Substring(index));
-            return int.Parse(doc.SelectSingleNode("//root").Attributes["ver"].Value);
+            doc.LoadXml(index > 0 ? text.Substring(index) : text);
+            int.TryParse(doc.DocumentElement.GetAttribute("ver"), out int ver);
+            return ver;
         }
         catch (Exception)
         {
