@@ -87,14 +87,16 @@ public static class GameScene
         return Panel(t, null);
     }
 
-    // A screen whose prefab holds more items in an array field than a blank array has (e.g. 15 rows).
+    // A screen whose prefab holds more items in an array field than a blank array has (e.g. 15 rows): the
+    // blank items are kept, more are added.
     public static void Fill(Component screen, string field, int length)
     {
         FieldInfo f = screen.GetType().GetField(field, Fields);
-        int blank = ArrayLength;
-        ArrayLength = length;
-        f.SetValue(screen, Blank(f.FieldType, field, screen.transform, 1));
-        ArrayLength = blank;
+        Type item = f.FieldType.GetElementType();
+        Array blank = (Array)f.GetValue(screen) ?? Array.CreateInstance(item, 0), items = Array.CreateInstance(item, length);
+        for (int i = 0; i < length; i++)
+            items.SetValue(i < blank.Length ? blank.GetValue(i) : Blank(item, field + i, screen.transform, 1), i);
+        f.SetValue(screen, items);
     }
 
     static GameObject Panel(Type t, Transform parent)
@@ -209,8 +211,7 @@ public static class GameScene
         }
         bool own = type.Assembly == typeof(GameRun).Assembly;
         if (!IsWidget(type) || (own && depth >= 2)) return null;
-        // A widget field may name an object that is there already (a longer array filled over a blank one).
-        GameObject go = parent.Find(name)?.gameObject ?? new GameObject(name);
+        GameObject go = new GameObject(name);
         go.transform.parent = parent;
         if (type == typeof(GameObject)) return go;
         if (type == typeof(Transform)) return go.transform;
