@@ -350,7 +350,7 @@ public class MoneyTests
         standIn.LoggedIn();
         for (int i = 0; i < 8; i++)
         {
-            GameObject item = Prefabs.Build(typeof(PayItem));
+            GameObject item = GameScene.Build(typeof(PayItem));
             item.name = "PayItem" + i;
             Resources.AddPrefab("UIPrefabs/PayItems/PayItem" + i, item);
         }
@@ -440,7 +440,7 @@ public class MoneyTests
         BankOper(UI.GetFrm<UIFrmBank>().sm_btnIn_click, coins.ToString(), "123456");
         Assert.True(Frames.RunUntil(() => Me.m_Coin2 == coins, 10f));
         foreach (Type row in new[] { typeof(BankJilu), typeof(BankChongJilu) })
-            Resources.AddPrefab("UIPrefabs/" + row, Prefabs.Build(row));
+            Resources.AddPrefab("UIPrefabs/" + row, GameScene.Build(row));
 
         UIFrmBank bank = UI.GetFrm<UIFrmBank>();
         UILabel tip = Widget<UILabel>(UI.GetFrm<AllSuccesTips>(), "lbtip");
