@@ -75,6 +75,12 @@ public class MatchTests
         Assert.Contains(rank + "/" + match.MatchAllNum, Widget<UILabel>(UIFrmGameMatch.Self, "MatchJiangli").text);
         long prize = rank <= match.GuJRen ? match.GuJHuafei * match.GuJGiving[rank - 1] / 10 : 0;
         Assert.True(Frames.RunUntil(() => Me.GetCoin(0) == coins - match.applyMoney[0].coinNum + prize, 20f));
+        // The end screen's honours list the round: the player's place, points and prize.
+        UIFrmGameMatch.Self.MatcMyRong();
+        Assert.True(Frames.RunUntil(() => UIManage.Self.GetFrm<UIFrmRongYuHang>().gameObject.activeSelf, 20f));
+        Rongyu honour = Assert.Single(UIFrmRongYuHang.CoinRankList);
+        Assert.Equal((string.Format(ConstString.Constring.strBiSaiRank, rank), match.matchRanking[rank - 1].JiFen.ToString(), prize.ToString()),
+            (honour.rank_honor, honour.rank_points, honour.rank_reward_jq));
         UIFrmGameMatch.Self.MatchEndRoot_Close();
         Assert.True(Frames.RunUntil(() => Room.currRoomInfo.roomIndex == -1 && !end.activeSelf, 20f));
     }

@@ -33,6 +33,7 @@ class Account
 
     public Session GameSession;             // connection to the game server while online
     public List<(DateTime day, bool won)> Hands = new List<(DateTime, bool)>();   // hands settled at public desks
+    public List<(int begin, int end, long score, int place, long prize)> Honours = new List<(int, int, long, int, long)>();   // match rounds played: times unix seconds, coins won
 
     // The token as the client puts it into the head: bytes 0, 1 and 3 inverted (MessageLogic.DecodeMsg_1_1).
     public int HeadToken

@@ -145,16 +145,21 @@ class MatchHandlers
         CheckEnd();
     }
 
-    // When every entrant's hand is over: prizes to the first places, the final ranking and the end to each player still in.
+    // When every entrant's hand is over: prizes to the first places, each player's place kept among its honours,
+    // the final ranking and the end to each player still in.
     void CheckEnd()
     {
         if (entrants.Any(e => !e.Done))
             return;
         List<Entrant> ranked = Ranked();
         int pool = PoolNow;
-        for (int i = 0; i < Math.Min(Paid, ranked.Count); i++)
+        for (int i = 0; i < ranked.Count; i++)
             if (ranked[i].Account != null)
-                ranked[i].Account.Coins[0] += pool * Giving[i] / 10;
+            {
+                int prize = i < Paid ? pool * Giving[i] / 10 : 0;
+                ranked[i].Account.Coins[0] += prize;
+                ranked[i].Account.Honours.Add((btime, Hall.Now, ranked[i].Score, i + 1, prize));
+            }
         Console.WriteLine("match " + matchId + ": ends, " + string.Join(", ", ranked.Select((e, i) => (i + 1) + ". " + e.Nick + " " + e.Score)));
         foreach (Entrant e in entrants.Where(e => e.Account != null && !e.Out && e.Account.GameSession != null))
         {

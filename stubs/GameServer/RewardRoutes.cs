@@ -157,9 +157,24 @@ class RewardRoutes
         });
     }
 
-    // uid -> {data[Rongyu]}: the player's match honours (the stand-in's matches give none yet)
+    // uid -> {data[Rongyu{bg_time, bs_endt, rank_points, rank_honor, rank_reward_hf, rank_reward_jq}]}: the account's match
+    // rounds, their start and end, its points, its place, its prizes (phone credit: none; coins)
     string Honours(NameValueCollection f)
     {
-        return Json(new { data = new object[0] });
+        Account account = ByUid(hall, f["uid"]);
+        if (account == null)
+            return Json(new { data = new object[0] });
+        return Json(new
+        {
+            data = account.Honours.Select(h => new
+            {
+                bg_time = h.begin.ToString(),
+                bs_endt = h.end.ToString(),
+                rank_points = h.score.ToString(),
+                rank_honor = "第" + h.place + "名",
+                rank_reward_hf = "0",
+                rank_reward_jq = h.prize.ToString(),
+            }).ToArray(),
+        });
     }
 }
