@@ -109,7 +109,7 @@ public class MoneyTests
         buy.btnBuyItem();
     }
 
-    static void Exchange(int diamonds)
+    internal static void Exchange(int diamonds)
     {
         UI.GetFrm<UIFrmSystem>().Sm_click_ledou();
         UIFrmExchange exchange = UI.GetFrm<UIFrmExchange>();

@@ -77,6 +77,35 @@ public class TableTests
     }
 
     [Fact]
+    public void APrivateDeskCostsItsKindsFeeInDiamondsAndIsRefusedWithTooFew()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        Player me = Desk.Players[0];
+        long diamonds = me.m_Coin1;
+        CreateDesk();
+        // The fee that the chartered-room screen shows for the kind is taken, and again when the desk goes on for more games (3_70).
+        int fee = Room.vipRoomList[0].coin;
+        Transform kind = MoneyTests.Widget<GameObject[]>(UIManage.Self.GetFrm<UIFrmCharteredRoom>(), "RoomType")[0].transform;
+        Assert.Equal("桌费" + fee + "元宝", kind.Find("BackGround/lblCost").GetComponent<UILabel>().text);
+        Assert.True(Frames.RunUntil(() => me.m_Coin1 == diamonds - fee, 10f));
+        MessageLogic.SendMsg_3_70(me.Uid, 0, 1);
+        Assert.True(Frames.RunUntil(() => MessageLogic.isXuFei == fee && me.m_Coin1 == diamonds - 2 * fee, 10f));
+        uiBtnFunction.Self.sm_btnBack_click();
+        Assert.True(Frames.RunUntil(() => Room.currRoomInfo.roomIndex == -1 && Desk.Deskid == 0, 20f));
+        // With fewer diamonds than the fee the desk is refused with the stand-in's text.
+        MoneyTests.Exchange((int)me.m_Coin1 - fee + 1);
+        Assert.True(Frames.RunUntil(() => me.m_Coin1 == fee - 1, 10f));
+        UIManage.Self.GetFrm<UIFrmRoom_txt>().sm_roomItem2();
+        UIManage.Self.GetFrm<UIFrmCharteredRoom>().btnCreate1OnClick();
+        AllSuccesTips tip = UIManage.Self.GetFrm<AllSuccesTips>();
+        Assert.True(Frames.RunUntil(() => tip.gameObject.activeSelf && Room.currRoomInfo.roomIndex == -1, 20f));
+        Assert.Equal("元宝不足，不能创建包房", MoneyTests.Widget<UILabel>(tip, "lbtip").text);
+        Assert.Equal(0, Desk.DeskPwd);
+        Assert.Equal(fee - 1, me.m_Coin1);
+    }
+
+    [Fact]
     public void AnotherPlayerAtTheTableIsShownWithTheirDetailTakesAThrownFlowerAndARobotIsNotFollowed()
     {
         using StandIn standIn = new StandIn();

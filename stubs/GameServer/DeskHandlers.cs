@@ -123,23 +123,38 @@ partial class DeskHandlers
         {
             Table t = tables.FirstOrDefault(x => x.Pwd == pwd && x.Seats.Any(s => s == null));
             if (t == null)
-            {
-                MessageDate reply = session.NewMessage(3, 1);
-                reply.WriteDate((byte)0);
-                MessageServer.WriteText(reply, "没有找到这个包房");
-                session.Send(reply);
-                return;
-            }
-            Sit(t, session, 3);
+                Refuse(session, "没有找到这个包房");
+            else
+                Sit(t, session, 3);
         }
         else if (opt == 4 && room.IsCreate)
         {
+            // The kind's fee (2_10's vipCoin, in diamonds) is taken from its owner.
+            int fee = type < room.VipCoin.Length ? room.VipCoin[type] : 0;
+            if (session.Account.Coins[1] < fee)
+            {
+                Refuse(session, "元宝不足，不能创建包房");
+                return;
+            }
+            session.Account.Coins[1] -= fee;
             Table t = NewTable(room, room.Dijin * Math.Max(1, (int)dijin));
             do t.Pwd = hall.Rand.Next(100000, 1000000); while (tables.Any(x => x != t && x.Pwd == t.Pwd));
             t.Owner = session.Account.Uid;
+            t.Kind = type;
+            t.Fee = fee;
             t.TotalGames = type < room.VipNum.Length ? room.VipNum[type] : 8;
             Sit(t, session, 4);
         }
+    }
+
+    // 3_1 refused: u8 0, the text
+    void Refuse(Session session, string text)
+    {
+        Console.WriteLine(session.Account.Nick + ": 3_1 refused, " + text);
+        MessageDate reply = session.NewMessage(3, 1);
+        reply.WriteDate((byte)0);
+        MessageServer.WriteText(reply, text);
+        session.Send(reply);
     }
 
     Table NewTable(Room room, int dijin)
@@ -376,11 +391,12 @@ partial class DeskHandlers
         session.Send(reply);
     }
 
-    // 3_70: i32 uid, u8 type, u8 isJixu (1 go on for more games, 2/4 close the desk)
+    // 3_70: i32 uid, u8 type, u8 isJixu (1 go on for more games: the owner pays the kind's fee again, and
+    // with too few diamonds nothing goes on; 2/4 close the desk)
     void PrivateGoOn(Session session, MessageDate msg)
     {
         int uid = msg.ReadInt32();
-        byte type = msg.ReadByte();
+        msg.ReadByte();
         byte jixu = msg.ReadByte();
         Table t = TableOf(session);
         if (t == null || !t.Private)
@@ -388,14 +404,19 @@ partial class DeskHandlers
         List<Session> players = t.Seats.Where(s => s != null && !s.Robot).Select(s => s.Session).ToList();
         if (jixu == 1)
         {
+            Console.WriteLine("desk " + t.Id + ": private desk " + t.Pwd + " goes on, fee " + t.Fee + (session.Account.Coins[1] < t.Fee ? " refused" : ""));
+            if (session.Account.Coins[1] < t.Fee)
+                return;
+            session.Account.Coins[1] -= t.Fee;
+            GameHandlers.SendUserInfo(session, 1, 0, 0, 0);
             t.Games = 0;
             foreach (Session s in players)
             {
                 MessageDate reply = s.NewMessage(3, 70);
                 reply.WriteDate(uid);
-                reply.WriteDate((int)type);
+                reply.WriteDate((int)t.Kind);
                 reply.WriteDate(t.Pwd);
-                reply.WriteDate(0);                 // fee
+                reply.WriteDate(t.Fee);
                 reply.WriteDate(uid);
                 s.Send(reply);
             }

@@ -28,6 +28,8 @@ class Table
     public const byte DiscardSecs = 15, ClaimSecs = 8, ShareSecs = 5;
 
     public int Id, Pwd, Owner, RoomIndex, Dijin, Games, TotalGames;
+    public byte Kind;                   // private desk: its kind (Room.VipNum/VipCoin index)
+    public int Fee;                     // private desk: its kind's fee in diamonds (coin1)
     public Seat[] Seats = new Seat[4];
     public List<byte> Wall = new List<byte>();
     public byte[] Dice = new byte[4];
