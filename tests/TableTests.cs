@@ -148,6 +148,48 @@ public class TableTests
         Assert.Equal(1, standIn.Logged("-> 4_50"));
     }
 
+    [Fact]
+    public void ATingIsTakenOnlyWhenTheHandWaitsOnceItsTileIsDiscarded()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        Time.timeScale = 5f;
+        UIManage.Self.EnterRoom(Room.RoomList[0], 0, 0);
+        // Hands are played, every option passed, until the table offers a ting on the player's turn (its tiles to discard).
+        PlayerOper ting = null;
+        int state = 0;
+        MessageLogic.event_GameState += s => state = s;
+        Assert.True(Frames.RunUntil(() =>
+        {
+            if (GameRun.Self != null && (ting = GameRun.Self.mjHelper.CurrOper.Find(o => o.Oper == PaiOper.OPER_TING)) != null)
+                return MyTurn() && GameRun.Self.CanChupai;
+            if (Button("btnGuo"))
+            {
+                uiGameOper.Self.sm_guo_click();
+                Answered(standIn);
+            }
+            else if (MyTurn() && GameRun.Self.CanChupai && MyTile() != null)
+            {
+                // The tile with the fewest like or neighbouring tiles, as the stand-in's robots choose theirs.
+                Majiang[] hand = GameRun.Self.playerHandsPai.keyPoint[0].GetComponentsInChildren<Majiang>().Where(m => m.Visible && m.EventsEnable).ToArray();
+                hand.OrderBy(m => hand.Count(o => o.PaiVal == m.PaiVal || m.PaiVal >= 10 && o.PaiVal / 10 == m.PaiVal / 10 && Math.Abs(o.PaiVal - m.PaiVal) <= 2)).First().SendMessage("OnClick");
+            }
+            else if (state >= 2 && uiMainOper.Self.gameObject.activeSelf)
+            {
+                state = 0;
+                uiMainOper.Self.sm_Ready_Click();
+            }
+            return false;
+        }, 90f));
+        // A tile after whose discard the hand does not wait is refused: no ting is shown; one of the ting's is taken.
+        byte other = MyTiles().First(p => !ting.tingPaiDic.ContainsKey(p));
+        GameMsg.Self.SendMsg_4_21(PaiOper.OPER_TING, other);
+        Assert.True(Frames.RunUntil(() => standIn.Logged("OPER_TING " + other + " refused") == 1, 10f));
+        Assert.False(GameRun.Self.currDeskData.Tingpaizhuangtai[0]);
+        GameMsg.Self.SendMsg_4_21(PaiOper.OPER_TING, ting.tingPaiDic.Keys.First());
+        Assert.True(Frames.RunUntil(() => GameRun.Self.currDeskData.Tingpaizhuangtai[0], 10f));
+    }
+
     static System.Collections.Generic.IEnumerable<byte> MyTiles()
     {
         return GameRun.Self == null ? Enumerable.Empty<byte>() : GameRun.Self.playerHandsPai.keyPoint[0].GetComponentsInChildren<Majiang>().Where(m => m.Visible).Select(m => m.PaiVal).OrderBy(p => p);

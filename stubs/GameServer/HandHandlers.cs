@@ -264,7 +264,7 @@ partial class DeskHandlers
                     Settle(t, -1, -1);
                 break;
             case PaiOper.OPER_TING:
-                ok = myTurn;
+                ok = myTurn && t.WaitsAfter(hand, pai);
                 if (ok)
                     Echo(t, site, oper, pai, 0);
                 break;

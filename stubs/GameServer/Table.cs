@@ -153,6 +153,13 @@ class Table
         return wild >= 2 && Sets(num, wild - 2);
     }
 
+    // Whether the hand waits once the discard is out of it: a tile of some kind would make it win (a ting, as MJHelper offers it).
+    public bool WaitsAfter(List<byte> hand, byte discard)
+    {
+        List<byte> rest = new List<byte>(hand);
+        return rest.Remove(discard) && Kinds.Any(k => CanHu(new List<byte>(rest) { k }));
+    }
+
     static bool Sets(int[] num, int wild)
     {
         byte first = Kinds.FirstOrDefault(k => num[k] > 0);
