@@ -87,6 +87,35 @@ public class TableTests
     }
 
     [Fact]
+    public void APrivateDeskCostsItsKindsFeeInDiamondsAndIsRefusedWithTooFew()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        Player me = Desk.Players[0];
+        long diamonds = me.m_Coin1;
+        CreateDesk();
+        // The fee that the chartered-room screen shows for the kind is taken, and again when the desk goes on for more games (3_70).
+        int fee = Room.vipRoomList[0].coin;
+        Transform kind = MoneyTests.Widget<GameObject[]>(UIManage.Self.GetFrm<UIFrmCharteredRoom>(), "RoomType")[0].transform;
+        Assert.Equal("桌费" + fee + "元宝", kind.Find("BackGround/lblCost").GetComponent<UILabel>().text);
+        Assert.True(Frames.RunUntil(() => me.m_Coin1 == diamonds - fee, 10f));
+        MessageLogic.SendMsg_3_70(me.Uid, 0, 1);
+        Assert.True(Frames.RunUntil(() => MessageLogic.isXuFei == fee && me.m_Coin1 == diamonds - 2 * fee, 10f));
+        uiBtnFunction.Self.sm_btnBack_click();
+        Assert.True(Frames.RunUntil(() => Room.currRoomInfo.roomIndex == -1 && Desk.Deskid == 0, 20f));
+        // With fewer diamonds than the fee the desk is refused with the stand-in's text.
+        MoneyTests.Exchange((int)me.m_Coin1 - fee + 1);
+        Assert.True(Frames.RunUntil(() => me.m_Coin1 == fee - 1, 10f));
+        UIManage.Self.GetFrm<UIFrmRoom_txt>().sm_roomItem2();
+        UIManage.Self.GetFrm<UIFrmCharteredRoom>().btnCreate1OnClick();
+        AllSuccesTips tip = UIManage.Self.GetFrm<AllSuccesTips>();
+        Assert.True(Frames.RunUntil(() => tip.gameObject.activeSelf && Room.currRoomInfo.roomIndex == -1, 20f));
+        Assert.Equal("元宝不足，不能创建包房", MoneyTests.Widget<UILabel>(tip, "lbtip").text);
+        Assert.Equal(0, Desk.DeskPwd);
+        Assert.Equal(fee - 1, me.m_Coin1);
+    }
+
+    [Fact]
     public void AnotherPlayerAtTheTableIsShownWithTheirDetailTakesAThrownFlowerAndARobotIsNotFollowed()
     {
         using StandIn standIn = new StandIn();
@@ -127,6 +156,48 @@ public class TableTests
         Assert.True(Frames.RunUntil(() => string.Join(" ", MyTiles()) == hand, 20f), hand + " / " + string.Join(" ", MyTiles()));
         PlayHand(standIn);
         Assert.Equal(1, standIn.Logged("-> 4_50"));
+    }
+
+    [Fact]
+    public void ATingIsTakenOnlyWhenTheHandWaitsOnceItsTileIsDiscarded()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        Time.timeScale = 5f;
+        UIManage.Self.EnterRoom(Room.RoomList[0], 0, 0);
+        // Hands are played, every option passed, until the table offers a ting on the player's turn (its tiles to discard).
+        PlayerOper ting = null;
+        int state = 0;
+        MessageLogic.event_GameState += s => state = s;
+        Assert.True(Frames.RunUntil(() =>
+        {
+            if (GameRun.Self != null && (ting = GameRun.Self.mjHelper.CurrOper.Find(o => o.Oper == PaiOper.OPER_TING)) != null)
+                return MyTurn() && GameRun.Self.CanChupai;
+            if (Button("btnGuo"))
+            {
+                uiGameOper.Self.sm_guo_click();
+                Answered(standIn);
+            }
+            else if (MyTurn() && GameRun.Self.CanChupai && MyTile() != null)
+            {
+                // The tile with the fewest like or neighbouring tiles, as the stand-in's robots choose theirs.
+                Majiang[] hand = GameRun.Self.playerHandsPai.keyPoint[0].GetComponentsInChildren<Majiang>().Where(m => m.Visible && m.EventsEnable).ToArray();
+                hand.OrderBy(m => hand.Count(o => o.PaiVal == m.PaiVal || m.PaiVal >= 10 && o.PaiVal / 10 == m.PaiVal / 10 && Math.Abs(o.PaiVal - m.PaiVal) <= 2)).First().SendMessage("OnClick");
+            }
+            else if (state >= 2 && uiMainOper.Self.gameObject.activeSelf)
+            {
+                state = 0;
+                uiMainOper.Self.sm_Ready_Click();
+            }
+            return false;
+        }, 90f));
+        // A tile after whose discard the hand does not wait is refused: no ting is shown; one of the ting's is taken.
+        byte other = MyTiles().First(p => !ting.tingPaiDic.ContainsKey(p));
+        GameMsg.Self.SendMsg_4_21(PaiOper.OPER_TING, other);
+        Assert.True(Frames.RunUntil(() => standIn.Logged("OPER_TING " + other + " refused") == 1, 10f));
+        Assert.False(GameRun.Self.currDeskData.Tingpaizhuangtai[0]);
+        GameMsg.Self.SendMsg_4_21(PaiOper.OPER_TING, ting.tingPaiDic.Keys.First());
+        Assert.True(Frames.RunUntil(() => GameRun.Self.currDeskData.Tingpaizhuangtai[0], 10f));
     }
 
     static System.Collections.Generic.IEnumerable<byte> MyTiles()

@@ -36,6 +36,7 @@ class Account
     public List<(DateTime day, bool won)> Hands = new List<(DateTime, bool)>();   // hands settled at public desks
     public List<(int time, int rmb, long diamonds)> Payments = new List<(int, int, long)>();    // credited by /pay/notify
     public List<(int time, string nick, long before, long after)> BankGifts = new List<(int, string, long, long)>();   // bank before and after a gift, the other's nick
+    public List<(int begin, int end, long score, int place, long prize)> Honours = new List<(int, int, long, int, long)>();   // match rounds played: times unix seconds, coins won
 
     // The VIP value (Player.VipLevel): the fen paid, as the tiers of game/vipinfo count it.
     public int Vip

@@ -28,6 +28,8 @@ class Table
     public const byte DiscardSecs = 15, ClaimSecs = 8, ShareSecs = 5;
 
     public int Id, Pwd, Owner, RoomIndex, Dijin, Games, TotalGames;
+    public byte Kind;                   // private desk: its kind (Room.VipNum/VipCoin index)
+    public int Fee;                     // private desk: its kind's fee in diamonds (coin1)
     public Seat[] Seats = new Seat[4];
     public List<byte> Wall = new List<byte>();
     public byte[] Dice = new byte[4];
@@ -149,6 +151,13 @@ class Table
                         return true;
                 }
         return wild >= 2 && Sets(num, wild - 2);
+    }
+
+    // Whether the hand waits once the discard is out of it: a tile of some kind would make it win (a ting, as MJHelper offers it).
+    public bool WaitsAfter(List<byte> hand, byte discard)
+    {
+        List<byte> rest = new List<byte>(hand);
+        return rest.Remove(discard) && Kinds.Any(k => CanHu(new List<byte>(rest) { k }));
     }
 
     static bool Sets(int[] num, int wild)
