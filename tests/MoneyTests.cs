@@ -348,12 +348,6 @@ public class MoneyTests
     {
         using StandIn standIn = new StandIn();
         standIn.LoggedIn();
-        for (int i = 0; i < 8; i++)
-        {
-            GameObject item = GameScene.Build(typeof(PayItem));
-            item.name = "PayItem" + i;
-            Resources.AddPrefab("UIPrefabs/PayItems/PayItem" + i, item);
-        }
         UI.GetFrm<UIFrmSystem>().sm_chongzhi_click();
         var items = Widget<System.Collections.Generic.List<PayItem>>(UI.GetFrm<UiFrmPay>(), "payitems");
         Assert.True(Frames.RunUntil(() => items.FindAll(i => i.gameObject.activeSelf).Count == 4, 10f));
@@ -439,8 +433,6 @@ public class MoneyTests
         SetBankPassword("123456");
         BankOper(UI.GetFrm<UIFrmBank>().sm_btnIn_click, coins.ToString(), "123456");
         Assert.True(Frames.RunUntil(() => Me.m_Coin2 == coins, 10f));
-        foreach (Type row in new[] { typeof(BankJilu), typeof(BankChongJilu) })
-            Resources.AddPrefab("UIPrefabs/" + row, GameScene.Build(row));
 
         UIFrmBank bank = UI.GetFrm<UIFrmBank>();
         UILabel tip = Widget<UILabel>(UI.GetFrm<AllSuccesTips>(), "lbtip");

@@ -5,15 +5,6 @@ using Xunit;
 // The hall's rewards and ranks, as the hall asks for them after login and as their screens run.
 public class RewardTests
 {
-    // The day cell that the sign-in screen lays out for each day of the month.
-    static void AddDayCell()
-    {
-        GameObject cell = new GameObject("lbname", typeof(UILabel));
-        cell.SetActive(false);
-        new GameObject("lbbg", typeof(UISprite)).transform.parent = cell.transform;
-        Resources.AddPrefab("UIPrefabs/PayItems/lbname", cell);
-    }
-
     // The player's coins as the game server counts them (3_5).
     public static long CoinsOnServer(StandIn standIn)
     {
@@ -36,7 +27,6 @@ public class RewardTests
     public void LoginRewardAndSignInAddTheirPrizesOnceADay()
     {
         using StandIn standIn = new StandIn();
-        AddDayCell();
         dataStore.leka_json.Clear();
         standIn.LoggedIn();
         UIFrmLoginPrize loginPrize = UIManage.Self.GetFrm<UIFrmLoginPrize>();

@@ -71,13 +71,26 @@ public static class GameScene
         [(typeof(uiMainOper), "btnArr")] = 8, [(typeof(uiSfItem), "objItem")] = 10, [(typeof(UIFrmPlayerinfo), "lbGiftNum")] = 6,
     };
 
+    // Items that screens load by path under UIPrefabs/, named as loaded: the bank's record rows, the map's
+    // player marker, the pay screen's VIP prize and packages, the sign-in screen's day cell (a label).
+    static readonly (string path, Type item)[] Items = new[] { ("BankJilu", typeof(BankJilu)), ("BankChongJilu", typeof(BankChongJilu)),
+        ("LbsPlayerItem", typeof(LbsPlayerItem)), ("PayItems/Payvipprize", typeof(Payvipprize)), ("PayItems/lbname", typeof(UILabel)) }
+        .Concat(Enumerable.Range(0, 8).Select(i => ("PayItems/PayItem" + i, typeof(PayItem)))).ToArray();
+
     // The screens' prefabs (the part of Unity that loads them): each screen on a panel with blank widgets,
-    // under the path ResHelper.LoadUIFrm loads.
+    // under the path ResHelper.LoadUIFrm loads; then the items that screens load by path.
     public static void AddScreens()
     {
         ArrayLength = 8;
         foreach (Type t in typeof(UIFrmBase).Assembly.GetTypes().Where(t => typeof(UIFrmBase).IsAssignableFrom(t) && !t.IsAbstract))
             Resources.AddPrefab("UIPrefabs/" + t, Panel(t, null));
+        foreach (var (path, t) in Items)
+        {
+            GameObject item = Panel(t, null);
+            item.name = path.Substring(path.LastIndexOf('/') + 1);
+            if (t == typeof(UILabel)) Add(item.transform, "lbbg", typeof(UISprite));     // the day cell's background
+            Resources.AddPrefab("UIPrefabs/" + path, item);
+        }
         GameObject back = Panel(null, null);
         new GameObject("sprite", typeof(UISprite), typeof(BoxCollider)).transform.parent = back.transform;
         Resources.AddPrefab("UIPrefabs/backCollider", back);
