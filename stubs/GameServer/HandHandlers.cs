@@ -9,6 +9,12 @@ using System.Threading.Tasks;
 
 partial class DeskHandlers
 {
+    // A robot at a seat of a desk; its uid (1000 + desk * 4 + seat) is no other robot's.
+    static Seat Robot(int desk, int site)
+    {
+        return new Seat { Uid = 1000 + desk * 4 + site, Nick = "机器人" + site, Sex = (byte)(site % 2), Ready = true };
+    }
+
     // 4_1: u8 20 ready / 10 not ready. A player waiting in the room is seated at a new desk with three robots.
     void Ready(Session session, MessageDate msg)
     {
@@ -18,7 +24,7 @@ partial class DeskHandlers
         {
             t = NewTable(RoomOf(session.RoomIndex), RoomOf(session.RoomIndex).Dijin);
             for (int i = 1; i < 4; i++)
-                t.Seats[i] = new Seat { Uid = 1000 + t.Id * 4 + i, Nick = "机器人" + i, Sex = (byte)(i % 2), Ready = true };
+                t.Seats[i] = Robot(t.Id, i);
             Sit(t, session, 1);
         }
         if (t == null || t.Playing)

@@ -35,8 +35,8 @@ partial class DeskHandlers
             Leave(seat.Session, true);
             return;
         }
-        // A desk number not given to a desk makes a robot uid that no other robot has (1000 + desk * 4 + seat).
-        t.Seats[site] = new Seat { Uid = 1000 + nextDesk++ * 4 + site, Nick = "机器人" + site, Sex = (byte)(site % 2), Ready = true };
+        // A desk number not given to a desk makes a robot uid that no other robot has.
+        t.Seats[site] = Robot(nextDesk++, site);
         foreach (Seat s in t.Seats.Where(s => s != null && !s.Robot))
             SendLeft(s.Session, t, (byte)site);
         PushDesk(t);
