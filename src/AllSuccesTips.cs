@@ -40,6 +40,7 @@ public class AllSuccesTips : UIFrmBase
         }
         // Notices in states 99 and 3333 stay open until closed by hand; every other state closes
         // after 10 seconds.
+        StopAllCoroutines();
         if (state != 99&&state != 3333)
         {
             StartCoroutine(timer(10));
@@ -94,6 +95,7 @@ public class AllSuccesTips : UIFrmBase
         if (val == string.Empty)
             return;
         lbtip.text = val;     
+        StopAllCoroutines();
         StartCoroutine(timer(7));
         state = stoptime;
     }
@@ -105,8 +107,7 @@ public class AllSuccesTips : UIFrmBase
     private IEnumerator timer(int i)
     {
         int temp = 0;
-        // Counts whole seconds; an earlier timer that is still running will hide whatever notice
-        // is shown at that moment.
+        // Counts whole seconds; Show and VipShow stop any earlier timer before starting one.
         while (temp < i)
         {
             yield return new WaitForSeconds(1);
@@ -190,11 +191,11 @@ public class AllSuccesTips : UIFrmBase
 
                 if (limitjb > 0 && Desk.Players[0].m_Coin0 > limitjb && Room.currRoomInfo.coinType == EmCoinType.Coin0)
                 {
-                    for (int i = Room.RoomList.Count - 1; i >= 0; i--)
+                    for (int i = 0; i < Room.RoomList.Count; i++)
                     {
-                        // Scans from the last room down, skipping RoomIndex 3, so every higher
-                        // room the player qualifies for (checkCanEnterRoom2 returns 0) triggers
-                        // EnterRoom; nothing breaks out of the loop after the first match.
+                        // Scans from the first room up, skipping RoomIndex 3; the first higher
+                        // room the player qualifies for (checkCanEnterRoom2 returns 0) is
+                        // entered and the loop stops.
                         if (Room.RoomList[i].RoomIndex != 3 && Room.RoomList[i].RoomIndex > Room.currRoomInfo.roomIndex)
                         {
                             Player _p = Desk.Players[0];
@@ -203,6 +204,7 @@ public class AllSuccesTips : UIFrmBase
                             {
                                 UIManage.Self.GetFrm<UIFrmTips>().Show(ConstString.Constring.strLoadingGame);
                                 UIManage.Self.EnterRoom(Room.RoomList[i], 0, 0);
+                                break;
                             }
                         }
                     }
@@ -218,8 +220,10 @@ public class AllSuccesTips : UIFrmBase
         {
             // Passing 60 makes VipShow show both VIP buttons and store state 60, which is outside
             // 61 to 87, so this branch does not repeat on the next hide.
-            UIManage.Self.GetFrm<AllSuccesTips>().VipShow(string.Format(Constring.roomindexTypevip, Constring.RoomName[Room.RoomList[state - 60].RoomIndex]), 60);
+            string vipText = string.Format(Constring.roomindexTypevip, Constring.RoomName[Room.RoomList[state - 60].RoomIndex]);
             sm_back_click();
+            UIManage.Self.GetFrm<AllSuccesTips>().VipShow(vipText, 60);
+            return;
         }
         // State is cleared last so the branches above can still read it; clearing it first would
         // stop the desk code and room moves.
