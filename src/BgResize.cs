@@ -22,6 +22,11 @@ public class BGResize : UIFrmBase {
 
 
 
+    void OnDestroy()
+    {
+        UICamera.onScreenResize -= OnScreenResize;
+    }
+
     void OnScreenResize()
     {
       float   width = Screen.width;

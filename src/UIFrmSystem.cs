@@ -454,6 +454,11 @@ public class UIFrmSystem : UIFrmBase
         }
     }
 
+    void OnDestroy()
+    {
+        UICamera.onScreenResize -= Uibaclgroud;
+    }
+
     //画面适配背景图自动刷新
     public void Uibaclgroud()
     {
