@@ -243,6 +243,8 @@ public class ChatTip : MonoBehaviour {
                 return;
             }
             uidmsg = info.msgs;
+            curStartid = 0;
+            curEndid = 7;
             // Eight matches the number of visible chat items; mychatItem must hold at least eight
             // entries.
             int count = 8;
