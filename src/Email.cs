@@ -51,6 +51,7 @@ public class Email : MonoBehaviour
             if (GiftList.giftlist.Count != 0)
             {
                 giftnum.text = GiftList.giftlist.Count.ToString();
+                giftnum.gameObject.SetActive(true);
             }
             else
             {
@@ -106,6 +107,8 @@ public class Email : MonoBehaviour
         // against the same 80.
         MsgListT.localPosition = new Vector3(0, 80, 0);
         MsgListP.clipOffset = new Vector2(0, -80);
+        curStartid = 0;
+        curEndid = 7;
         foreach (var item in MsgItems)
         {
             item.Show(null);
@@ -226,6 +229,8 @@ public class Email : MonoBehaviour
 
     private void resetgift()
     {
+        curgiftStartid = 0;
+        curgiftEndid = 7;
         foreach (var item in GiftListItems)
         {
             item.Show(null);
@@ -326,6 +331,8 @@ public class Email : MonoBehaviour
 
     void resetSendgift()
     {
+        curSendgiftStartid = 0;
+        curSendgiftEndid = 7;
         foreach (var item in SendGiftListItems)
         {
             item.Show(null);
