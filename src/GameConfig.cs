@@ -1152,7 +1152,7 @@ public class ConfigManage
             text = ReadConfig(filepath);
             // Only text after the last "<root" is parsed, which skips any XML declaration or
             // header; a file that starts with "<root" (index 0) is treated as version 0.
-            int beg_index = text.LastIndexOf("<root");
+            int beg_index = text == null ? -1 : text.LastIndexOf("<root");
             if (beg_index > 0)
             {
                 text = text.Substring(beg_index);
@@ -1289,6 +1289,10 @@ public class ConfigManage
             MainTextPath = file;
             MainText = www.text;
             CheckSubConfigVer(www.text);
+        }
+        else
+        {
+            OnCheckFinish(-2);
         }
     }
 

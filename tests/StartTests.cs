@@ -10,18 +10,21 @@ public class StartTests
     [Fact]
     public void StartChecksTheConfigThenRegistersATrialAccount()
     {
-        // The server has a newer config (master version 2) in which one file (version 1) has a changed string.
+        // The server has a newer config (master version 2) in which one file (version 1) has a changed string,
+        // and one file that the program has not at all.
         const string tip = "密码错误，请重新登录";
         using StandIn standIn = new StandIn(config =>
         {
             File.WriteAllText(config + "/game/gameconfigver_w.xml", File.ReadAllText(config + "/game/gameconfigver_w.xml").Replace("ver=\"1\"", "ver=\"2\""));
             File.WriteAllText(config + "/game/hallstring.xml", File.ReadAllText(config + "/game/hallstring.xml")
                 .Replace("<ConstChinese>", "<ConstChinese ver=\"1\">").Replace("登录已失效，请重新登录", tip));
+            File.WriteAllText(config + "/game/newlist.xml", "<?xml version=\"1.0\"?><root ver=\"1\"/>");
         });
         int registered = -1;
         MessageLogic.event_EndAutoReg += (a, b) => registered = a;
         Assert.True(Frames.RunUntil(() => registered != -1, 20f));
         Assert.Contains(tip, File.ReadAllText(Application.persistentDataPath + "/game/hallstring"));
+        Assert.True(File.Exists(Application.persistentDataPath + "/game/newlist"));
         Assert.Equal(tip, ConstString.Constring.strLoginTip8);
         Assert.Equal(0, registered);
         Assert.Equal(1, standIn.Logged("POST /REG_URL"));
