@@ -13,8 +13,8 @@ public class GameHuRet
     public List<int> chengfanshu = new List<int>();
     public int HuPaiTyp = -1;   //胡牌牌型
     /// <summary>
-    /// Init only adds to zongfanshu and never resets it, so reusing the object across hands carries
-    /// the old total forward.
+    /// Init resets zongfanshu before adding to it, so reusing the object across hands starts each
+    /// total from zero.
     /// </summary>
     public int winfan;      
     public int zongfanshu;
@@ -68,6 +68,7 @@ public class GameHuRet
         hufanshu.Clear();
         jiafanshu.Clear();
         chengfanshu.Clear();
+        zongfanshu = 0;
         bool isppenghu = false;
         bool isqidui = false;
         bool istianhu = false;
@@ -94,9 +95,8 @@ public class GameHuRet
         }
         else if ((hutype1 & HFO_JYS) > 0)
         {
-            // isjiangyise is never set to true by this branch, so the jiangyise branches below
-            // never run.
-            isjiangyise = false;
+            // isjiangyise is set here and read by the jiangyise branches below.
+            isjiangyise = true;
         }
         if ((hutype1 & LONG3) > 0)
         {
@@ -189,10 +189,9 @@ public class GameHuRet
                 jiafanshu.Add(2);
             }
         }
-        else if (isquandaiyao)                               //全带幺九
+        else if (isquandaiyao && !isqidui)                   //全带幺九
         {
-            // Quan dai yao with qidui falls here and adds nothing, because the qidui branch below
-            // is in the same else-if chain.
+            // Quan dai yao with qidui skips this branch and is handled in the qidui branch below.
             if (!isqidui)
             {
                 //全带幺九分数
