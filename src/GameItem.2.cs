@@ -21,7 +21,7 @@ public class GameItem : MonoBehaviour
             return;
         }
         gameObject.SetActive(true);
-        // The download event is subscribed once per item and never removed.
+        // The download event is subscribed once per item and removed when the item is destroyed.
         if (!IsAddEvent)
         {
             gameid.GameIcoDown += new DownGameIcoCallBack(gameId_GameIcoDown);
@@ -36,6 +36,15 @@ public class GameItem : MonoBehaviour
 
     void showpnum()
     {
+    }
+
+    void OnDestroy()
+    {
+        if (IsAddEvent)
+        {
+            gameid.GameIcoDown -= new DownGameIcoCallBack(gameId_GameIcoDown);
+            IsAddEvent = false;
+        }
     }
 
     void gameId_GameIcoDown(gameid item)
