@@ -220,13 +220,13 @@ public static class GameMatchs
                 a++;
             }
         }
-        // With a = 6 finished matches, the loop runs for i = 0 and 1. Because RemoveAt shifts the
-        // list left, it removes the entries that were at 0 and 2, not 0 and 1.
+        // With a = 6 finished matches, the loop runs for i = 0 and 1. It always removes the front
+        // entry, so the entries that were at 0 and 1 are removed.
         if (a > 4)
         {
             for (int i = 0; i < a - 4; i++)
             {
-                matchlist.RemoveAt(i);
+                matchlist.RemoveAt(0);
             }
         }
         return matchlist;
