@@ -23,11 +23,21 @@ public class GameMsg : MonoBehaviour
 
     void Awake()
     {
+        // Only the first GameMsg subscribes; the handler is removed again when it is destroyed.
         if (self == null)
+        {
             self = this;
+            MessageLogic.event_MessageArrivaled += DealGameMsg;
+        }
+    }
 
-        // The handler is added and never removed, so a second GameMsg object would subscribe too.
-        MessageLogic.event_MessageArrivaled += DealGameMsg;
+    void OnDestroy()
+    {
+        if (self == this)
+        {
+            MessageLogic.event_MessageArrivaled -= DealGameMsg;
+            self = null;
+        }
     }
 
     /// <summary>
