@@ -115,7 +115,8 @@ public class GiftListItem : MonoBehaviour
             {
                 if (GiftList_New.ListgiftinfoNewJIlu[i].autoid == tempval.autoid)
                 {
-                    GiftList_New.ListgiftinfoNewJIlu.Remove(tempval);
+                    GiftList_New.ListgiftinfoNewJIlu.RemoveAt(i);
+                    i--;
                 }
             }
             goubg.gameObject.SetActive(false);

@@ -219,7 +219,7 @@ public class GiftTip : MonoBehaviour
        // The gift is removed from both the record list and the live list, so a later bulk delete
        // does not resend this id.
        GameWWW.Tool_msgNew("2", tempval.autoid);
-       GiftList_New.ListgiftinfoNewJIlu.Remove(tempval);
+       GiftList_New.ListgiftinfoNewJIlu.RemoveAll(g => g.autoid == tempval.autoid);
        GiftList_New.ListgiftinfoNew.Remove(tempval);
        StartCoroutine(ShowEmail());
    }
