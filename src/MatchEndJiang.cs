@@ -93,8 +93,10 @@ public class MatchEndJiang : UIFrmBase {
                 }
             }
         }
-        isOnclick = true;
         shotName = GameConfig.GameName +  ".png";
+        if (File.Exists(Application.persistentDataPath + "/" + shotName))
+            File.Delete(Application.persistentDataPath + "/" + shotName);
+        isOnclick = true;
 
         Application.CaptureScreenshot(shotName);
 

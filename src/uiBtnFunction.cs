@@ -599,6 +599,8 @@ public class uiBtnFunction : MonoBehaviour {
         isOnclick = true;
 
         shotName = GameConfig.GameName + ".png";
+        if (System.IO.File.Exists(Application.persistentDataPath + "/" + shotName))
+            System.IO.File.Delete(Application.persistentDataPath + "/" + shotName);
         Application.CaptureScreenshot(shotName);
         yield return new WaitForEndOfFrame();
 
