@@ -70,6 +70,8 @@ public class MatchingRootToNoe : UIFrmBase
         string msg = string.Empty;
         CoinRankList.Clear();
         CoinRankList.Add(match);
+        curStartid = 0;
+        curEndid = 9;
 
         for (int i = 0; i < myPaiHangItem.Length; i++)
         {
