@@ -82,6 +82,7 @@ public class MsgTip : MonoBehaviour {
             else
             {
                 lbmsg.text = val.msg;
+                Voice = string.Empty;
             }
         }
     }
