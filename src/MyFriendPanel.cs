@@ -595,6 +595,8 @@ public class MyFriendPanel : MonoBehaviour
         GameListT.gameObject.SetActive(true);
         GameListT.localPosition = new Vector3(0, 150f, 0);
         GameListP.clipOffset = new Vector2(0, -150);
+        curGameStartid = 0;
+        curGameEndid = 11;
         txguanggao.mainTexture = null;
         // Only the part of the address after the last '/' names the local cache file. The texture
         // is set now if cached, otherwise by the callback.
