@@ -719,6 +719,16 @@ public class Player
 				m_Coin7 += coinval;
 			}
 			break;
+		case 8:
+			if (updatatype == 1)
+			{
+				m_Coin8 += coinval;
+			}
+			else if(updatatype == 2)
+			{
+				m_Coin8 += coinval;
+			}
+			break;
 			
 		default:
 			break;
