@@ -163,6 +163,10 @@ using LitJson;
                 }
 
             }
+            else if (callBack != null)
+            {
+                callBack(reg_type, Result, userid, pwd, sp, string.Empty);
+            }
 
 
         }
@@ -1063,7 +1067,7 @@ using LitJson;
             {
                 long shengde = tmpNum / 1000;
                 retString = retString + shengde + ConstString.coinScale[3];
-                tmpNum -= shengde * 10000;
+                tmpNum -= shengde * 1000;
             }
             if (tmpNum > 0)
             {
