@@ -621,7 +621,7 @@ public class UIFrmBank : UIFrmBase
                 if (me.m_Coin2 >= long.Parse(ZizhunText.value) && long.Parse(ZizhunText.value) >= 30000 && long.Parse(ZizhunText.value) <= 1000000)
                 {
                     currOper = 4;
-                    pwd = MessageDate.JalrevexPwdMd5(MimaInput.value);
+                    pwd = MessageDate.JalrevexPwdMd5(UiInfoInputMima.value);
                     // Sets currOper to 4 and asks for password verification (code 1); the transfer
                     // itself is sent from Show_click_Zizhu once the check succeeds.
                     MessageLogic.SendMsg_2_31(1, pwd, string.Empty, 0);

@@ -435,6 +435,14 @@ public class MoneyTests
         Assert.True(Frames.RunUntil(() => Me.m_Coin2 == coins, 10f));
 
         UIFrmBank bank = UI.GetFrm<UIFrmBank>();
+        // OK looks the receiver up and has the gift tab's bank password checked: it passes.
+        BankTab(1);
+        Widget<UIInput>(bank, "UiInfoinput").value = otherUid;
+        Widget<UIInput>(bank, "ZizhunText").value = "30000";
+        Widget<UIInput>(bank, "UiInfoInputMima").value = "123456";
+        bank.Sm_clike_Ok();
+        Assert.True(Frames.RunUntil(() => standIn.Logged("<- 2_31") == 3, 10f));
+        Assert.False(Frames.RunUntil(() => UI.GetFrmState<UIFrmGirlTips>() == 1, 2f));
         UILabel tip = Widget<UILabel>(UI.GetFrm<AllSuccesTips>(), "lbtip");
         foreach (var (uid, amount, pwd, text) in new[] { ("1", "30000", "123456", "用户不存在"), (otherUid, "30000", "654321", "密码错误"),
             (otherUid, (coins + 1).ToString(), "123456", "保险箱余额不足"), (otherUid, "30000", "123456", ConstString.Constring.FundingOk) })
