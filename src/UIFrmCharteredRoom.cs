@@ -52,6 +52,7 @@ public class UIFrmCharteredRoom : UIFrmBase
         {
             AllSuccesTips tip = UIManage.Self.GetFrm<AllSuccesTips>();
             tip.Show(desc, 1);
+            tip.eventFrmHide -= frmtip_eventFrmHide;
             tip.eventFrmHide += frmtip_eventFrmHide;
             isCreateing = false;
         }
