@@ -114,12 +114,12 @@ public class UIFrmConvert : UIFrmBase {
                 curFriendStartid = curFriendStartid - 2;
                 item.transform.localPosition = new Vector3(0, 503, 0);
                 item.clipOffset = new Vector2(0, -503);
-                // When stepping back, an end below 11 is set back to 6, which is the end of the
-                // first page.
+                // When stepping back, an end below 11 is kept six past the start, so the window
+                // keeps its full width.
                 if (curFriendEndid < 11)
                 {
 
-                    curFriendEndid = 6;
+                    curFriendEndid = curFriendStartid + 6;
 
                 }
                 for (int i = curFriendStartid; i <= curFriendEndid; i++)
