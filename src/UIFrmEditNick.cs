@@ -59,8 +59,8 @@ public class UIFrmEditNick : UIFrmBase {
     /// <summary>
     /// Sets isRandom, which stays true from then on, so a later OK no longer logs the manual-change
     /// event. skey is made by joining the same values in the same order as fields arr0 to arr5,
-    /// then hashing them, so the order of both must stay the same. The waiting tip is hidden only
-    /// in getnicks, which means errors and empty replies leave it showing.
+    /// then hashing them, so the order of both must stay the same. The waiting tip is hidden in
+    /// getnicks, and also when the request fails or returns an empty reply.
     /// </summary>
     IEnumerator GetRandomNick()
     {
@@ -89,9 +89,14 @@ public class UIFrmEditNick : UIFrmBase {
             {
                 getnicks(www.text);
             }
+            else
+            {
+                UIManage.Self.GetFrm<UIFrmTips>().Hide();
+            }
         }
         else
         {
+            UIManage.Self.GetFrm<UIFrmTips>().Hide();
             Debug.Log(www.error);
         }
     }

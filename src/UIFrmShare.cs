@@ -889,17 +889,20 @@ public class UIFrmShare : UIFrmBase
         form.AddField("arr7", (int)Desk.Players[0].Usex);
         WWW www = new WWW(GameConfig.URL_Randomnick, form);
         yield return www;
-        // On an error or an empty body the wait tip is never hidden, because only getnicks hides
-        // it.
         if (www.error == null)
         {
             if (!www.text.Equals(string.Empty))
             {
                 getnicks(www.text);
             }
+            else
+            {
+                UIManage.Self.GetFrm<UIFrmTips>().Hide();
+            }
         }
         else
         {
+            UIManage.Self.GetFrm<UIFrmTips>().Hide();
             Debug.Log(www.error);
         }
     }
