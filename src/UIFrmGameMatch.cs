@@ -287,8 +287,10 @@ public class UIFrmGameMatch : MonoBehaviour
             if (Room.currRoomInfo.roomIndex == 3)
             {
                 if (UIFrmGameInfo.Self != null)
+                {
                     UIFrmGameInfo.Self.ISshow(false);
-                UIFrmGameInfo.Self.ExitGame();
+                    UIFrmGameInfo.Self.ExitGame();
+                }
                 UIManage.Self.GetFrm<UIFrmGirlTips>().Show(3, ConstString.Constring.strBishiRenNum);
             }
         }
