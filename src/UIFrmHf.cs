@@ -102,6 +102,7 @@ public class UIFrmHf : UIFrmBase
                 // the cache.
                 if (dataStore.lakalist.Count == 0)
                     dataStore.lakalist.Add(pricejson);
+                istogglevalue = -1;
                 ToggleTypeOnClick();
              }
         }
