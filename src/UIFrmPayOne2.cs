@@ -29,7 +29,7 @@ public class UIFrmPayOne2 : UIFrmBase {
 
     /// <summary>
     /// Shows the prompt after a loss; MessageLogic.roomType records the choice: a lower room index,
-    /// 0 for top-up only, or stays unchanged if no lower room fits.
+    /// 0 for top-up only, or -1 if no lower room fits.
     /// </summary>
     public void Show(RoomType room) {
         Show();
@@ -46,6 +46,11 @@ public class UIFrmPayOne2 : UIFrmBase {
                 "尊敬的玩家：您已被{0}打败，金币低于{1}场要求，补充金币马上复仇",
                 ConstString.Constring.RoomName[room.RoomIndex],
                 ConstString.Constring.RoomName[room.RoomIndex]);
+            MessageLogic.roomType = -1;
+            btnChongzhi.transform.FindChild("animation/back/Label").GetComponent<UILabel>().
+                text = "快速充值";
+            btnClose.transform.FindChild("animation/back/Label").GetComponent<UILabel>().
+                text = "再想想";
             // Looks down from the next lower room index for the first room the player can enter,
             // skipping room indexes 3 and 5.
             for (int i = room.RoomIndex - 1; i >= 0; i--) {
