@@ -181,9 +181,14 @@ public class UIFrmPhoneBinding : UIFrmBase
             {
                 getnicks(www.text);
             }
+            else
+            {
+                UIManage.Self.GetFrm<UIFrmTips>().Hide();
+            }
         }
         else
         {
+            UIManage.Self.GetFrm<UIFrmTips>().Hide();
             Debug.Log(www.error);
         }
     }
