@@ -272,9 +272,10 @@ public class UIFrmPlayerinfo : UIFrmBase
         int Baselv = GameSDK.GetVipLevelByCoin6(player.m_Coin6);
         icoBaseLV.spriteName = "lv" + (Baselv + 1);
         icoBaseLV.enabled = false;
-        // long.Parse throws when Jf is empty or not a number, and this happens before the empty-Jf
-        // check further down.
-        icoBaesName.text = GameSDK.GetUserCoin6(long.Parse(player.Jf));
+        // An empty or non-numeric Jf counts as 0 here, before the empty-Jf check further down.
+        long jfNum;
+        long.TryParse(player.Jf, out jfNum);
+        icoBaesName.text = GameSDK.GetUserCoin6(jfNum);
 
         // Stars cycle from 1 to 5. For example, a level of 7 gives 7 % 5 + 1 = 3 stars. icoLvStar
         // needs at least 5 entries.
@@ -594,11 +595,15 @@ public class UIFrmPlayerinfo : UIFrmBase
         WWW www = new WWW(GameConfig.Url_Rongjilv, form);
         yield return www;
 
-        // On a request error responseText stays empty, and that empty text is still handed to the
-        // JSON parser.
+        // On a request error the loading tip is hidden and nothing is parsed.
         if (string.IsNullOrEmpty(www.error))
         {
             responseText = www.text;
+        }
+        else
+        {
+            UIManage.Self.GetFrm<UIFrmTips>().Hide();
+            yield break;
         }
 
         Debug.LogError(responseText);
