@@ -69,7 +69,7 @@ public class UIFrmSetingSoundMute : UIFrmBase
     // 游戏音效声音设置
     public void SoundSliderChange()
     {
-        SoundHelper.Self.BackSoundEnable = true; 
+        SoundHelper.Self.OtherSoundEnable = true; 
         GameConfig.GameSetConfig.SetSoundVoice(SoundSlider.value);
         SoundHelper.Self.SoundValOther = SoundSlider.value;
 
