@@ -35,6 +35,8 @@ public class UIFrmShare : UIFrmBase
     /// empty until the first successful reply.
     /// </summary>
     public List<ShareJson> Share = new List<ShareJson>();
+    // The request type (Share_clile's type) of the reply that Share holds.
+    private int shareType = -1;
 
     [SerializeField]
     UIInput NIckName;
@@ -190,10 +192,19 @@ public class UIFrmShare : UIFrmBase
     //界面刷新
     IEnumerator ShareTiem(int state, int i)
     {
+        ShareJson previous = Share.Count > 0 ? Share[0] : null;
         Share_clile(state);
         UIManage.Self.GetFrm<UIFrmTips>().Show(ConstString.Constring.strLoadGame);
         yield return new WaitForSeconds(2.0f);
         UIManage.Self.GetFrm<UIFrmTips>().Hide();
+        while ((Share.Count == 0 || Share[0] == previous || shareType != state) && stateToggle == i)
+        {
+            yield return null;
+        }
+        if (stateToggle != i)
+        {
+            yield break;
+        }
         ShareShow(state, i);
     }
 
@@ -373,7 +384,7 @@ public class UIFrmShare : UIFrmBase
         form.AddField("type", type);
         // Runs on UIManage rather than on this panel, so the request continues even if this object
         // is disabled.
-        UIManage.Self.StartCoroutine(GameWWW.VelnetraWWW(GameConfig.URl_canInvite_app, form, 5, 5.0f, 0.0f, Share_clileJson, null));
+        UIManage.Self.StartCoroutine(GameWWW.VelnetraWWW(GameConfig.URl_canInvite_app, form, 5, 5.0f, 0.0f, Share_clileJson, type));
     }
     /// <summary>
     /// 我的成绩与好友邀请Json
@@ -401,6 +412,7 @@ public class UIFrmShare : UIFrmBase
                         {
                             Share.Clear();
                             Share.Add(personaJson);
+                            shareType = (int)arg;
                         }
                         else
                         {
