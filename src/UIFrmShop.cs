@@ -47,16 +47,16 @@ public class UIFrmShop : UIFrmBase
         Show(2);
     }
     /// <summary>
-    /// This always builds shop id 2 first, then checks toggle `type`. Toggle index i maps to shop
+    /// This builds shop id `type` first, then checks toggle `type`-1. Toggle index i maps to shop
     /// id i+1 through OnCheck.
     /// </summary>
     public void Show(int type)
     {
         base.Show();
-        ShowShopType(2);
+        ShowShopType(type);
         UIManage.Self.GetFrm<UIFrmShopBuyItem>().Hide();
         UIManage.Self.GetFrm<UIFrmBuyResult>().Hide();
-        UIShopType[type].value = true;
+        UIShopType[type - 1].value = true;
         jinbi.text = Desk.Players[0].m_Coin0.ToString();
         ledou.text = Desk.Players[0].m_Coin1.ToString();
         rootView.UpdatePosition();
