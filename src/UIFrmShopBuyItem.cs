@@ -66,6 +66,7 @@ public class UIFrmShopBuyItem : UIFrmBase
     public void ShowBuyItem(ShopItem item)
     {
         base.Show();
+        IsBuying = false;
         NoVip.SetActive(false);
         mShopItem = item;
         ItemSrc src = GameConfig.SrcItemList.GetSrcItemById(item.Srcid);
@@ -225,12 +226,16 @@ public class UIFrmShopBuyItem : UIFrmBase
 
     public void btnBuyItem()
     {
+        if (IsBuying)
+        {
+            return;
+        }
         Player player = Desk.Players[0];
         lbResult.text = string.Empty;
-        IsBuying = true;
         //判断自己的钻石和金币买的时候
         if (Desk.Players[0].m_Coin1 >= mShopItem.CoinVal * BuyCount&&Desk.Players[0].m_Coin1 != 0)
         {
+            IsBuying = true;
             ShopConfig.BuyItemByWebNew(mShopItem, BuyCount, 1, null, BuyCallbackNew);
         }
         else

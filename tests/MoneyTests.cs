@@ -94,6 +94,7 @@ public class MoneyTests
         UITexture icon = Widget<UITexture>(ShopItem(1, 20), "TexIco");
         Assert.True(Frames.RunUntil(() => icon.mainTexture != null, 10f));
         BuyInShop(1, 20, 2);
+        UI.GetFrm<UIFrmShopBuyItem>().btnBuyItem();     // pressed again before the answer: bought once
         UILabel result = Widget<UILabel>(UI.GetFrm<UIFrmBuyResult>(), "lbName");
         Assert.True(Frames.RunUntil(() => result.text == "自行车  x2", 10f));
 
@@ -147,6 +148,8 @@ public class MoneyTests
         UILabel tip = Widget<UILabel>(UI.GetFrm<AllSuccesTips>(), "lbtip");
         Assert.True(Frames.RunUntil(() => tip.text == "余额不足", 10f));
         Assert.False(UI.GetFrm<UIFrmShopBuyItem>().gameObject.activeSelf);
+        BuyInShop(1, 20, 1);
+        Assert.True(Frames.RunUntil(() => result.text == "自行车  x1", 10f));
         Exchange((int)diamonds);
         UILabel exchangeResult = Widget<UILabel>(UI.GetFrm<UIFrmExchange>(), "lbResult");
         Assert.True(Frames.RunUntil(() => exchangeResult.text == "余额不足", 10f));
