@@ -256,7 +256,7 @@ public class UIFrmSystem : UIFrmBase
 												}
 										} else if (OperWWW.Self.Tuijianyiyuan [0].data [i].button_type == "1") {
 												if (OperWWW.Self.Tuijianyiyuan [0].data [i].visable == "Y") {
-														Room.tuijian.Add (OperWWW.Self.Tuijianyiyuan [0].data [i]);
+														if (!Room.tuijian.Contains (OperWWW.Self.Tuijianyiyuan [0].data [i])) Room.tuijian.Add (OperWWW.Self.Tuijianyiyuan [0].data [i]);
 														YIyuanbg.SetActive (true);
 														YIyuantext.text = OperWWW.Self.Tuijianyiyuan [0].data [i].name;
 														if (this.gameObject.activeSelf) {
@@ -302,7 +302,7 @@ public class UIFrmSystem : UIFrmBase
 								stateyiyuan = true;
 								YIyuanimg.mainTexture = pic;
 						} 
-				} else if (button_type != "0" && !stateTuijian) {
+				} else if (button_type == "0" && !stateTuijian) {
 						WWW www = new WWW (url); 
 						yield return www; 
 						if (www.error == null && www.texture != null) {
@@ -877,7 +877,7 @@ public class UIFrmSystem : UIFrmBase
                 Desk.IsdeskPwd = false;
 
                 UIManage.Self.GetFrm<UIFrmTips>().Show(ConstString.Constring.strLoadingGame);
-                UIManage.Self.EnterRoom(Room.RoomList[0], 0, 0);
+                UIManage.Self.EnterRoom(Room.RoomList[i], 0, 0);
 
                 velnetraTalkingData.Self.SetUserEvent(UserWant.InRoom, Desk.Players[0], Room.RoomList[i], "in room begin");
 

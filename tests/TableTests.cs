@@ -18,6 +18,21 @@ public class TableTests
         Assert.StartsWith("机器人", Desk.Players[1].Nick);
     }
 
+    // With coins for the higher room too, quick start enters the room whose check they passed.
+    [Fact]
+    public void QuickStartEntersTheHigherRoomThatTheCoinsAllow()
+    {
+        using StandIn standIn = new StandIn();
+        standIn.LoggedIn();
+        for (int i = 0; i < 3; i++) MoneyTests.Paid(500);
+        Assert.True(Frames.RunUntil(() => Desk.Players[0].m_Coin1 >= 15000, 10f));
+        MoneyTests.Exchange(15000);
+        Assert.True(Frames.RunUntil(() => Desk.Players[0].m_Coin0 == 20000, 10f));
+        UIManage.Self.GetFrm<UIFrmSystem>().Sm_Clikc_begin();
+        Assert.True(Frames.RunUntil(() => Desk.Deskid > 0, 20f));
+        Assert.Equal(2, Room.currRoomInfo.roomIndex);
+    }
+
     [Fact]
     public void AHandIsPlayedToItsSettlement()
     {
