@@ -87,10 +87,10 @@ public class UIFrmThreshold : UIFrmBase
                     long tims = Room.GetRoomTypeByRoomIndex(Room.currRoomInfo.roomIndex).LimitCoin[(int)Room.currRoomInfo.coinType].limitMax;
                     if (Desk.Players[0].m_Coin0 > tims&&Room.currRoomInfo.coinType==0)
                     {
-                        // Walks the list from the end and skips index 3 and any room not above the
-                        // current one; every room that passes checkCanEnterRoom2 leads to an
-                        // EnterRoom call.
-                        for (int i = Room.RoomList.Count - 1; i >= 0; i--)
+                        // Walks the list from the start and skips index 3 and any room not above the
+                        // current one; the first room that passes checkCanEnterRoom2, the one the
+                        // notice named, leads to an EnterRoom call.
+                        for (int i = 0; i < Room.RoomList.Count; i++)
                         {
                             if (Room.RoomList[i].RoomIndex != 3 && Room.RoomList[i].RoomIndex > Room.currRoomInfo.roomIndex)
                             {
@@ -101,6 +101,7 @@ public class UIFrmThreshold : UIFrmBase
                                     uiMainOper.Self.Hide();
                                     UIManage.Self.GetFrm<UIFrmTips>().Show(ConstString.Constring.strLoadingGame);
                                     UIManage.Self.EnterRoom(Room.RoomList[i], 0, 0);
+                                    break;
                                 }
                             }
                         }
