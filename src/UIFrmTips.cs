@@ -7,6 +7,7 @@ using System.Collections;
 /// </summary>
 public class UIFrmTips : UIFrmBase
 {
+    [SerializeField]
     UILabel lbTip;
     [SerializeField]
     Transform transIco;
