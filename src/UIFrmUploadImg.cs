@@ -44,6 +44,10 @@ public class UIFrmUploadImg : UIFrmBase
 
     public void sm_Close_click()
     {
+        if (tex != null)
+        {
+            tex.Stop();
+        }
         this.Hide();
     }
 
@@ -63,11 +67,12 @@ public class UIFrmUploadImg : UIFrmBase
             scaleObj.SetActive(true);
             lineTrans.localPosition = Vector3.zero;
             
-            // Copies a fixed 640x480 block, so the camera texture must be at least that size or
-            // GetPixels will fail.
-            Color[] cList = tex.GetPixels(0, 0, 640, 480);
+            // Copies up to a 640x480 block; a smaller camera texture fills only its own part.
+            int w = Mathf.Min(640, tex.width);
+            int h = Mathf.Min(480, tex.height);
+            Color[] cList = tex.GetPixels(0, 0, w, h);
             savePic = new Texture2D(640, 480);
-            savePic.SetPixels(cList);
+            savePic.SetPixels(0, 0, w, h, cList);
 
             // Pausing freezes the preview on the shot; Cancel calls Play to go live again.
             tex.Pause();
@@ -80,14 +85,13 @@ public class UIFrmUploadImg : UIFrmBase
         {
             // 计算线的左间见位置
             int x = (int)lineTrans.localPosition.x - lineImg.width / 2+320;
-            // Only the corner is clamped; a frame close to the edge can still read past 640 or 480
-            // with its width or height.
+            // The corner is clamped so the frame stays inside the 640x480 picture.
             if (x < 0) x = 0;
-            if (x > 640) x = 640;
+            if (x > 640 - lineImg.width) x = 640 - lineImg.width;
             // 线的下间见位置
             int y = (int)lineTrans.localPosition.y-lineImg.height/2+240;
             if (y < 0) y = 0;
-            if (y > 480) y = 480;
+            if (y > 480 - lineImg.height) y = 480 - lineImg.height;
             // 截屏
             Color[] cList = savePic.GetPixels(x, y, lineImg.width, lineImg.height);
             // 重保存
@@ -104,6 +108,10 @@ public class UIFrmUploadImg : UIFrmBase
     void UploadHeadCallback(int result, string resultdesc, string filename)
     {
         UIManage.Self.GetFrm<UIFrmTips>().Hide();
+        if (tex != null)
+        {
+            tex.Stop();
+        }
         if (result == 0)
         {
             UIFrmPlayerinfo info = UIManage.Self.GetFrm<UIFrmPlayerinfo>();

@@ -69,6 +69,13 @@ namespace UnityEngine
 
         public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); encoded = null; }
 
+        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
+        {
+            for (int j = 0; j < blockHeight; j++)
+                Array.Copy(colors, j * blockWidth, pixels, (y + j) * width + x, blockWidth);
+            encoded = null;
+        }
+
         public void SetPixel(int x, int y, Color c) { pixels[y * width + x] = c; encoded = null; }
 
         public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
