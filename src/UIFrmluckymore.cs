@@ -33,14 +33,18 @@ public class UIFrmluckymore : UIFrmBase
                 countnum++;
                 luckymore.Add(item);
             }
-            // When the list gets shorter, the extra items from last time stay active with their
-            // old content.
+            // When the list gets shorter, the extra items from last time are hidden after this
+            // loop.
             luckymore[i].transform.parent = ItemRoot;
             // Rows are stacked 25 units apart going down, so row 3 is at y=-75.
             luckymore[i].transform.localPosition = new Vector3(0, i * -25, 0);
             luckymore[i].transform.localScale = new Vector3(1, 1, 1);
             luckymore[i].Show(Room.cardUersmoreJson[i]);
             luckymore[i].gameObject.SetActive(true);
+        }
+        for (int i = Room.cardUersmoreJson.Count; i < luckymore.Count; i++)
+        {
+            luckymore[i].gameObject.SetActive(false);
         }
     }
     public void hide()
