@@ -1031,7 +1031,7 @@ public class UIManage : MonoBehaviour
 				
 			}
 		}
-		if (MessageLogic.roomLaba) {
+		if (MessageLogic.roomLaba && room != null) {
 			if (room.RoomIndex != 3) {
 				StartCoroutine(LabaRoomInfo());
 			}
