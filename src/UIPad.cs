@@ -125,6 +125,10 @@ public class UIPad : MonoBehaviour
                 UIPad.initScreenEvents(UIPad.CurrPadScreen);
             }
         }
+        else if (GameSDK.IsPad())
+        {
+            UIPad_initScreenEvents(UIPad.CurrPadScreen);
+        }
     }
 	
 
