@@ -27,6 +27,11 @@ public class UIfrmCaishen : UIFrmBase
         base.Init();
         event_oper += new EventCaishen(CaishenOper_event);
     }
+
+    void OnDestroy()
+    {
+        event_oper -= new EventCaishen(CaishenOper_event);
+    }
     
 
     public void Show()
