@@ -751,10 +751,9 @@ public class uiBtnFunction : MonoBehaviour {
             cnString += (minute+1) + ConstString.Constring.strFen;
         }
 
-        // Here tim is the remainder after hours: over 10 s it sets the countdown and returns the
-        // seconds text, else the starting text. An exact hour leaves 0 and is treated the same
-        // way.
-        if (tim <=60)
+        // Here tim is the remainder after hours: with no whole hour left, over 10 s it sets the
+        // countdown and returns the seconds text, else the starting text.
+        if (hour == 0 && tim <=60)
         {
             heartbeatTime = tim;
             if (tim - 10 > 0)
