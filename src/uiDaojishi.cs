@@ -130,9 +130,9 @@ public class uiDaojishi : MonoBehaviour {
     }
     public void ShowOperAddTime(float tm)
     {
-        // Extra time is added only while no countdown is running; calls during a running countdown
+        // Extra time is added only while a countdown is running; calls while idle
         // are ignored.
-        if (!flgAni)
+        if (flgAni)
         {
             expAniTime += tm;
         }
