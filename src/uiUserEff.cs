@@ -155,7 +155,7 @@ public class uiUserEff : MonoBehaviour {
 			// The effect is moved onto the receiver before it is shown later in laterani.
 			objArr[effid].transform.position = tRec.position;
 			goods[i].transform.localScale = new Vector3(0, 0, 0);
-			TweenScale.Begin(goods[i], tiem, new Vector3(0, 0,0 ));
+			TweenScale.Begin(goods[i], tiem, new Vector3(1, 1, 1));
 			//位置播放
 			TweenTransform twani = TweenTransform.Begin(goods[i], tiem + 0.4f, transSend, tRec);
 			goods[i].SetActive(true);
@@ -187,9 +187,9 @@ public class uiUserEff : MonoBehaviour {
 		yield return new WaitForSeconds(0.7f);
 		objArr[eff].SetActive(true);
 
-		// The floating score is shown here only for types other than 9 and 11; those types show
-		// their text in defense.
-		if (meilFen != null && cointype != 9 && cointype != 11)
+		// The floating score is shown here for non-frame effects and for types other than 9 and 11;
+		// frame effects of those types show their text in defense.
+		if (meilFen != null && (!isframe || (cointype != 9 && cointype != 11)))
 		{
 			meilFen.transform.FindChild("Sprite").gameObject.SetActive(true);
 			meilFen.gameObject.SetActive(true);
