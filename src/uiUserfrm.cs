@@ -429,7 +429,7 @@ public class uiUserfrm : MonoBehaviour
     /// </summary>
     void cb_loadHead(int ret, string num, Texture2D Tex, object uid)
     {
-        if (ret == 0 && (int)uid == currPlayer.m_Uid)
+        if (ret == 0 && currPlayer != null && (int)uid == currPlayer.m_Uid)
         {
             headImg.mainTexture = Tex;
         }
