@@ -94,6 +94,7 @@ public class MoneyTests
         UITexture icon = Widget<UITexture>(ShopItem(1, 20), "TexIco");
         Assert.True(Frames.RunUntil(() => icon.mainTexture != null, 10f));
         BuyInShop(1, 20, 2);
+        UI.GetFrm<UIFrmShopBuyItem>().btnBuyItem();     // pressed again before the answer: bought once
         UILabel result = Widget<UILabel>(UI.GetFrm<UIFrmBuyResult>(), "lbName");
         Assert.True(Frames.RunUntil(() => result.text == "自行车  x2", 10f));
 
@@ -147,6 +148,8 @@ public class MoneyTests
         UILabel tip = Widget<UILabel>(UI.GetFrm<AllSuccesTips>(), "lbtip");
         Assert.True(Frames.RunUntil(() => tip.text == "余额不足", 10f));
         Assert.False(UI.GetFrm<UIFrmShopBuyItem>().gameObject.activeSelf);
+        BuyInShop(1, 20, 1);
+        Assert.True(Frames.RunUntil(() => result.text == "自行车  x1", 10f));
         Exchange((int)diamonds);
         UILabel exchangeResult = Widget<UILabel>(UI.GetFrm<UIFrmExchange>(), "lbResult");
         Assert.True(Frames.RunUntil(() => exchangeResult.text == "余额不足", 10f));
@@ -435,6 +438,14 @@ public class MoneyTests
         Assert.True(Frames.RunUntil(() => Me.m_Coin2 == coins, 10f));
 
         UIFrmBank bank = UI.GetFrm<UIFrmBank>();
+        // OK looks the receiver up and has the gift tab's bank password checked: it passes.
+        BankTab(1);
+        Widget<UIInput>(bank, "UiInfoinput").value = otherUid;
+        Widget<UIInput>(bank, "ZizhunText").value = "30000";
+        Widget<UIInput>(bank, "UiInfoInputMima").value = "123456";
+        bank.Sm_clike_Ok();
+        Assert.True(Frames.RunUntil(() => standIn.Logged("<- 2_31") == 3, 10f));
+        Assert.False(Frames.RunUntil(() => UI.GetFrmState<UIFrmGirlTips>() == 1, 2f));
         UILabel tip = Widget<UILabel>(UI.GetFrm<AllSuccesTips>(), "lbtip");
         foreach (var (uid, amount, pwd, text) in new[] { ("1", "30000", "123456", "用户不存在"), (otherUid, "30000", "654321", "密码错误"),
             (otherUid, (coins + 1).ToString(), "123456", "保险箱余额不足"), (otherUid, "30000", "123456", ConstString.Constring.FundingOk) })
