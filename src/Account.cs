@@ -115,7 +115,7 @@ public class Account
             info.lasttime = (int)GameSDK.GetCurrTime();
             info.gameid = GameConfig.GameId;
             info.nick = myinfo.nick;
-            info.pwd = myinfo.pwd;
+            info.pwd = myinfo.pwd.Length == 32 ? myinfo.pwd : MessageDate.JalrevexPwdMd5(myinfo.pwd);
             if (dataStore.LoginNumitme.Count > 0)
             {
                 myinfo.head = dataStore.LoginNumitme[0].id;

@@ -109,7 +109,7 @@ public static class GameSDK
 	public static void SavePlayerInfo(int Gameid,string userid, string pwd, int sp)
 	{
 		PlayerPrefs.SetString("JALREVEX_UID_"+Gameid,userid);
-		PlayerPrefs.SetString("JALREVEX_PWD"+Gameid,pwd);
+		PlayerPrefs.SetString("JALREVEX_PWD"+Gameid,pwd.Length == 32 ? pwd : MessageDate.JalrevexPwdMd5(pwd));
 		PlayerPrefs.SetInt("JALREVEX_SP"+Gameid,sp);
 		PlayerPrefs.Save();
 	}

@@ -618,7 +618,7 @@ using LitJson;
                         AccountInfo accprev7 = MessageLogic.AccountList.GetAccountInfoByUid(uid);
                         if (accprev7 != null)
                         {
-                            accprev7.pwd = editvalsrc;
+                            accprev7.pwd = editval;
                             Account.SaveAccountList(GameConfig.AccountDataPath, MessageLogic.AccountList);
                         }
                         break;

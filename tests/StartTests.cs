@@ -48,6 +48,10 @@ public class StartTests
         var (user, pwd) = standIn.LoggedIn();
         Assert.Equal(user, Desk.Players[0].Userid);
         Assert.NotEmpty(Room.RoomList);
+        // The saved account holds the password's hash, not the password.
+        string saved = File.ReadAllText(GameConfig.AccountDataPath) + File.ReadAllText(Application.persistentDataPath + "/PlayerPrefs.json");
+        Assert.DoesNotContain("\"" + pwd + "\"", saved);
+        Assert.Contains("\"" + MessageDate.JalrevexPwdMd5(pwd) + "\"", saved);
 
         int registrations = standIn.Logged("POST /REG_URL");
         standIn.Stop();
