@@ -386,6 +386,15 @@ using LitJson;
 
             WWW www = new WWW(GameConfig.REG_UPDATE_URL, form);
             yield return www;
+            // The reply is that of a profile edit (result "0" ok); a failed request or an unreadable reply is 1000.
+            try
+            {
+                result = www.error == null ? JsonMapper.ToObject<Json_EditUserinfo_Type>(www.text.Trim()).retint : 1000;
+            }
+            catch (System.Exception)
+            {
+                result = 1000;
+            }
 
 
             callBack(Reg_Type.REG_EMAIL, result, userid,pwd, sp, string.Empty);
@@ -425,6 +434,15 @@ using LitJson;
 
             WWW www = new WWW(GameConfig.REG_UPDATE_URL, form);
             yield return www;
+            // The reply is that of a profile edit (result "0" ok); a failed request or an unreadable reply is 1000.
+            try
+            {
+                result = www.error == null ? JsonMapper.ToObject<Json_EditUserinfo_Type>(www.text.Trim()).retint : 1000;
+            }
+            catch (System.Exception)
+            {
+                result = 1000;
+            }
 
 
             callBack(Reg_Type.REG_EMAIL, result, Newuserid, pwd, sp, string.Empty);
