@@ -194,9 +194,9 @@ public class GiftTip : MonoBehaviour
        GiftList_New.ListgiftinfoNew.Remove(tempval);
        UIManage.Self.GetFrm<CtrlTips>().ShowEmail(1);
        close();
-       // The unread counter drops only for mail that was still unread, so read mail does not
-       // decrement it twice.
-       if (tempval.is_read == "0")
+       // The unread counter drops only for mail that was still unread and not yet opened from the
+       // list (GiftListItem lowers it there), so it is not lowered twice.
+       if (tempval.is_read == "0" && tempval.readstate != "1")
        {
            TCP_SaveGameObject.Self.Eail_Num--;
        }
@@ -208,7 +208,7 @@ public class GiftTip : MonoBehaviour
        GiftList_New.ListgiftinfoNew.Remove(tempval);
        UIManage.Self.GetFrm<CtrlTips>().ShowEmail(1);
        close();
-       if (tempval.is_read == "0")
+       if (tempval.is_read == "0" && tempval.readstate != "1")
        {
            TCP_SaveGameObject.Self.Eail_Num--;
        }

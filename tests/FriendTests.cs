@@ -77,6 +77,8 @@ public class FriendTests
         standIn.LoggedIn();
         int bUid = Desk.Players[0].Uid;
         standIn.LoggedIn();
+        int cUid = Desk.Players[0].Uid;
+        standIn.LoggedIn();
         int aUid = Desk.Players[0].Uid;
         Assert.True(Frames.RunUntil(() => standIn.Logged("[push] <- login " + aUid) == 1, 30f));
 
@@ -91,6 +93,23 @@ public class FriendTests
 
         UIManage.Self.GetFrm<CtrlTips>().ShowEmail(1);
         Assert.True(Frames.RunUntil(() => GiftList_New.ListgiftinfoNew.Exists(g => g.autoid == autoid && g.senduserid == bUid.ToString()), 10f));
+
+        // C asks too. B's request, opened from its row (which lowers the unread count) and accepted, lowers it once.
+        // (At time scale 1: the mailbox fills its rows 0.8 s after it asks for the list.)
+        Time.timeScale = 1f;
+        form = new WWWForm();
+        form.AddField("arr0", "2");
+        form.AddField("arr1", cUid.ToString());
+        form.AddField("arr7", aUid.ToString());
+        new WWW(GameConfig.URL_Friend, form);
+        Assert.True(Frames.RunUntil(() => TCP_SaveGameObject.Self.Eail_Num == 2, 10f));
+        UIManage.Self.GetFrm<CtrlTips>().ShowEmail(1);
+        GiftListItem[] rows = null;
+        Assert.True(Frames.RunUntil(() => (rows = UIManage.Self.GetFrm<CtrlTips>().GetComponentsInChildren<GiftListItem>()).Length == 2 && TCP_SaveGameObject.Self.Eail_Num == 2, 10f));
+        rows[0].Sm_click();
+        Assert.Equal(1, TCP_SaveGameObject.Self.Eail_Num);
+        Part<GiftTip>(UIManage.Self.GetFrm<CtrlTips>(), "myGiftTip").Sm_clicl_Tongyi();
+        Assert.Equal(1, TCP_SaveGameObject.Self.Eail_Num);
     }
 
     // Whether the game server's bag (2_72, as the refresh 2_91 brings it) comes to hold this many of the item.
