@@ -163,14 +163,14 @@ public class UIFrmLaba : UIFrmBase
     }
 
     /// <summary>
-    /// The next message starts when the scroll finishes; the handler is removed so it does not fire
-    /// twice on later tweens.
+    /// The next message starts when the scroll finishes (its playAni sets bAni again); the handler is
+    /// removed so it does not fire twice on later tweens.
     /// </summary>
     void onfinish()
     {
+        bAni = false;
         ShowMsg();
         twAni.RemoveOnFinished(currOver);
-        bAni = false;
     }
     public void TestBtnClick()
     {

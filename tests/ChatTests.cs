@@ -88,6 +88,17 @@ public class ChatTests
         Assert.True(Frames.RunUntil(() => bar.text == "[00ff00]" + Desk.Players[0].Nick + ":[-]hello hall", 10f));
         Assert.True(Frames.RunUntil(() => Desk.Players[0].Bag.FindItem(101).Count == 0, 10f));
 
+        // Messages that come while one scrolls wait for it, also once a scroll has finished.
+        Time.timeScale = 10f;
+        UIFrmLaba laba = UIManage.Self.GetFrm<UIFrmLaba>();
+        laba.Show();
+        laba.AddMsg("one", false);
+        laba.AddMsg("two", false);
+        Assert.True(Frames.RunUntil(() => bar.text == ConstString.Constring.strChatTip1 + "two", 10f));
+        laba.AddMsg("three", false);
+        Assert.Equal(ConstString.Constring.strChatTip1 + "two", bar.text);
+        Time.timeScale = 1f;
+
         send.Show();
         MoneyTests.Widget<UIInput>(send, "inputLaba").value = "again";
         send.btnSendLaba();
