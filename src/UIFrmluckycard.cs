@@ -57,6 +57,7 @@ public class UIFrmluckycard : UIFrmBase
     public void Show()
     {
         base.Show();
+        bAni = false;
         MessageLogic_phpMoreChat();
         // Turns the draw buttons back on, which a previous draw left turned off.
         UIManage.Self.GetFrm<UIFrmluckycard>().btnyuanEnbledtrue();
@@ -74,7 +75,6 @@ public class UIFrmluckycard : UIFrmBase
         }
         
        
-        bAni = false;
     }
 
    

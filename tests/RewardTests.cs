@@ -121,5 +121,22 @@ public class RewardTests
         Assert.True(Frames.RunUntil(() => tip.text == "钻石不足", 10f));
         Assert.True(card.transform.Find("btnyuan0").GetComponent<BoxCollider>().enabled);
         Assert.True(CoinsOnServerAre(standIn, coins + long.Parse(drawn.jb)));
+
+        // With a second kind of card drawn, the winners ticker goes from one record to the next; hidden
+        // while the second scrolls and shown again, it starts again at the first.
+        int draws = standIn.Logged("POST /URL_lucky_card");
+        card.Sm_clike_ledouyiy();
+        Assert.True(Frames.RunUntil(() => standIn.Logged("POST /URL_lucky_card") > draws && !Frames.Downloading, 10f));
+        GameWWW.Lucky_card(2, 2, 0);
+        Assert.True(Frames.RunUntil(() => Room.cardUersmoreJson.Count == 2, 10f), standIn.Tail());
+        Time.timeScale = 20f;
+        card.Show();
+        UILabel ticker = MoneyTests.Widget<UILabel>(card, "lbMsg");
+        string first = ticker.text;
+        Assert.True(Frames.RunUntil(() => ticker.text != first, 10f));
+        card.Hide();
+        Assert.True(Frames.RunUntil(() => !card.Visible, 10f));
+        card.Show();
+        Assert.True(Frames.RunUntil(() => ticker.text == first, 10f));
     }
 }
