@@ -11,6 +11,8 @@ using LitJson;
 public class TcpSocket : MonoBehaviour 
 {
 	private byte[] jsondata = new byte[5120];
+	private Decoder utf8 = Encoding.UTF8.GetDecoder();
+	private string rest = string.Empty;
     public static TcpSocket instance;
     public delegate void JsonHandler(string jsondata);
     public event JsonHandler OnJsonDataArrived;  
@@ -54,7 +56,11 @@ public class TcpSocket : MonoBehaviour
 		var endpoint = new IPEndPoint(iPAddress, port);  
 		//ts为空，则创建一个新的Socket类对象  
 		if (ts == null)
+		{
 			ts = new Socket(endpoint.AddressFamily,SocketType.Stream, ProtocolType.Tcp);  
+			rest = string.Empty;
+			utf8.Reset();
+		}
 		//用于连接正在侦听连接请求的主机  
 		try  
 		{  
@@ -117,6 +123,7 @@ public class TcpSocket : MonoBehaviour
                 if (ts != null)
                 {
                     ts.Close();
+                    ts = null;
                 }
                 // Reconnects through MessageLogic.ts, which may or may not be this component, then
                 // sends a login check (ot 0) with type 11.
@@ -150,8 +157,8 @@ public class TcpSocket : MonoBehaviour
 		}
         try
         {
-            // A new zeroed buffer for each read. The text after the last newline is dropped, so a
-            // message cut across two reads is lost.
+            // A new zeroed buffer for each read; only the bytes read are decoded. The text after the
+            // last newline is kept for the next read, so a message cut across two reads arrives whole.
             jsondata = new byte[5120];
             recv = ts.Receive(jsondata, SocketFlags.None);
             if (recv > 0)
@@ -159,8 +166,10 @@ public class TcpSocket : MonoBehaviour
                 if (OnJsonDataArrived != null)
                 {
                     Debug.Log(Encoding.UTF8.GetString(jsondata));
-                    string jdata = Encoding.UTF8.GetString(jsondata);
+                    char[] chars = new char[recv];
+                    string jdata = rest + new string(chars, 0, utf8.GetChars(jsondata, 0, recv, chars, 0));
                     string[] jdatalist = jdata.Split('\n');
+                    rest = jdatalist[jdatalist.Length - 1];
                     string tempdata = string.Empty;
                     for (int i = 0; i < jdatalist.Length - 1; i++)
                     {

@@ -1,4 +1,8 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -110,6 +114,32 @@ public class FriendTests
         Assert.Equal(1, TCP_SaveGameObject.Self.Eail_Num);
         Part<GiftTip>(UIManage.Self.GetFrm<CtrlTips>(), "myGiftTip").Sm_clicl_Tongyi();
         Assert.Equal(1, TCP_SaveGameObject.Self.Eail_Num);
+
+        // The push channel lost, the next check (every 5 s) connects a new socket and logs in again.
+        MessageLogic.ts.ts.Disconnect(false);
+        Assert.True(Frames.RunUntil(() => standIn.Logged("[push] <- login " + aUid) == 2, 8f));
+    }
+
+    [Fact]
+    public void APushMessageCutAcrossTwoReadsArrivesWhole()
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        TcpSocket push = new GameObject().AddComponent<TcpSocket>();
+        push.ts = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+        push.ts.Connect(listener.LocalEndpoint);
+        using Socket server = listener.AcceptSocket();
+        List<string> got = new List<string>();
+        push.OnJsonDataArrived += got.Add;
+        // The cut falls inside a character's bytes.
+        byte[] data = Encoding.UTF8.GetBytes("{\"status\":\"1\",\"info\":\"你好\"}\n{\"status\":\"3\"}\n");
+        server.Send(data, 0, 24, SocketFlags.None);
+        push.Recv();
+        server.Send(data, 24, data.Length - 24, SocketFlags.None);
+        push.Recv();
+        Assert.Equal(new[] { "{\"status\":\"1\",\"info\":\"你好\"}", "{\"status\":\"3\"}" }, got);
+        push.ts.Close();
+        listener.Stop();
     }
 
     // Whether the game server's bag (2_72, as the refresh 2_91 brings it) comes to hold this many of the item.
