@@ -1,4 +1,8 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -77,6 +81,8 @@ public class FriendTests
         standIn.LoggedIn();
         int bUid = Desk.Players[0].Uid;
         standIn.LoggedIn();
+        int cUid = Desk.Players[0].Uid;
+        standIn.LoggedIn();
         int aUid = Desk.Players[0].Uid;
         Assert.True(Frames.RunUntil(() => standIn.Logged("[push] <- login " + aUid) == 1, 30f));
 
@@ -91,6 +97,49 @@ public class FriendTests
 
         UIManage.Self.GetFrm<CtrlTips>().ShowEmail(1);
         Assert.True(Frames.RunUntil(() => GiftList_New.ListgiftinfoNew.Exists(g => g.autoid == autoid && g.senduserid == bUid.ToString()), 10f));
+
+        // C asks too. B's request, opened from its row (which lowers the unread count) and accepted, lowers it once.
+        // (At time scale 1: the mailbox fills its rows 0.8 s after it asks for the list.)
+        Time.timeScale = 1f;
+        form = new WWWForm();
+        form.AddField("arr0", "2");
+        form.AddField("arr1", cUid.ToString());
+        form.AddField("arr7", aUid.ToString());
+        new WWW(GameConfig.URL_Friend, form);
+        Assert.True(Frames.RunUntil(() => TCP_SaveGameObject.Self.Eail_Num == 2, 10f));
+        UIManage.Self.GetFrm<CtrlTips>().ShowEmail(1);
+        GiftListItem[] rows = null;
+        Assert.True(Frames.RunUntil(() => (rows = UIManage.Self.GetFrm<CtrlTips>().GetComponentsInChildren<GiftListItem>()).Length == 2 && TCP_SaveGameObject.Self.Eail_Num == 2, 10f));
+        rows[0].Sm_click();
+        Assert.Equal(1, TCP_SaveGameObject.Self.Eail_Num);
+        Part<GiftTip>(UIManage.Self.GetFrm<CtrlTips>(), "myGiftTip").Sm_clicl_Tongyi();
+        Assert.Equal(1, TCP_SaveGameObject.Self.Eail_Num);
+
+        // The push channel lost, the next check (every 5 s) connects a new socket and logs in again.
+        MessageLogic.ts.ts.Disconnect(false);
+        Assert.True(Frames.RunUntil(() => standIn.Logged("[push] <- login " + aUid) == 2, 8f));
+    }
+
+    [Fact]
+    public void APushMessageCutAcrossTwoReadsArrivesWhole()
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        TcpSocket push = new GameObject().AddComponent<TcpSocket>();
+        push.ts = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+        push.ts.Connect(listener.LocalEndpoint);
+        using Socket server = listener.AcceptSocket();
+        List<string> got = new List<string>();
+        push.OnJsonDataArrived += got.Add;
+        // The cut falls inside a character's bytes.
+        byte[] data = Encoding.UTF8.GetBytes("{\"status\":\"1\",\"info\":\"你好\"}\n{\"status\":\"3\"}\n");
+        server.Send(data, 0, 24, SocketFlags.None);
+        push.Recv();
+        server.Send(data, 24, data.Length - 24, SocketFlags.None);
+        push.Recv();
+        Assert.Equal(new[] { "{\"status\":\"1\",\"info\":\"你好\"}", "{\"status\":\"3\"}" }, got);
+        push.ts.Close();
+        listener.Stop();
     }
 
     // Whether the game server's bag (2_72, as the refresh 2_91 brings it) comes to hold this many of the item.
