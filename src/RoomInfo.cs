@@ -386,15 +386,7 @@ using LitJson;
 
             WWW www = new WWW(GameConfig.REG_UPDATE_URL, form);
             yield return www;
-            // The reply is that of a profile edit (result "0" ok); a failed request or an unreadable reply is 1000.
-            try
-            {
-                result = www.error == null ? JsonMapper.ToObject<Json_EditUserinfo_Type>(www.text.Trim()).retint : 1000;
-            }
-            catch (System.Exception)
-            {
-                result = 1000;
-            }
+            result = UpdateResult(www);
 
 
             callBack(Reg_Type.REG_EMAIL, result, userid,pwd, sp, string.Empty);
@@ -434,20 +426,26 @@ using LitJson;
 
             WWW www = new WWW(GameConfig.REG_UPDATE_URL, form);
             yield return www;
-            // The reply is that of a profile edit (result "0" ok); a failed request or an unreadable reply is 1000.
-            try
-            {
-                result = www.error == null ? JsonMapper.ToObject<Json_EditUserinfo_Type>(www.text.Trim()).retint : 1000;
-            }
-            catch (System.Exception)
-            {
-                result = 1000;
-            }
+            result = UpdateResult(www);
 
 
             callBack(Reg_Type.REG_EMAIL, result, Newuserid, pwd, sp, string.Empty);
 
 
+        }
+
+        // The reply of a profile update (result "0" ok), as EditUinfo reads it; a failed request or an
+        // unreadable reply is 1000.
+        static int UpdateResult(WWW www)
+        {
+            try
+            {
+                return www.error == null ? JsonMapper.ToObject<Json_EditUserinfo_Type>(www.text.Trim()).retint : 1000;
+            }
+            catch (System.Exception)
+            {
+                return 1000;
+            }
         }
 
         /// <summary>
